@@ -1,0 +1,69 @@
+using System;
+
+namespace BottleClient
+{
+	public class FrameCodec
+	{
+		const int FIXED_LENGTH= 12;
+	    public const int MAX_LENGTH= 1*1024*1024-1;
+
+		public FrameCodec()
+		{
+		}
+
+		public byte[] Encode(Frame frame)
+		{
+			if (frame == null)
+				throw new ArgumentNullException();
+			if (frame.payload.Length+FIXED_LENGTH > MAX_LENGTH)
+				throw new ArgumentException("frame payload too long");
+			int length= frame.payload.Length+FIXED_LENGTH;
+			byte[] buf= new byte[length];
+			PutBytes(buf, 0, (length<<FIXED_LENGTH)|frame.code);
+			PutBytes(buf, 4, frame.sequenceNo);
+			PutBytes(buf, 8, frame.requestNo);
+			Array.Copy(frame.payload, 0, buf, FIXED_LENGTH, frame.payload.Length);
+			return buf;
+		}
+
+		public bool CanDecode(byte[] buf, int length)
+		{
+			if (length < FIXED_LENGTH)
+				return false;
+			int i0= GetBytes(buf, 0);
+			int frameLength= (i0>>FIXED_LENGTH)&MAX_LENGTH;
+			return frameLength <= length;
+		}
+
+		public Frame Decode(byte[] buf, int length, out int read)
+		{
+			if (length < FIXED_LENGTH)
+			{
+				read= 0;
+				return null;
+			}
+			int i0= GetBytes(buf, 0);
+			int frameLength= (i0>>FIXED_LENGTH)&MAX_LENGTH;
+			int code= i0&0xFFF;
+			int sequenceNo= GetBytes(buf, 4);
+			int requestNo= GetBytes(buf, 8);
+			byte[] payload= new byte[frameLength-FIXED_LENGTH];
+			Array.Copy(buf, FIXED_LENGTH, payload, 0, frameLength-FIXED_LENGTH);
+			read= frameLength;
+			return new Frame(code, sequenceNo, requestNo, payload);
+		}
+
+		private void PutBytes(byte[] buf, int offset, int i)
+		{
+			buf[offset]= (byte)(i>>24 & 0xFF);
+			buf[offset+1]= (byte)(i>>16 & 0xFF);
+			buf[offset+2]= (byte)(i>>8 & 0xFF);
+			buf[offset+3]= (byte)(i & 0xFF);
+		}
+
+		private int GetBytes(byte[] buf, int offset)
+		{
+			return (buf[offset]<<24)|(buf[offset+1]<<16)|(buf[offset+2]<<8)|buf[offset+3];
+		}
+	}
+}
