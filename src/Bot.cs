@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using BottleClient;
-using Com.Dorvoro.Mango.Game;
 using Com.Dorvoro.Mango.Pvp;
 using Com.Dorvoro.Mango.Pvp.Messages;
 using Com.Dorvoro.Roommultiplayer.Messages;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using BottleClient;
-using Com.Dorvoro.Mango.Game;
 using Com.Dorvoro.Mango.Pvp;
 using Com.Dorvoro.Mango.Pvp.Messages;
 using Com.Dorvoro.Roommultiplayer.Messages;

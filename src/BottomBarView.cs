@@ -1,11 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Utils;
 
 /// <summary>
 /// View of the bottom bar.
 /// </summary>
-public class BottomBarView : ViewBase<BottomBarConnector>
+public class BottomBarView : ViewBase<BottomBarConnector>, System.IDisposable
 {
     #region Static
 

@@ -52,7 +52,7 @@ public class ChestOpeningWindow : AWindow<ChestOpeningWindowConnector> {
 		connector.divisionBonusObj.SetActive(false);
 	}
 
-	public void Start(Chest chest, float delayTime, bool isPurchased, bool notifyServer, bool gearResponseReceived = false) {
+	public void Start(Chest chest, float delayTime = 0.1f, bool isPurchased = false, bool notifyServer = true, bool gearResponseReceived = false) {
 		this.notifyServer = notifyServer;
 		this.chest = chest;
 		gearResponse = gearResponseReceived;

@@ -21,14 +21,13 @@ public class ConnectionConfig {
 		ushort port, 
 		bool isEncrypted,
 		string path,
-        bool isProductionServer,
-        bool httpModel
+        bool useEndpointSchemeName = false,
+        bool urlEscape = false
 	) {
 		this.host = host;
 		this.port = port;
 		this.isEncrypted = isEncrypted;
 		this.path = path;
-        this.isProductionServer = isProductionServer;
-        this.httpModel = httpModel;
+        this.isProductionServer = useEndpointSchemeName;
 	}
 }

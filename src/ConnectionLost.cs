@@ -31,7 +31,7 @@ public class ConnectionLost : Singleton<ConnectionLost>
 				popup.throbber.SetActive (showThrobber);
 			}
 
-			popup.transform.SetParent(FindObjectOfType<Canvas>().transform, false);
+			popup.transform.SetParent(Object.FindObjectOfType<Canvas>().transform, false);
 		}
 
 		popup.message.text = message;
@@ -42,7 +42,7 @@ public class ConnectionLost : Singleton<ConnectionLost>
 		if (popup != null)
 		{
 			Time.timeScale = prevTimeScale;
-			Destroy(popup.gameObject);
+			Object.Destroy(popup.gameObject);
 			popup = null;
 		}
 	}

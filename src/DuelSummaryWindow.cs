@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Com.Dorvoro.Roommultiplayer.Messages;
 using Com.Dorvoro.Mango.Pvp.Messages;
-using I2.Loc;
 using UnityEngine;
 using UnityEngine.Events;
 

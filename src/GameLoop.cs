@@ -1,8 +1,6 @@
 using UnityEngine;
 using Com.Dorvoro.Roommultiplayer.Messages;
 using static BottleClient.BottleClient;
-using PopupKernel;
-using Slicer.BetterSingletons;
 using AssetBundles;
 using Com.Dorvoro.Mango.Pvp.Messages;
 
@@ -90,7 +88,7 @@ public class GameLoop : MonoBehaviour
 
 			// The window stack returns to the main screen unless the game is in Prepare or the
 			// tutorial is running.
-			if (Singleton<Minigame>.Get.currentPhase != MinigamePhases.Prepare &&
+			if (Singleton<Minigame>.Get.currentPhase != Minigame.EPhase.NONE &&
 				!Singleton<TutorialManager>.Get.IsTutorial)
 			{
 				Singleton<WindowManager>.Get.PopUntil<MainScreenWindow>();
@@ -122,7 +120,7 @@ public class GameLoop : MonoBehaviour
 		Singleton<WindowManager>.Get.Update();
 
 		// Room, chest and shop updates are skipped while disconnected.
-		if (Singleton<ConnectionHandler>.Get.GetState() != State.DISCONNECTED)
+		if (Singleton<ConnectionHandler>.Get.GetState() != State.CONNECTING)
 		{
             Singleton<RoomState>.Get.Update(); ;
 			Singleton<ChestsManager>.Get.Update();

@@ -1,4 +1,3 @@
-using Assets.Plugins.Extensions;
 using UnityEngine;
 
 /// <summary>

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Utils;
-using Assets.Scripts.Models;
 using AssetBundles;
 using Com.Dorvoro.Mango.Pvp.Messages;
 

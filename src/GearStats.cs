@@ -168,13 +168,13 @@ public class GearStats {
     /// Must return values in the same order and for the same kinds as GetName so labels and values
     /// line up.
     /// </summary>
-    public double GetValue(int order, string gearKind) {
+    public float GetValue(int order, string gearKind) {
         if (gearKind.Equals(GearManagerMapper.Gear1Kind)) {
             switch (order) {
                 case 0:
-                    return power;
+                    return (float)power;
                 case 1:
-                    return scope;
+                    return (float)scope;
                 default:
                     throw new Exception("Missing stats order=" + order);
             }
@@ -183,9 +183,9 @@ public class GearStats {
         if (gearKind.Equals(GearManagerMapper.Gear2Kind)) {
             switch (order) {
                 case 0:
-                    return endurance;
+                    return (float)endurance;
                 case 1:
-                    return reelingSpeed;
+                    return (float)reelingSpeed;
                 default:
                     throw new Exception("Missing stats order=" + order);
             }
@@ -194,7 +194,7 @@ public class GearStats {
         if (gearKind.Equals(GearManagerMapper.Gear3Kind)) {
             switch (order) {
                 case 0:
-                    return castingSpeed;
+                    return (float)castingSpeed;
                 case 1:
                     return maxStars;
                 default:

@@ -1,7 +1,6 @@
 using Common.Managers;
 using Game;
 using Gameplay;
-using Source.Common.Internals;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;

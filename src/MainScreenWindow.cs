@@ -1,6 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Models;
-using Assets.Scripts.Utils;
 using Com.Dorvoro.Roommultiplayer.Messages;
 
 /// <summary>

@@ -33,10 +33,10 @@ public class MatchmakingWindow : AWindow<MatchmakingConnector> {
 	/// Rematch joins the next round in the same room, and falls back to a full room join if the
 	/// server refuses; otherwise it joins the room directly.
 	/// </summary>
-	public void Start(int roomID, bool rematch) {
+	public void Start(int roomID, bool isRematch = false) {
 		this.roomID = roomID;
 		Singleton<RoomState>.Get.choosedRoomIndex = roomID;
-		this.rematch = rematch;
+		rematch = isRematch;
 		roomModel = Singleton<Model>.Get.GetRoomModel(roomID);
 
 		if(Singleton<WindowManager>.Get.GetWindow<MainScreenWindow>() != null) {

@@ -39,6 +39,6 @@ public static class MessageCodeMap {
     }
 
     public static IMessage GetMessageType(int code) {
-        return (IMessage)(object)codeMap.GetKey(code);
+        return (IMessage)Activator.CreateInstance(codeMap.GetKey(code));
     }
 }

@@ -514,7 +514,7 @@ public class Minigame : Singleton<Minigame>
 				{
 					Progress = progress
 				};
-				Singleton<ConnectionHandler>.Get.SendNotification(msg, limitFramerate: true);
+				Singleton<ConnectionHandler>.Get.SendNotification(msg, verbose: true);
 				lastDrawTimestamp = Time.realtimeSinceStartup;
 			}
 			break;
@@ -618,7 +618,7 @@ public class Minigame : Singleton<Minigame>
 			if (!Singleton<TutorialManager>.Get.IsTutorial)
 			{
 				GlobalManager.instance.GameHUD.connector.playerAccuracyBonusNotification.ShowBonus(accuracyBonus, true);
-				Singleton<ConnectionHandler>.Get.SendNotification(new FishMissed(), limitFramerate: true);
+				Singleton<ConnectionHandler>.Get.SendNotification(new FishMissed(), verbose: true);
 			}
 			fisheryAC.StartCoroutine(GoToRecast());
 			return;
@@ -754,7 +754,7 @@ public class Minigame : Singleton<Minigame>
 			}
 			{
 				StartTarget msg2 = new StartTarget();
-				Singleton<ConnectionHandler>.Get.SendNotification(msg2, limitFramerate: true);
+				Singleton<ConnectionHandler>.Get.SendNotification(msg2, verbose: true);
 				break;
 			}
 		case EPhase.THROWING:
@@ -816,7 +816,7 @@ public class Minigame : Singleton<Minigame>
 		case EPhase.REELING:
 		{
 			startReelingTime = Time.realtimeSinceStartup;
-			cameraAC.FirstPersonView(reelProgress: true);
+			cameraAC.FirstPersonView(toFirstPerson: true);
 			cameraAC.transitioner.Progress = 0f;
 			VibrationController.Vibrate(600L);
 			FishStarModel fishStarModel = Singleton<Model>.Get.GetFishStarsModel(silhouetteHooked.fishModel.id, silhouetteHooked.stars);
@@ -849,7 +849,7 @@ public class Minigame : Singleton<Minigame>
 				fishBite.FishId = silhouetteHooked.fishModel.id;
 				fishBite.AccuracyBonus = accuracyBonus.id;
 				fishBite.Stars = silhouetteHooked.stars;
-				Singleton<ConnectionHandler>.Get.SendNotification(fishBite, limitFramerate: true);
+				Singleton<ConnectionHandler>.Get.SendNotification(fishBite, verbose: true);
 			}
 			isFirstTap = false;
 			lureAC.PlayBobberUnderWaterSound();
@@ -860,7 +860,7 @@ public class Minigame : Singleton<Minigame>
 			// Starting progress comes from the accuracy bonus multiplied by gear power and divided
 			// by fish HP. For example, a bonus of 1 with power 1 against a 5 HP fish starts at
 			// 0.2, so a better cast shortens the fight.
-			progress = initialProgress = accuracyBonus.bonus * Singleton<GearManager>.Get.TotalPower / fishHP;
+			progress = initialProgress = (float)accuracyBonus.bonus * Singleton<GearManager>.Get.TotalPower / fishHP;
 			fishAC.GetComponent<Animator>().enabled = true;
 			lureAC.FishFightAnimation();
 			break;
@@ -905,7 +905,7 @@ public class Minigame : Singleton<Minigame>
 			rodAC.StopAudio();
 			rodAC.ResetAnimation();
 			FishLost msg = new FishLost();
-			Singleton<ConnectionHandler>.Get.SendNotification(msg, limitFramerate: true);
+			Singleton<ConnectionHandler>.Get.SendNotification(msg, verbose: true);
 			// The lost fish is shown for 1 second before it is removed, so the jump animation can
 			// play.
 			fishAC.StartCoroutine(WaitForDestroyFish(1f));
@@ -997,7 +997,7 @@ public class Minigame : Singleton<Minigame>
 		yield return new WaitForSeconds(time);
 		// The round resets first, and then the camera returns to automatic transition mode.
 		ChangePhase(EPhase.WAIT_FOR_START);
-		cameraAC.FirstPersonView(reelProgress: true);
+		cameraAC.FirstPersonView(toFirstPerson: true);
 		cameraAC.transitioner.ResetTransition();
 		cameraAC.transitioner.manualMode = false;
 	}
@@ -1466,7 +1466,7 @@ public class Minigame : Singleton<Minigame>
 
 	private void OnRoundStart(StartRoundMessage msg)
 	{
-		cameraAC.FirstPersonView(reelProgress: true);
+		cameraAC.FirstPersonView(toFirstPerson: true);
 		cameraAC.transitioner.Progress = 1f;
 		Camera main = Camera.main;
 		// The blur is removed when the round starts.

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Com.Dorvoro.Mango.Pvp.Messages;
 using Com.Dorvoro.Roommultiplayer.Messages;
-using Units;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
@@ -126,7 +125,7 @@ public class OfferPackManager : Singleton<OfferPackManager>
 
         // The index advances after reading, and OpenChest queues itself again until every chest in
         // the current update has been shown.
-        Singleton<WindowManager>.Get.Push<ChestOpeningWindow>().Start(currentOfferPacks.Chests[chestToOpenIndex++]);
+        Singleton<WindowManager>.Get.Push<ChestOpeningWindow>().Start(currentOfferPacks.Chests[chestToOpenIndex++], notifyServer: false);
         if (currentOfferPacks.Chests.Count != chestToOpenIndex)
         {
             Singleton<UIQueue>.Get.AddElement(UIQueueElementType.OFFER_PACK_CHEST, OpenChest);
@@ -219,7 +218,7 @@ public class OfferPackManager : Singleton<OfferPackManager>
         // Player and gear data are requested again because the purchase can change currency and
         // items.
         Singleton<ConnectionHandler>.Get.SendRequest<PlayerMessage>(new PlayerRequest(), null);
-        Singleton<ConnectionHandler>.Get.SendRequest<GearRequest>(new GearRequest(), null);
+        Singleton<ConnectionHandler>.Get.SendRequest<GearResponse>(new GearRequest(), null);
     }
 
     public void OnPurchase(string itemId = "")

@@ -2,7 +2,7 @@ using Com.Dorvoro.Mango.Pvp.Messages;
 using Game;
 using Game.Shooting;
 using Gameplay.Player;
-using Gameplay.Player.Arrow;
+using HitInfo = Gameplay.Player.Arrow.HitInfo;
 using System;
 using System.Collections;
 using UnityEngine;

@@ -13,7 +13,7 @@ public class PointsController : MonoBehaviour
 	public void Show(int    points,
 	                 string place,
 	                 Color  color,
-	                 Action onStartAnimation)
+	                 Action onStartAnimation = null)
 	{
 		// Zero or negative points hide the number, but the place text still shows and the object
 		// still self-destructs.

@@ -19,9 +19,9 @@ public class PowerPlaySelectionWindow : AWindow<PowerplaySelectionConnector> {
 		isFullScreen = false;
 	}
 
-	public void Start(int roomID, bool rematch) {
+	public void Start(int roomID, bool isRematch = false) {
 		int powerPlaysCounter = 0;
-		isRematch = rematch;
+		this.isRematch = isRematch;
 
 		PowerplayManager ppManager = GlobalManager.instance.powerPlayManager;
 

@@ -4,7 +4,6 @@ using MiniJSON;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using System.Collections.Generic;
-using Units;
 
 public class PurchaseManager : MonoBehaviour, IStoreListener
 {
@@ -127,7 +126,7 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
 
     private void OnVerifyReceiptResponse(VerifyReceiptResponse verifyReceiptResponse)
     {
-        if (verifyReceiptResponse.VerificationResult == ReceiptVerification.Ok)
+        if (verifyReceiptResponse.VerificationResult == ReceiptVerification.Completed)
         {
             Product product = GetProduct(verifyReceiptResponse.ItemId);
             try

@@ -83,7 +83,7 @@ public class RoomState : Singleton<RoomState>
         Singleton<GearManager>.Get.SetOpponentGearPreset(
             msg.OpponentInfo.Reel,
             msg.OpponentInfo.Rod,
-            msg.OpponentInfo.Rod);
+            msg.OpponentInfo.Gear3);
 
         // choosedRoomIndex is set to the room id from the message, which also indexes the rooms
         // collection.

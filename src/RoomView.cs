@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using Com.Dorvoro.Mango.Pvp.Messages;
-using Slicer.BetterSingletons;
 using Common.Managers;
 
 /// <summary>

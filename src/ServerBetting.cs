@@ -91,6 +91,7 @@ public class ServerBetting : BetterSingleton<ServerBetting> {
 		if (inGame==false) {
 			return;
 		}
+		Singleton<ConnectionHandler>.Get.SendNotification(new DrawBow() { Pointx = x, Pointz = z }, false);
 	}
 
 	/// <summary>

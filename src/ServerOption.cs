@@ -1,4 +1,3 @@
-using Slicer.BetterSingletons;
 using UnityEngine;
 using UnityEngine.UI;
 

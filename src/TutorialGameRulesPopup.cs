@@ -1,5 +1,4 @@
 using UnityEngine;
-using Slicer.BetterSingletons;
 using Common.Managers;
 
 public class TutorialGameRulesPopup : AWindow<TutorialGameRulesPopupConnector>

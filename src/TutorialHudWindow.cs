@@ -75,11 +75,11 @@ public class TutorialHudWindow : AWindow<TutorialHudConnector>
 
     private IEnumerator ShowStartNotifications()
     {
-        connector.welcomeToFishingBattleNotification.ShowNotification(L.Loc("ftue_start_1"), 2, offsetY: 2.5f);
+        connector.welcomeToFishingBattleNotification.ShowNotification(L.Loc("ftue_start_1"), 2, speedMultiplicator: 2.5f);
 
         yield return new WaitForSeconds(2.7f);
 
-        connector.beforeABattleNotification.ShowNotification(L.Loc("ftue_start_2"), 3.5f, offsetY: 2.5f);
+        connector.beforeABattleNotification.ShowNotification(L.Loc("ftue_start_2"), 3.5f, speedMultiplicator: 2.5f);
 
         yield return new WaitForSeconds(4f);
 
@@ -113,12 +113,12 @@ public class TutorialHudWindow : AWindow<TutorialHudConnector>
                     if (closest)
                     {
                         connector.aimAtFishNotification.Hide();
-                        connector.releaseToCastNotification.Show(L.Loc("ftue_release_to_cast"), offsetY: 2.5f);
+                        connector.releaseToCastNotification.Show(L.Loc("ftue_release_to_cast"), speedMultiplicator: 2.5f);
                     }
                     else
                     {
                         connector.releaseToCastNotification.Hide();
-                        connector.aimAtFishNotification.Show(L.Loc("ftue_aim_at_the_fish"), offsetY: 2.5f);
+                        connector.aimAtFishNotification.Show(L.Loc("ftue_aim_at_the_fish"), speedMultiplicator: 2.5f);
                     }
                 }
                 break;
@@ -149,7 +149,7 @@ public class TutorialHudWindow : AWindow<TutorialHudConnector>
     private IEnumerator ShowGreenZoneNotificatioNWithDelay()
     {
         yield return new WaitForSeconds(0.2f);
-        connector.stayInGreenZoneNotification.Show(L.Loc("ftue_green_zone"), offsetY: 2.5f);
+        connector.stayInGreenZoneNotification.Show(L.Loc("ftue_green_zone"), speedMultiplicator: 2.5f);
     }
 
     /// <summary>
@@ -171,13 +171,13 @@ public class TutorialHudWindow : AWindow<TutorialHudConnector>
                 connector.reelController.gameObject.SetActive(false);
                 connector.aimButton.gameObject.SetActive(true);
                 connector.aimButton.SetPullButton(true);
-                connector.pullToAimNotification.Show(L.Loc("ftue_pull_to_aim"), offsetY: 2.5f);
+                connector.pullToAimNotification.Show(L.Loc("ftue_pull_to_aim"), speedMultiplicator: 2.5f);
                 connector.pullToAimArrow.SetActive(true);
                 break;
             case Minigame.EPhase.TARGETING:
                 connector.pullToAimNotification.Hide();
                 connector.pullToAimArrow.SetActive(false);
-                connector.aimAtFishNotification.Show(L.Loc("ftue_aim_at_the_fish"), offsetY: 2.5f);
+                connector.aimAtFishNotification.Show(L.Loc("ftue_aim_at_the_fish"), speedMultiplicator: 2.5f);
                 // Reset so the next TARGETING update compares against "not on target" and swaps
                 // hints the first time aim lands.
                 aimAtTheFishNotificationVisible = false;
@@ -195,7 +195,7 @@ public class TutorialHudWindow : AWindow<TutorialHudConnector>
                 connector.targetIndicator.gameObject.SetActive(true);
                 connector.targetIndicator.Init(Singleton<Minigame>.Get.rodLineAC.ThrowTargetPosition, Vector2.zero);
                 // Always shows the bonus for distance 1, whatever the actual cast accuracy.
-                connector.accuracyBonusNotification.ShowBonus(Singleton<Model>.Get.CalculateAccuracyBonus(1));
+                connector.accuracyBonusNotification.ShowBonus(Singleton<Model>.Get.CalculateAccuracyBonus(1), true);
                 // Throws if the hooked silhouette had no helper created through CreateAimHelper.
                 TargetHelper helper = aimHelpers[Singleton<Minigame>.Get.silhouetteHooked.gameObject];
                 helper.GetComponent<UIFollowFishSilhouette>().Reset();
@@ -235,13 +235,13 @@ public class TutorialHudWindow : AWindow<TutorialHudConnector>
     private IEnumerator ShowCongratulationNotificationWithDelay()
     {
         yield return new WaitForSeconds(0.2f);
-        connector.congratulationsNotification.ShowNotification(L.Loc("ftue_end_message"), 3f, offsetY: 2.5f);
+        connector.congratulationsNotification.ShowNotification(L.Loc("ftue_end_message"), 3f, speedMultiplicator: 2.5f);
     }
 
     private IEnumerator ShowTapNotificationWithDelay()
     {
         yield return new WaitForSeconds(0.7f);
-        connector.tapToPullNotification.Show(L.Loc("ftue_tap_to_pull"), offsetY: 2.5f);
+        connector.tapToPullNotification.Show(L.Loc("ftue_tap_to_pull"), speedMultiplicator: 2.5f);
         connector.tapToPullArrow.SetActive(true);
         tapNotificationVisible = true;
     }

@@ -5,7 +5,6 @@ namespace GUI
 	using System;
 	using DG.Tweening;
 	using Common.Managers;
-	using Wallet;
 
 	public class GDPRPopup : AWindow<GDPRPopupConnector>
 	{

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Gameplay.Audio;
 using Gameplay.Enemies;
-using Gameplay.Shooting;
+using Shooting;
 using UnityEngine;
 
 namespace Gameplay

@@ -3,6 +3,26 @@ namespace UnityEngine
 {
 	public class Behaviour : Component
 	{
-		public bool enabled { get; set; } = true;
+		internal bool isEnabled = true;
+
+		public bool enabled
+		{
+			get { return isEnabled; }
+			set
+			{
+				if (isEnabled == value)
+					return;
+				isEnabled = value;
+				if (gameObject != null && gameObject.IsLive && gameObject.activeInHierarchy)
+				{
+					if (value)
+						OnEngineEnable();
+					else
+						OnEngineDisable();
+				}
+			}
+		}
+
+		public bool isActiveAndEnabled { get { return isEnabled && gameObject != null && gameObject.activeInHierarchy; } }
 	}
 }

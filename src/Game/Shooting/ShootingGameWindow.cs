@@ -2,12 +2,10 @@ using System.Collections;
 using Com.Dorvoro.Mango.Pvp.Messages;
 using Com.Dorvoro.Roommultiplayer.Messages;
 using Common.Utils;
-using Game.Fishing;
 using Gameplay;
 using Gameplay.Enemies;
 using Gameplay.Enemies.Movements;
 using Gameplay.Player;
-using Gameplay.Player.Input;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -419,7 +417,7 @@ namespace Game.Shooting {
 
 		/// <summary>
 		/// A null message stands for a locally started round, used by the intro. It makes a round-0
-		/// mini round and sets roomID to 1.
+		/// mini round.
 		/// </summary>
 		void OnRoundStart(StartRoundMessage msg) {
 			roundEndReceived = false;
@@ -428,7 +426,6 @@ namespace Game.Shooting {
 			if (msg == null) {
 				MiniRoundStart roundMessage = new MiniRoundStart();
 				roundMessage.Round = 0;
-				roomID = 1;
 				OnMiniRoundStart(roundMessage);
 			}
 		}

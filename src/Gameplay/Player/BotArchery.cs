@@ -6,7 +6,6 @@ using Game.Shooting;
 using Gameplay;
 using Gameplay.Enemies;
 using Gameplay.Player;
-using Gameplay.UI;
 using UnityEngine;
 
 namespace Gameplay.Player
@@ -136,9 +135,13 @@ namespace Gameplay.Player
 
 			ApplySettings();
 
-			isAlive = true;
 			weaponAnimator.ShowWeapon();
-			StartCoroutine(FSM());
+			// Every mini round turns the bot on; its state machine starts only once per match.
+			if (!isAlive)
+			{
+				isAlive = true;
+				StartCoroutine(FSM());
+			}
 		}
 
 		private void ApplySettings()

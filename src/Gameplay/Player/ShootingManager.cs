@@ -40,6 +40,10 @@ namespace Gameplay.Player
 		private List<GameObject> spawnedArrows;
 
 		public Sound soundConfig;
+		/// <summary>
+		/// The arrow shot when the input brings no prefab of its own.
+		/// </summary>
+		public GameObject arrowPrefab;
 
 		public void Awake()
 		{
@@ -61,7 +65,7 @@ namespace Gameplay.Player
 		public void RequestShoot(ShootInput input)
 		{
 			var rot   = Quaternion.LookRotation(input.direction, Vector3.up);
-			var arrow = input.arrowPrefab.Spawn(input.position, rot).GetComponent<Arrow>();
+			var arrow = (input.arrowPrefab != null ? input.arrowPrefab : arrowPrefab).Spawn(input.position, rot).GetComponent<Arrow>();
 			// Keeps the world pose while parenting under the manager, so Clear can find and remove
 			// the arrow.
 			arrow.transform.SetParent(transform, true);

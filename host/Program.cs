@@ -1,0 +1,234 @@
+// The start: plays the Unity player's part for the game scripts, and no more. It registers the
+// scene builders, loads the first scene, runs frames, and reads commands from standard input that
+// stand in for the screen and the fingers (see README).
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Com.Dorvoro.Mango.Pvp.Messages;
+using Game;
+using Game.Shooting;
+using Gameplay;
+using Gameplay.Enemies;
+using Gameplay.Player;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Host
+{
+	static ConnectionConfig connection;
+
+	public static void Main(string[] args)
+	{
+		connection = new ConnectionConfig { host = "127.0.0.1", port = 8701, isEncrypted = false, path = "/bottle/8702" };
+		string data = Path.Combine(Path.GetTempPath(), "mango-player");
+		for (int i = 0; i < args.Length; i++)
+		{
+			switch (args[i])
+			{
+				case "--dev": Engine.developmentBuild = true; break;
+				case "--host": connection.host = args[++i]; break;
+				case "--port": connection.port = ushort.Parse(args[++i]); break;
+				case "--path": connection.path = args[++i]; break;
+				case "--data": data = args[++i]; break;
+				default: Console.Error.WriteLine("usage: Host.exe [--dev] [--host H] [--port P] [--path PATH] [--data DIR]"); return;
+			}
+		}
+		Directory.CreateDirectory(data);
+		Engine.persistentDataPath = data;
+		RegisterScenes();
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Initial");
+
+		var commands = new BlockingCollection<string>();
+		new Thread(() =>
+		{
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				commands.Add(line);
+			}
+		}) { IsBackground = true }.Start();
+
+		var waitUntil = Stopwatch.StartNew();
+		double waitSeconds = 0;
+		while (true)
+		{
+			string command;
+			if (waitUntil.Elapsed.TotalSeconds >= waitSeconds && commands.TryTake(out command))
+			{
+				waitSeconds = 0;
+				string[] words = command.Trim().Split(new[] { ' ' }, 2);
+				if (words[0] == "quit")
+				{
+					break;
+				}
+				if (words[0] == "wait")
+				{
+					waitSeconds = double.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture);
+					waitUntil.Restart();
+				}
+				else if (words[0].Length > 0)
+				{
+					Console.WriteLine(Execute(words[0], words.Length > 1 ? words[1] : ""));
+				}
+			}
+			Engine.RunFrame();
+			Thread.Sleep(15);
+		}
+		Singleton<ConnectionHandler>.Get.Dispose();
+	}
+
+	static void RegisterScenes()
+	{
+		Engine.RegisterScene("Initial", () => Place<LoadMainScene>("LoadMainScene"));
+		Engine.RegisterScene("MainScene", BuildMainScene);
+		Engine.RegisterScene("Scene0", () => Place<Scenery>("Scenery"));
+		Engine.RegisterScene("tutorial", () => Place<Scenery>("Scenery"));
+		Engine.RegisterScene("Bots", () => Place<BotManager>("BotManager"));
+	}
+
+	static void BuildMainScene()
+	{
+		Place<GameLoop>("GameLoop").connectionConfig = connection;
+		Place<GlobalManager>("GlobalManager");
+		Place<FacebookManager>("FacebookManager");
+		Place<OneSignalManager>("OneSignalManager");
+		GameObject canvas = Engine.CreatePlaceholder("Canvas");
+		canvas.AddComponent<Canvas>();
+		canvas.AddComponent<CanvasScaler>();
+		canvas.AddComponent<MainCanvas>();
+		Place<Camera>("UICamera");
+		Place<Camera>("LensCamera");
+		GameplayContext context = Place<GameplayContext>("GameplayContext");
+		GameObject loader = Engine.CreatePlaceholder("ShootingLoader");
+		loader.transform.SetParent(context.transform, false);
+		loader.AddComponent<ShootingLoader>();
+		GameObject player = Engine.CreatePlaceholder("PlayerArchery");
+		player.AddComponent<PlayerInput>();
+		player.AddComponent<PlayerMainCamera>();
+		player.AddComponent<PlayerHitCamera>();
+		player.AddComponent<PlayerWeapon>();
+		player.AddComponent<PlayerWeaponAnimator>();
+		player.AddComponent<PlayerMonitor>();
+		player.AddComponent<PlayerArchery>();
+		Place<OpponentActuator>("OpponentActuator");
+		Place<ParticlesManager>("ParticlesManager").gameObject.AddComponent<ParticlesSpawner>();
+		Place<LevelsManager>("LevelsManager");
+		Place<GlobalConfig>("GlobalConfig");
+		Place<MovementsManager>("MovementsManager");
+		Place<EnemiesSpawnersManager>("EnemiesSpawnersManager");
+		Place<ServerBetting>("ServerBetting");
+		Place<ShootingManager>("ShootingManager");
+		Place<BotArchery>("BotArchery");
+		Place<Common.Audio.ClipsManager>("ClipsManager");
+		Place<Common.Managers.IronSourceManager>("IronSourceManager");
+		Place<QuaroVio.Crosspromo.CrosspromoController>("CrosspromoController");
+	}
+
+	static T Place<T>(string name) where T : Component
+	{
+		return Engine.CreatePlaceholder(name).AddComponent<T>();
+	}
+
+	/// <summary>
+	/// Runs one command of the screen and the fingers and returns what it prints.
+	/// </summary>
+	public static string Execute(string verb, string argument)
+	{
+		if (verb == "show")
+		{
+			return Show();
+		}
+		string[] words = argument.Split(new[] { ' ' }, 2);
+		GameObject target = FindUnderCanvas(words[0]);
+		if (target == null)
+		{
+			return "no active object named " + words[0];
+		}
+		switch (verb)
+		{
+			case "click":
+				Get<Button>(target).onClick.Invoke();
+				break;
+			case "toggle":
+				Toggle toggle = Get<Toggle>(target);
+				toggle.isOn = !toggle.isOn;
+				break;
+			case "type":
+				InputField input = Get<InputField>(target);
+				input.text = words.Length > 1 ? words[1] : "";
+				input.onEndEdit.Invoke(input.text);
+				break;
+			case "press":
+				foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>())
+				{
+					handler.OnPointerDown(new PointerEventData(null));
+				}
+				break;
+			case "release":
+				foreach (IPointerUpHandler handler in target.GetComponents<IPointerUpHandler>())
+				{
+					handler.OnPointerUp(new PointerEventData(null));
+				}
+				break;
+			default:
+				return "unknown command " + verb;
+		}
+		return verb + " " + words[0];
+	}
+
+	/// <summary>
+	/// The last active object of that name under the canvas: the one drawn on top.
+	/// </summary>
+	static GameObject FindUnderCanvas(string name)
+	{
+		return Canvas().GetComponentsInChildren<Transform>().Where(t => t.name == name).Select(t => t.gameObject).LastOrDefault();
+	}
+
+	/// <summary>
+	/// Reads a component without the placeholder's habit of adding one when asked.
+	/// </summary>
+	static T Get<T>(GameObject target) where T : Component
+	{
+		return target.GetComponents<T>().FirstOrDefault();
+	}
+
+	static Transform Canvas()
+	{
+		return UnityEngine.Object.FindObjectOfType<MainCanvas>().transform;
+	}
+
+	static string Show()
+	{
+		var lines = new List<string>();
+		var stack = (List<IWindowStackElement>)typeof(WindowManager).GetField("stateStack", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Singleton<WindowManager>.Get);
+		lines.Add("windows: " + string.Join(" > ", stack.Select(w => w.GetType().Name)));
+		foreach (Transform t in Canvas().GetComponentsInChildren<Transform>())
+		{
+			Text text = Get<Text>(t.gameObject);
+			if (text != null && !string.IsNullOrEmpty(text.text))
+			{
+				lines.Add("text " + t.name + ": " + text.text);
+			}
+			if (Get<Button>(t.gameObject) != null)
+			{
+				lines.Add("button " + t.name);
+			}
+			Toggle toggle = Get<Toggle>(t.gameObject);
+			if (toggle != null)
+			{
+				lines.Add("toggle " + t.name + ": " + (toggle.isOn ? "on" : "off"));
+			}
+			InputField input = Get<InputField>(t.gameObject);
+			if (input != null)
+			{
+				lines.Add("input " + t.name + ": " + input.text);
+			}
+		}
+		return string.Join(Environment.NewLine, lines);
+	}
+}

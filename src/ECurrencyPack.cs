@@ -1,0 +1,5 @@
+public enum ECurrencyPack
+{
+    SoftCurrency,
+    HardCurrency,
+}

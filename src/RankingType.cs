@@ -1,0 +1,6 @@
+public enum RankingType
+{
+    TrophiesRanking,
+    LeagueRanking,
+    Divisions,
+}

@@ -1,0 +1,10 @@
+public enum TimeUnit
+{
+    NANOSECONDS,
+    MICROSECONDS,
+    MILISECONDS,
+    SECONDS,
+    MINUTES,
+    HOURS,
+    DAYS,
+}

@@ -1,0 +1,10 @@
+// Stand-in for BloomPro (see README): the quality setting that the game's BloomHelperParams holds.
+namespace BloomProNS
+{
+	public enum EffectsQuality
+	{
+		High,
+		Normal,
+		Fast
+	}
+}
