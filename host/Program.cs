@@ -100,6 +100,7 @@ public static class Host
 		GameObject canvas = Engine.CreatePlaceholder("Canvas");
 		canvas.AddComponent<Canvas>();
 		canvas.AddComponent<CanvasScaler>();
+		canvas.AddComponent<GraphicRaycaster>();
 		canvas.AddComponent<MainCanvas>();
 		Place<Camera>("UICamera");
 		Place<Camera>("LensCamera");

@@ -6,7 +6,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60;
-		public float nearClipPlane = 0.3f;
+		const float nearClipPlane = 0.3f;
 		public RenderTexture targetTexture;
 		float? fixedAspect;
 
@@ -15,7 +15,7 @@ namespace UnityEngine
 			get
 			{
 				foreach (Camera camera in FindObjectsOfType<Camera>())
-					if (camera.isActiveAndEnabled && camera.CompareTag("MainCamera"))
+					if (camera.isActiveAndEnabled && camera.gameObject.tag == "MainCamera")
 						return camera;
 				return null;
 			}

@@ -13,7 +13,6 @@ namespace UnityEngine
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator root;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal string methodName;
 		internal bool done;
 		internal object wait;
 		internal int waitFrame;
@@ -75,7 +74,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		bool doneValue;
-		public bool allowSceneActivation { get; set; } = true;
 		public float progress { get { return doneValue ? 1 : 0; } }
 		public bool isDone { get { return doneValue; } }
 		public event System.Action<AsyncOperation> completed;

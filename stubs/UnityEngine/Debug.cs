@@ -21,10 +21,6 @@ namespace UnityEngine
 			Write(LogType.Log, message, null);
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Write(LogType.Log, message, null);
-		}
 
 		public static void LogWarning(object message)
 		{
@@ -46,7 +42,7 @@ namespace UnityEngine
 			Write(LogType.Error, message, null);
 		}
 
-		public static void LogException(Exception exception)
+		internal static void LogException(Exception exception)
 		{
 			Write(LogType.Exception, exception.GetType().FullName + ": " + exception.Message, exception.StackTrace);
 		}

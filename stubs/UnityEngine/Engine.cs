@@ -16,7 +16,6 @@ namespace UnityEngine
 			internal MonoBehaviour owner;
 			internal string method;
 			internal float due;
-			internal float rate;
 		}
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -80,10 +79,7 @@ namespace UnityEngine
 					invokes.Remove(inv);
 				else if (Time.time >= inv.due)
 				{
-					if (inv.rate > 0)
-						inv.due += inv.rate;
-					else
-						invokes.Remove(inv);
+					invokes.Remove(inv);
 					SendMessage(inv.owner, inv.method);
 				}
 			}

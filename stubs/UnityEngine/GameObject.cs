@@ -13,19 +13,8 @@ namespace UnityEngine
 		internal bool isAsset;
 		internal string sceneName;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, false)
 		{
-		}
-
-		public GameObject(string name, params Type[] components) : this(name, components != null && Array.IndexOf(components, typeof(RectTransform)) >= 0)
-		{
-			foreach (Type t in components)
-				if (t != typeof(RectTransform) && t != typeof(Transform))
-					AddComponent(t);
 		}
 
 		internal GameObject(string name, bool rect)
@@ -74,7 +63,7 @@ namespace UnityEngine
 			return (T)AddComponent(typeof(T));
 		}
 
-		public Component AddComponent(Type type)
+		internal Component AddComponent(Type type)
 		{
 			if (typeof(Transform).IsAssignableFrom(type))
 			{
@@ -105,7 +94,7 @@ namespace UnityEngine
 			return (T)(object)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(Type type)
+		internal Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
 				if (type.IsInstanceOfType(c))
@@ -144,12 +133,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
-		{
-			result.Clear();
-			Collect(transform, includeInactive, result, false);
-		}
-
 		static void Collect<T>(Transform t, bool includeInactive, List<T> list, bool first)
 		{
 			if (!includeInactive && !t.gameObject.activeInHierarchy)
@@ -178,18 +161,7 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			List<T> list = new List<T>();
-			for (Transform t = transform; t != null; t = t.parent)
-				if (includeInactive || t.gameObject.activeInHierarchy)
-					foreach (Component c in t.gameObject.components)
-						if (c is T)
-							list.Add((T)(object)c);
-			return list.ToArray();
-		}
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		internal void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool found = false;
 			foreach (Component c in components.ToArray())

@@ -23,7 +23,7 @@ namespace UnityEngine
 
 		public Color color
 		{
-			get { return GetColor("_Color"); }
+			get { return Get("_Color", Color.white); }
 			set { SetColor("_Color", value); }
 		}
 
@@ -34,7 +34,6 @@ namespace UnityEngine
 		}
 
 		public float GetFloat(string name) { return Get(name, 0f); }
-		public Color GetColor(string name) { return Get(name, Color.white); }
 		public void SetFloat(string name, float value) { properties[name] = value; }
 		public void SetInt(string name, int value) { properties[name] = (float)value; }
 		public void SetColor(string name, Color value) { properties[name] = value; }

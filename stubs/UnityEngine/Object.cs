@@ -80,26 +80,6 @@ namespace UnityEngine
 			return (T)Cloner.Clone(original, null, false, Tuple.Create(position, rotation));
 		}
 
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)Cloner.Clone(original, parent, false, Tuple.Create(position, rotation));
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Clone(original, null, false, null);
-		}
-
-		public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
-		{
-			return Cloner.Clone(original, parent, worldPositionStays, null);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Clone(original, null, false, Tuple.Create(position, rotation));
-		}
-
 		public static void Destroy(Object obj)
 		{
 			Destroy(obj, 0);
@@ -112,11 +92,6 @@ namespace UnityEngine
 			if (obj is Transform)
 				throw new InvalidOperationException("Destroying the transform component is not permitted.");
 			Engine.QueueDestroy(obj, t);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			Engine.DestroyNow(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)

@@ -50,8 +50,8 @@ namespace UnityEngine
 
 	public struct Plane
 	{
-		public Vector3 normal;
-		public float distance;
+		Vector3 normal;
+		float distance;
 
 		public Plane(Vector3 inNormal, Vector3 inPoint)
 		{
@@ -76,7 +76,7 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		public int value;
+		int mask;
 
 		public static int NameToLayer(string layerName)
 		{
@@ -106,8 +106,7 @@ namespace UnityEngine
 			return mask;
 		}
 
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
+		public static implicit operator LayerMask(int value) { return new LayerMask { mask = value }; }
 	}
 
 	public enum ForceMode

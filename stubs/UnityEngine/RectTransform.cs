@@ -66,23 +66,6 @@ namespace UnityEngine
 			corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0));
 			corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0));
 		}
-
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			Vector2 ps = ParentSize;
-			Vector2 s = sizeDelta;
-			if (axis == Axis.Horizontal)
-				s.x = size - (anchorMax.x - anchorMin.x) * ps.x;
-			else
-				s.y = size - (anchorMax.y - anchorMin.y) * ps.y;
-			sizeDelta = s;
-		}
-
-		public enum Axis
-		{
-			Horizontal,
-			Vertical
-		}
 	}
 
 	public static class RectTransformUtility

@@ -10,20 +10,15 @@ namespace UnityEngine
 
 	public sealed class Texture2D : Texture
 	{
-		public static Texture2D whiteTexture { get; } = new Texture2D { name = "UnityWhite", width = 4, height = 4 };
+		internal static Texture2D whiteTexture { get; } = new Texture2D { name = "UnityWhite", width = 4, height = 4 };
 	}
 
 	public class RenderTexture : Texture
 	{
-		public RenderTextureFormat format;
-		public int depth;
-
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
 		{
 			this.width = width;
 			this.height = height;
-			this.depth = depth;
-			this.format = format;
 		}
 	}
 

@@ -133,7 +133,7 @@ namespace UnityEngine
 			destroyed = true;
 		}
 
-		public bool IsChildOf(Transform p)
+		internal bool IsChildOf(Transform p)
 		{
 			for (Transform t = this; t != null; t = t.parentTransform)
 				if (t == p)
@@ -191,12 +191,6 @@ namespace UnityEngine
 				t = found;
 			}
 			return t;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform c in children.ToArray())
-				c.SetParent(null);
 		}
 
 		public void Translate(Vector3 translation, Space relativeTo = Space.Self)

@@ -18,7 +18,7 @@ namespace UnityEngine.AI
 		public float angularSpeed = 120;
 		public bool autoBraking = true;
 		public ObstacleAvoidanceType obstacleAvoidanceType = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
-		public Vector3 destination;
+		Vector3 destination;
 		public Vector3 velocity { get { return Vector3.zero; } }
 
 		public bool SetDestination(Vector3 target)

@@ -7,14 +7,12 @@ namespace UnityEngine.EventSystems
 {
 	public enum EventTriggerType
 	{
-		PointerEnter = 0,
-		PointerExit = 1,
 		PointerDown = 2,
 		PointerUp = 3,
 		PointerClick = 4
 	}
 
-	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, IPointerExitHandler
+	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
 	{
 		[Serializable]
 		public class TriggerEvent : UnityEvent<BaseEventData>
@@ -47,11 +45,6 @@ namespace UnityEngine.EventSystems
 			foreach (Entry entry in triggers.ToArray())
 				if (entry.eventID == id && entry.callback != null)
 					entry.callback.Invoke(eventData);
-		}
-
-		public virtual void OnPointerExit(PointerEventData eventData)
-		{
-			Execute(EventTriggerType.PointerExit, eventData);
 		}
 
 		public virtual void OnPointerDown(PointerEventData eventData)

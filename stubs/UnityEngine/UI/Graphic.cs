@@ -10,7 +10,7 @@ namespace UnityEngine.UI
 		[SerializeField]
 		Color m_Color = Color.white;
 		[SerializeField]
-		protected Material m_Material;
+		Material m_Material;
 		public bool raycastTarget = true;
 
 		public virtual Color color
@@ -40,7 +40,7 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		[SerializeField]
-		protected string m_Text = "";
+		string m_Text = "";
 		public TextAnchor alignment;
 
 		public virtual string text

@@ -36,12 +36,4 @@ namespace UnityEngine.UI
 		{
 		}
 	}
-
-	public class CanvasScaler : UIBehaviour
-	{
-	}
-
-	public class GraphicRaycaster : UIBehaviour
-	{
-	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine.UI
 		public RectTransform content;
 		public bool horizontal = true;
 		public bool vertical = true;
-		public Vector2 velocity;
 		Vector2 normalizedPosition;
 
 		public float horizontalNormalizedPosition
@@ -25,7 +24,6 @@ namespace UnityEngine.UI
 
 		public virtual void StopMovement()
 		{
-			velocity = Vector2.zero;
 		}
 
 		public virtual void OnBeginDrag(PointerEventData eventData)

@@ -17,13 +17,9 @@ namespace UnityEngine.UI
 
 		public bool interactable = true;
 		public Transition transition = Transition.ColorTint;
-
-		public virtual void Select()
-		{
-		}
 	}
 
-	public class Button : Selectable, IPointerClickHandler
+	public class Button : Selectable
 	{
 		[Serializable]
 		public class ButtonClickedEvent : UnityEvent
@@ -31,15 +27,9 @@ namespace UnityEngine.UI
 		}
 
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
-
-		public virtual void OnPointerClick(PointerEventData eventData)
-		{
-			if (IsActive() && interactable)
-				onClick.Invoke();
-		}
 	}
 
-	public class Toggle : Selectable, IPointerClickHandler
+	public class Toggle : Selectable
 	{
 		[Serializable]
 		public class ToggleEvent : UnityEvent<bool>
@@ -61,22 +51,10 @@ namespace UnityEngine.UI
 				onValueChanged.Invoke(value);
 			}
 		}
-
-		public virtual void OnPointerClick(PointerEventData eventData)
-		{
-			if (IsActive() && interactable)
-				isOn = !isOn;
-		}
 	}
 
 	public class Slider : Selectable
 	{
-		[Serializable]
-		public class SliderEvent : UnityEvent<float>
-		{
-		}
-
-		public SliderEvent onValueChanged = new SliderEvent();
 		[SerializeField]
 		float m_MinValue;
 		[SerializeField]
@@ -99,11 +77,7 @@ namespace UnityEngine.UI
 			get { return m_Value; }
 			set
 			{
-				float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
-				if (m_Value == v)
-					return;
-				m_Value = v;
-				onValueChanged.Invoke(v);
+				m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue);
 			}
 		}
 	}

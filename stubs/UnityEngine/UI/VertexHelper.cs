@@ -9,7 +9,6 @@ namespace UnityEngine.UI
 	{
 		public Vector3 position;
 		public Color32 color;
-		public Vector2 uv0;
 	}
 
 	public class VertexHelper : IDisposable
@@ -37,7 +36,7 @@ namespace UnityEngine.UI
 
 		public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
 		{
-			verts.Add(new UIVertex { position = position, color = color, uv0 = uv0 });
+			verts.Add(new UIVertex { position = position, color = color });
 		}
 
 		public void AddTriangle(int idx0, int idx1, int idx2)
