@@ -13,6 +13,7 @@ public abstract class AWindow<T> : ViewBase<T>, IWindowStackElement, System.IDis
     protected bool updateWhenFrozen = false;
 
     MonoBehaviour closeRunner;
+    bool silentClose;
 
     public AWindow(string prefabPath, ESortLayer sortLayer) : base(prefabPath, sortLayer)
     {
@@ -55,7 +56,21 @@ public abstract class AWindow<T> : ViewBase<T>, IWindowStackElement, System.IDis
     public void Finish()
     {
         Visible = false;
+        if (silentClose)
+        {
+            OnFinish();
+            Dispose();
+            return;
+        }
         closeRunner.StartCoroutine(CloseAnimation());
+    }
+
+    /// <summary>
+    /// The next Finish ends the window at once, without waiting for the close.
+    /// </summary>
+    protected void SetSilentClose()
+    {
+        silentClose = true;
     }
 
     IEnumerator CloseAnimation()

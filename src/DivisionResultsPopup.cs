@@ -8,6 +8,7 @@ using Facebook.Unity;
 using Google.Protobuf.Collections;
 using UnityEngine;
 using UnityEngine.UI;
+using GUI;
 
 /// <summary>
 /// Shows every division and animates the player's row promoting, demoting or staying at season end.

@@ -5,6 +5,7 @@ using Com.Dorvoro.Roommultiplayer.Messages;
 using Com.Dorvoro.Mango.Pvp.Messages;
 using UnityEngine;
 using UnityEngine.Events;
+using GUI;
 
 /// <summary>
 /// Results screen after a duel; sequences animations through animator events, manages the rematch

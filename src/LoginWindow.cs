@@ -3,6 +3,7 @@ using Com.Dorvoro.Mango.Pvp.Messages;
 using Com.Dorvoro.Roommultiplayer.Messages;
 using UnityEngine;
 using UnityEngine.Networking;
+using GUI;
 
 /// <summary>
 /// Login screen: signs in, downloads the game data, then sends the init request and sets up the

@@ -85,7 +85,7 @@ public class OpponentActuator : MonoBehaviour
     private void OnOpponentHit(OpponentScored msg, Action onEnd)
     {
         // The bow turns toward the scored point first, and only then is the arrow fired at it.
-        StartCoroutine(BowMoveInterpolator(weaponHolder.transform.eulerAngles, new Vector3(msg.Pointx, msg.Pointy, msg.Pointz), onEnd));
+        StartCoroutine(BowMoveInterpolator(weaponHolder.transform.eulerAngles, new Vector3((float)msg.Pointx, (float)msg.Pointy, (float)msg.Pointz), onEnd));
     }
 
     /// <summary>
@@ -212,8 +212,8 @@ public class OpponentActuator : MonoBehaviour
     private void OpponentDrawBow(OpponentDrawBow obj)
     {
         var rotation = weaponHolder.transform.eulerAngles;
-        rotation.x = obj.Pointx;
-        rotation.y = obj.Pointz;
+        rotation.x = (float)obj.Pointx;
+        rotation.y = (float)obj.Pointz;
         weaponHolder.transform.eulerAngles = rotation;
     }
 
@@ -230,7 +230,7 @@ public class OpponentActuator : MonoBehaviour
         ShootingManager.ShootInput input = new ShootingManager.ShootInput()
         {
             position = this.arrowSpawnTransform.transform.position,
-            direction = new Vector3(obj.Dirx, obj.Diry, obj.Dirz),
+            direction = new Vector3((float)obj.Dirx, (float)obj.Diry, (float)obj.Dirz),
             wind = GetGlobalWind(),
             speed = obj.Strength
         };

@@ -216,7 +216,7 @@ public class RoomView : ViewBase<RoomViewConnector>
             if (shown)
             {
                 var adWatchedRequest = new AdWatchedRequest() { AdPlacement = AdPlacement.FreeEntry };
-                Singleton<ConnectionHandler>.Get.SendRequest(adWatchedRequest, OnAdResponse);
+                Singleton<ConnectionHandler>.Get.SendRequest<AdWatchedResponse>(adWatchedRequest, OnAdResponse);
             }
         });
     }

@@ -1,8 +1,11 @@
-// Part of the stand-in for the game server (see README): the players' state, kept in memory, and
-// the answers to the messages the client sends.
+// Part of the stand-in for the game server (see README): the players' state, kept in memory, the
+// dispatch of the messages the client sends, login and init, and the helpers the other parts
+// (Meta.cs, Shop.cs, Room.cs) share.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using BottleClient;
 using Com.Dorvoro.Mango.Pvp.Messages;
 using Com.Dorvoro.Roommultiplayer.Messages;
@@ -16,6 +19,13 @@ namespace GameServer
 		public long id;
 		public string authId;
 		public string name;
+		public string facebookUserId = "";
+		/// <summary>
+		/// The second player the server plays in a duel; it has no session.
+		/// </summary>
+		public bool house;
+		public Session session;
+		public DateTime created = DateTime.UtcNow;
 		public int coins = 1000;
 		public int gems = 50;
 		public double trophies;
@@ -24,43 +34,105 @@ namespace GameServer
 		public bool tutorialFinished;
 		public string oneSignalId;
 		public bool paused;
+
 		public GearResponse gear;
-		public ChestsResponse chests;
 		public PowerplayUpdate powerplays;
+		public List<int> selectedPowerplays = new List<int>();
+
+		public Chest[] duelChests;
+		public DateTime? duelChestOpenAt;
+		public int duelChestsWon;
+		public List<Chest> freeChests = new List<Chest>();
+		public DateTime? nextFreeChest;
+		public List<Chest> roundChests = new List<Chest>();
+		public DateTime? nextRoundChest;
+		public int wonRounds;
+		public List<Chest> adChests = new List<Chest>();
+		public DateTime? nextAdChest;
+
+		public List<int> deals = new List<int>();
+		public List<int> cardsLeft = new List<int>();
+		public DateTime dealsEnd;
+		public Dictionary<int, int> offerPurchases = new Dictionary<int, int>();
+		public List<Chest> offerChests = new List<Chest>();
+		public HashSet<string> payments = new HashSet<string>();
+		public HashSet<AdPlacement> adsWatched = new HashSet<AdPlacement>();
+		public bool freeEntry;
+		public int lastLostFee;
+
+		public int duelsPlayed;
+		public int gamesWon;
+		public int winStreak;
+		public int totalEarnedCoins;
+		public int bestFisheryId;
+		public List<DateTime> wins = new List<DateTime>();
+
+		public int leagueId;
+		public int leagueScore;
+		public int lastSeenPosition;
+		public LeagueUpdate.Types.SeasonEnd seasonEnd;
+
+		public Room room;
+		public DateTime lastPing;
 
 		public PlayerMessage ToMessage()
 		{
 			return new PlayerMessage
 			{
 				Id = id, AuthId = authId, Name = name, Gold = coins, HardCurrency = gems, Trophies = trophies,
-				ChangeNameLeft = changeNameLeft
+				ChangeNameLeft = changeNameLeft, FacebookUserId = facebookUserId
 			};
 		}
 	}
 
-	public class Game
+	public partial class Game
 	{
 		const int CLIENT_VERSION = 7;
 		const int DUEL_CHEST_SLOTS = 4;
 		const int PRESETS = 4;
 		const int START_CHARGES = 3;
+		const int TICK_MILLIS = 100;
 
-		readonly string model;
-		readonly JObject data;
+		readonly string modelPath;
+		string model;
+		JObject data;
 		readonly Dictionary<string, PlayerState> players = new Dictionary<string, PlayerState>();
 		readonly Dictionary<Type, Func<Session, IMessage, IMessage>> handlers = new Dictionary<Type, Func<Session, IMessage, IMessage>>();
+		/// <summary>
+		/// Pushes made while handling a message or a tick; they go out after the answer.
+		/// </summary>
+		readonly List<KeyValuePair<Session, IMessage>> outbox = new List<KeyValuePair<Session, IMessage>>();
+		readonly Random random = new Random();
 
-		public Game(string model)
+		public Game(string modelPath)
 		{
-			this.model = model;
-			data = JObject.Parse(model);
+			this.modelPath = modelPath;
+			LoadModel();
 			On<LoginRequest>(Login);
 			On<ModelRequest>((s, m) => new ModelResponse { Model = model });
 			On<InitRequest>((s, m) => Init(s.player, m.Version));
 			On<PlayerRequest>((s, m) => s.player.ToMessage());
-			On<OneSignalId>((s, m) => { s.player.oneSignalId = m.Id; return null; });
-			On<ApplicationPause>((s, m) => { s.player.paused = m.IsPaused; return null; });
-			On<TutorialUpdate>((s, m) => { s.player.tutorialFinished |= m.IsLastStep; return null; });
+			RegisterMeta();
+			RegisterShop();
+			RegisterRoom();
+			new Thread(() =>
+			{
+				while (true)
+				{
+					Thread.Sleep(TICK_MILLIS);
+					lock (this)
+					{
+						Tick();
+						Flush();
+					}
+				}
+			}) { IsBackground = true }.Start();
+		}
+
+		void LoadModel()
+		{
+			model = File.ReadAllText(modelPath);
+			data = JObject.Parse(model);
 		}
 
 		void On<T>(Func<Session, T, IMessage> handler) where T : IMessage
@@ -69,8 +141,16 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Answers a request with exactly one frame carrying its request number; a notification
-		/// (request number 0) gets no answer.
+		/// A handler for a message that changes state and answers nothing.
+		/// </summary>
+		void On<T>(Action<PlayerState, T> handler) where T : IMessage
+		{
+			handlers[typeof(T)] = (s, m) => { handler(s.player, (T)m); return null; };
+		}
+
+		/// <summary>
+		/// Answers a request with exactly one frame carrying its request number, then sends the
+		/// pushes the message caused; a notification (request number 0) gets no answer.
 		/// </summary>
 		public void Handle(Session session, Frame frame)
 		{
@@ -81,13 +161,45 @@ namespace GameServer
 			IMessage answer = null;
 			lock (this)
 			{
-				if (handlers.TryGetValue(message.GetType(), out handler))
-					answer = handler(session, message);
+				if (session.player == null && !(message is LoginRequest) && !(message is ModelRequest))
+					Console.WriteLine("not logged in: " + name);
+				else if (handlers.TryGetValue(message.GetType(), out handler))
+				{
+					try
+					{
+						answer = handler(session, message);
+					}
+					catch (Exception e)
+					{
+						Console.WriteLine("error in " + name + ": " + e);
+					}
+				}
 				else
 					Console.WriteLine("no handler for " + name);
+				if (frame.requestNo != 0)
+					session.Send(answer ?? new ServerErrorResponse { Error = "unanswered " + name }, frame.requestNo);
+				Flush();
 			}
-			if (frame.requestNo != 0)
-				session.Send(answer ?? new ServerErrorResponse { Error = "unanswered " + name }, frame.requestNo);
+		}
+
+		void Push(PlayerState player, IMessage message)
+		{
+			if (player.session != null)
+				outbox.Add(new KeyValuePair<Session, IMessage>(player.session, message));
+		}
+
+		void Flush()
+		{
+			foreach (KeyValuePair<Session, IMessage> push in outbox)
+				push.Key.Send(push.Value, 0);
+			outbox.Clear();
+		}
+
+		void Tick()
+		{
+			DateTime now = DateTime.UtcNow;
+			TickRooms(now);
+			TickLeagues(now);
 		}
 
 		/// <summary>
@@ -96,17 +208,27 @@ namespace GameServer
 		IMessage Login(Session session, LoginRequest request)
 		{
 			PlayerState player;
-			bool registration = !players.TryGetValue(request.Id, out player);
+			bool registration = !players.TryGetValue(request.Id, out player) || player.house;
 			if (registration)
 			{
-				player = new PlayerState { id = players.Count + 1, authId = Guid.NewGuid().ToString("N") };
-				player.name = request.Name != "" ? request.Name : "Player" + player.id;
-				Equip(player);
-				players[player.authId] = player;
+				player = NewPlayer(request.Name);
+				if (player.name == "")
+					player.name = "Player" + player.id;
 			}
+			if (player.session != null && player.session != session)
+				player.session.player = null;
 			session.player = player;
+			player.session = session;
 			Console.WriteLine("login: player " + player.id + (registration ? " (new)" : ""));
 			return new LoginResponse { Player = player.ToMessage(), Registration = registration };
+		}
+
+		PlayerState NewPlayer(string name)
+		{
+			PlayerState player = new PlayerState { id = players.Count + 1, authId = Guid.NewGuid().ToString("N"), name = name };
+			Equip(player);
+			players[player.authId] = player;
+			return player;
 		}
 
 		IMessage Init(PlayerState player, int version)
@@ -114,20 +236,20 @@ namespace GameServer
 			return new InitResponse
 			{
 				UpdateNeeded = version < CLIENT_VERSION,
-				Chests = player.chests,
+				Chests = ChestsMessage(player),
 				Gear = player.gear,
-				Shop = Shop(),
-				League = League(),
-				OfferPacks = OfferPacks(),
+				Shop = Shop(player),
+				League = League(player),
+				OfferPacks = OfferPacks(player),
 				Unlocks = Unlocks(player),
 				PowerplayUpdate = player.powerplays,
-				MatchRejoin = new MatchRejoin()
+				MatchRejoin = Rejoin(player)
 			};
 		}
 
 		/// <summary>
-		/// A new player owns the model's initial pieces in every preset, a free chest and some
-		/// charges of each powerplay.
+		/// A new player owns the model's initial pieces in every preset, a free chest, the round
+		/// and ad chests, the lowest league and no charges of any powerplay seen yet.
 		/// </summary>
 		void Equip(PlayerState player)
 		{
@@ -138,28 +260,60 @@ namespace GameServer
 			for (int i = 0; i < PRESETS; i++)
 				player.gear.Presets.Add(new GearPreset { Index = i, Rod = rod, Reel = reel, Gear3 = arrow });
 
-			player.chests = new ChestsResponse();
-			for (int i = 0; i < DUEL_CHEST_SLOTS; i++)
-				player.chests.DuelChests.Add(new Chest());
-			player.chests.FreeChests.Add(FillChest(Chests(c => (int)c["type"] == 4 && (int)c["fishery"] == 1).First()));
+			player.duelChests = Enumerable.Range(0, DUEL_CHEST_SLOTS).Select(i => new Chest()).ToArray();
+			player.freeChests.Add(FillChest(ChestOfType(CurrentFishery(player), 4)));
+			player.roundChests.Add(FillChest(ChestOfType(CurrentFishery(player), 5)));
+			player.adChests.Add(FillChest(ChestOfType(CurrentFishery(player), 4)));
 
 			player.powerplays = new PowerplayUpdate();
 			foreach (JProperty powerplay in data["powerplays"])
 			{
 				player.powerplays.Charges.Add(new PowerplayUpdate.Types.PowerplayCharge
 				{
-					PowerplayId = int.Parse(powerplay.Name), Charges = START_CHARGES, IsFirstTap = true
+					PowerplayId = int.Parse(powerplay.Name), Charges = START_CHARGES
 				});
 			}
+			player.leagueId = Leagues().First().Value<int>("id");
+			player.bestFisheryId = Rooms().First().Value<int>("id");
 		}
 
-		IEnumerable<int> Chests(Func<JToken, bool> filter)
+		IEnumerable<JToken> Values(string table)
 		{
-			return data["chests"].Children<JProperty>().Where(c => filter(c.Value)).Select(c => int.Parse(c.Name));
+			return data[table].Children<JProperty>().Select(p => p.Value);
+		}
+
+		IEnumerable<JToken> Rooms()
+		{
+			return Values("rooms").OrderBy(r => (int)r["requiredTrophies"]);
+		}
+
+		IEnumerable<JToken> Leagues()
+		{
+			return Values("leagues").OrderBy(l => (int)l["order"]);
+		}
+
+		JToken Row(string table, int id)
+		{
+			return data[table][id.ToString()];
+		}
+
+		int CurrentFishery(PlayerState player)
+		{
+			return Rooms().Where(r => player.trophies >= (int)r["requiredTrophies"]).Select(r => (int)r["id"]).DefaultIfEmpty(1).Last();
 		}
 
 		/// <summary>
-		/// Each item line of the chest in the model gives its least quantity.
+		/// The chest of this type for the fishery, else the first of the type.
+		/// </summary>
+		int ChestOfType(int fishery, int type)
+		{
+			List<JToken> chests = Values("chests").Where(c => (int)c["type"] == type).ToList();
+			return (int)(chests.FirstOrDefault(c => (int)c["fishery"] == fishery) ?? chests.First())["id"];
+		}
+
+		/// <summary>
+		/// Each item line of the chest in the model gives its least quantity; a gear line gives the
+		/// first gear of its rarity (and kind, when the line names one).
 		/// </summary>
 		Chest FillChest(int id)
 		{
@@ -167,69 +321,71 @@ namespace GameServer
 			foreach (JToken line in data["chestToItems"][id.ToString()])
 			{
 				string type = (string)line["type"];
-				int modelId = type == "gear" ? GearOfRarity((int)line["gearRarity"]) : line["idSet"].Select(x => (int)x).FirstOrDefault();
+				int modelId = type == "gear" ? GearOf((int)line["gearRarity"], (string)line["gearKind"])
+					: line["idSet"].Select(x => (int)x).FirstOrDefault();
 				chest.Items.Add(new Item { Type = type, ModelId = modelId, Quantity = (int)line["minQuantity"] });
 			}
 			return chest;
 		}
 
-		int GearOfRarity(int rarity)
+		int GearOf(int rarity, string kind)
 		{
-			return data["gear"].Children<JProperty>().Select(g => g.Value).First(g => (int)g["rarity"] == rarity).Value<int>("id");
+			return Values("gear").First(g => (int)g["rarity"] == rarity && (kind == null || (string)g["kind"] == kind)).Value<int>("id");
 		}
 
 		/// <summary>
-		/// The daily deals are the gear of the highest rarity, each with its full card limit.
+		/// Adds the items to the player and pushes what changed.
 		/// </summary>
-		ShopResponse Shop()
+		void Grant(PlayerState player, IEnumerable<Item> items)
 		{
-			ShopResponse shop = new ShopResponse { SecondsToDealsEnd = (int)data["dailyDealRefreshSeconds"] };
-			JToken rarest = data["raritiesPrices"].Children<JProperty>().Select(r => r.Value).OrderBy(r => (int)r["rarity"]).Last();
-			foreach (JToken gear in data["gear"].Children<JProperty>().Select(g => g.Value).Where(g => (int)g["rarity"] == (int)rarest["rarity"]))
+			bool wallet = false, gear = false, powerplays = false;
+			foreach (Item item in items)
 			{
-				shop.Deals.Add((int)gear["id"]);
-				shop.HowManyCardsLeft.Add((int)rarest["cardsLimit"]);
+				switch (item.Type)
+				{
+					case "sc":
+						player.coins += item.Quantity;
+						player.totalEarnedCoins += item.Quantity;
+						wallet = true;
+						break;
+					case "hc":
+						player.gems += item.Quantity;
+						wallet = true;
+						break;
+					case "powerplay":
+						AddCharges(player, item.ModelId, item.Quantity);
+						powerplays = true;
+						break;
+					case "gear":
+						AddGear(player, item.ModelId, item.Quantity);
+						gear = true;
+						break;
+				}
 			}
-			foreach (int id in Chests(c => (int)c["shopPrice"] > 0 && (int)c["type"] != 6))
-				shop.ShopChests.Add(FillChest(id));
-			foreach (int id in Chests(c => (int)c["type"] == 6))
-				shop.PowerplayChests.Add(FillChest(id));
-			return shop;
+			if (wallet)
+				Push(player, player.ToMessage());
+			if (gear)
+				Push(player, player.gear);
+			if (powerplays)
+				Push(player, player.powerplays);
 		}
 
-		/// <summary>
-		/// One division of the lowest league holding every player, ranked by trophies.
-		/// </summary>
-		LeagueUpdate League()
+		void AddGear(PlayerState player, int modelId, int quantity)
 		{
-			LeagueUpdate league = new LeagueUpdate
-			{
-				LeagueId = data["leagues"].Children<JProperty>().Select(l => l.Value).OrderBy(l => (int)l["order"]).First().Value<int>("id"),
-				DivisionId = 1,
-				SecondsToSeasonEnd = 7 * 24 * 3600
-			};
-			int position = 1;
-			foreach (PlayerState other in players.Values.OrderByDescending(p => p.trophies))
-			{
-				league.Ranking.Add(new LeagueUpdate.Types.LeaguePosition
-				{
-					Player = other.ToMessage(), Postion = position++, Score = (int)other.trophies
-				});
-			}
-			return league;
+			GearPiece piece = player.gear.Pieces.FirstOrDefault(p => p.ModelId == modelId);
+			if (piece == null)
+				player.gear.Pieces.Add(new GearPiece { ModelId = modelId, Quantity = quantity });
+			else
+				piece.Quantity += quantity;
 		}
 
-		OfferPacksUpdate OfferPacks()
+		void AddCharges(PlayerState player, int powerplayId, int charges)
 		{
-			OfferPacksUpdate offers = new OfferPacksUpdate();
-			foreach (JToken group in data["offerGroups"].Children<JProperty>().Select(g => g.Value))
-			{
-				offers.OfferGroups.Add(new OfferPacksUpdate.Types.ActiveOfferGroup
-				{
-					OfferGroupId = (int)group["id"], SecondsToOfferEnd = (int)group["length"] * 3600
-				});
-			}
-			return offers;
+			PowerplayUpdate.Types.PowerplayCharge charge = player.powerplays.Charges.FirstOrDefault(c => c.PowerplayId == powerplayId);
+			if (charge == null)
+				player.powerplays.Charges.Add(new PowerplayUpdate.Types.PowerplayCharge { PowerplayId = powerplayId, Charges = charges });
+			else
+				charge.Charges += charges;
 		}
 
 		/// <summary>
@@ -238,16 +394,25 @@ namespace GameServer
 		/// </summary>
 		UnlocksUpdate Unlocks(PlayerState player)
 		{
-			UnlocksUpdate unlocks = new UnlocksUpdate { TutorialFinished = player.tutorialFinished };
-			foreach (JToken room in data["rooms"].Children<JProperty>().Select(r => r.Value).OrderBy(r => (int)r["requiredTrophies"]))
+			UnlocksUpdate unlocks = new UnlocksUpdate { TutorialFinished = player.tutorialFinished, CurrentFisheryId = CurrentFishery(player) };
+			foreach (JToken room in Rooms())
 			{
-				int id = (int)room["id"], required = (int)room["requiredTrophies"], won;
+				int id = (int)room["id"], won;
 				player.roomTrophies.TryGetValue(id, out won);
 				unlocks.RoomTrophies.Add(new UnlocksUpdate.Types.RoomTrophies { RoomId = id, Trophies = won });
-				if (player.trophies >= required)
-					unlocks.CurrentFisheryId = id;
 			}
 			return unlocks;
+		}
+
+		static int SecondsTo(DateTime? time)
+		{
+			return time == null ? 0 : Math.Max(1, (int)Math.Ceiling((time.Value - DateTime.UtcNow).TotalSeconds));
+		}
+
+		static int ParseInt(string text, int fallback)
+		{
+			int value;
+			return int.TryParse(text, out value) ? value : fallback;
 		}
 	}
 }

@@ -24,7 +24,7 @@ namespace GameServer
 		{
 			// The same map the client builds in GameLoop.Start.
 			MessageCodeMap.Init(PvpMessagesReflection.Descriptor);
-			game = new Game(File.ReadAllText(modelPath));
+			game = new Game(modelPath);
 			listener = new TcpListener(IPAddress.Loopback, port);
 		}
 

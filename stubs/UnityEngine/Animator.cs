@@ -94,7 +94,7 @@ namespace UnityEngine
 
 		AnimatorStateInfo StateInfo
 		{
-			get { return new AnimatorStateInfo { nameHash = stateHash, normalizedTime = elapsed < 0 ? 1 : elapsed / clipLength, length = clipLength }; }
+			get { return new AnimatorStateInfo { nameHash = stateHash, normalizedTime = elapsed < 0 ? 1 : elapsed / clipLength }; }
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -144,11 +144,6 @@ namespace UnityEngine
 			return GetParameter<bool>(StringToHash(name));
 		}
 
-		public bool GetBool(int id)
-		{
-			return GetParameter<bool>(id);
-		}
-
 		public void SetFloat(string name, float value)
 		{
 			SetParameter(StringToHash(name), value);
@@ -157,11 +152,6 @@ namespace UnityEngine
 		public void SetFloat(int id, float value)
 		{
 			SetParameter(id, value);
-		}
-
-		public float GetFloat(string name)
-		{
-			return GetParameter<float>(StringToHash(name));
 		}
 
 		public float GetFloat(int id)
@@ -174,19 +164,9 @@ namespace UnityEngine
 			SetParameter(StringToHash(name), value);
 		}
 
-		public void SetInteger(int id, int value)
-		{
-			SetParameter(id, value);
-		}
-
 		public int GetInteger(string name)
 		{
 			return GetParameter<int>(StringToHash(name));
-		}
-
-		public int GetInteger(int id)
-		{
-			return GetParameter<int>(id);
 		}
 
 		public int GetLayerIndex(string layerName)
@@ -224,7 +204,6 @@ namespace UnityEngine
 	{
 		internal int nameHash;
 		public float normalizedTime { get; internal set; }
-		public float length { get; internal set; }
 
 		public bool IsName(string name)
 		{

@@ -17,11 +17,6 @@ namespace UnityEngine
 		{
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return gameObject.tag == tag;
-		}
-
 		public T GetComponent<T>()
 		{
 			return gameObject.GetComponent<T>();

@@ -76,12 +76,9 @@ namespace UnityEngine
 		bool doneValue;
 		public float progress { get { return doneValue ? 1 : 0; } }
 		public bool isDone { get { return doneValue; } }
-		public event System.Action<AsyncOperation> completed;
-
 		internal void Complete()
 		{
 			doneValue = true;
-			completed?.Invoke(this);
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
 			string text = message == null ? "Null" : message.ToString();
 			Console.Out.WriteLine((type == LogType.Log ? "" : type + ": ") + text);
 			Console.Out.Flush();
-			Application.RaiseLog(text, stackTrace ?? Environment.StackTrace, type);
+			Application.RaiseLog(text, stackTrace, type);
 		}
 
 		public static void Log(object message)
@@ -21,13 +21,7 @@ namespace UnityEngine
 			Write(LogType.Log, message, null);
 		}
 
-
 		public static void LogWarning(object message)
-		{
-			Write(LogType.Warning, message, null);
-		}
-
-		public static void LogWarning(object message, Object context)
 		{
 			Write(LogType.Warning, message, null);
 		}
@@ -37,14 +31,9 @@ namespace UnityEngine
 			Write(LogType.Error, message, null);
 		}
 
-		public static void LogError(object message, Object context)
-		{
-			Write(LogType.Error, message, null);
-		}
-
 		internal static void LogException(Exception exception)
 		{
-			Write(LogType.Exception, exception.GetType().FullName + ": " + exception.Message, exception.StackTrace);
+			Write(LogType.Exception, exception.ToString(), exception.StackTrace);
 		}
 
 		public static void Break()

@@ -61,15 +61,18 @@ namespace UnityEngine
 				if (routine != null)
 					b.StartCoroutine(routine);
 			}
-			fixedTime += Time.deltaTime;
-			for (int i = 0; fixedTime >= Time.fixedDeltaTime && i < 20; i++)
+			float deltaTime = Time.deltaTime;
+			fixedTime += deltaTime;
+			for (int i = 0; Time.fixedDeltaTime > 0 && fixedTime >= Time.fixedDeltaTime && i < 20; i++)
 			{
+				Time.deltaTime = Time.fixedDeltaTime;
 				fixedTime -= Time.fixedDeltaTime;
 				foreach (MonoBehaviour b in Runnable(true))
 					if (b.isActiveAndEnabled)
 						SendMessage(b, "FixedUpdate");
 				ResumeCoroutines(co => co.wait is WaitForFixedUpdate);
 			}
+			Time.deltaTime = deltaTime;
 			foreach (MonoBehaviour b in Runnable(true))
 				if (b.isActiveAndEnabled)
 					SendMessage(b, "Update");

@@ -35,12 +35,13 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public bool activeSelf { get { return activeSelfValue; } }
 		public bool activeInHierarchy { get { return activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public SceneManagement.Scene scene { get { return new SceneManagement.Scene(transform.root.gameObject.sceneName); } }
 		internal bool IsLive { get { return !destroyed && !isAsset; } }
 
 		public static GameObject CreatePrimitive(PrimitiveType type)
 		{
-			return new GameObject(type.ToString());
+			GameObject go = new GameObject(type.ToString());
+			go.AddComponent<MeshRenderer>();
+			return go;
 		}
 
 		public void SetActive(bool value)

@@ -60,8 +60,7 @@ namespace UnityEngine
 				throw new System.ArgumentException("Index out of bounds.");
 			TouchPhase phase = GetMouseButtonDown(0) ? TouchPhase.Began : GetMouseButtonUp(0) ? TouchPhase.Ended
 				: mousePosition == lastTouchPosition ? TouchPhase.Stationary : TouchPhase.Moved;
-			Vector3 delta = phase == TouchPhase.Began ? Vector3.zero : mousePosition - lastTouchPosition;
-			return new Touch { fingerId = 0, phase = phase, position = new Vector2(mousePosition.x, mousePosition.y), deltaPosition = new Vector2(delta.x, delta.y) };
+			return new Touch { fingerId = 0, phase = phase, position = new Vector2(mousePosition.x, mousePosition.y) };
 		}
 
 		public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; } }
@@ -79,7 +78,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 

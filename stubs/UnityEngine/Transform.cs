@@ -35,7 +35,7 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
-		public Vector3 lossyScale { get { return parentTransform == null ? localScaleValue : Mul(parentTransform.lossyScale, localScaleValue); } }
+		internal Vector3 lossyScale { get { return parentTransform == null ? localScaleValue : Mul(parentTransform.lossyScale, localScaleValue); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
@@ -63,16 +63,6 @@ namespace UnityEngine
 			if (parentTransform != null)
 				p = parentTransform.InverseTransformPoint(p);
 			return Div(Quaternion.Inverse(localRotationValue) * (p - localPositionValue), localScaleValue);
-		}
-
-		public Vector3 TransformDirection(Vector3 d)
-		{
-			return rotation * d;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 d)
-		{
-			return Quaternion.Inverse(rotation) * d;
 		}
 
 		public void SetParent(Transform p)
@@ -212,11 +202,6 @@ namespace UnityEngine
 			Vector3 d = worldPosition - position;
 			if (d != Vector3.zero)
 				rotation = Quaternion.LookRotation(d);
-		}
-
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position);
 		}
 
 		public IEnumerator GetEnumerator()

@@ -1,0 +1,7 @@
+public static class StringExtensions
+{
+    public static bool IsNOTNullOrEmpty(this string value)
+    {
+        return !string.IsNullOrEmpty(value);
+    }
+}
