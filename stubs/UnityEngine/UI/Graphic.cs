@@ -35,6 +35,7 @@ namespace UnityEngine.UI
 
 	public abstract class MaskableGraphic : Graphic
 	{
+		public bool maskable = true;
 	}
 
 	public class Text : MaskableGraphic
