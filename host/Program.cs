@@ -112,7 +112,8 @@ public static class Host
 		player.AddComponent<PlayerInput>();
 		player.AddComponent<PlayerMainCamera>();
 		player.AddComponent<PlayerHitCamera>();
-		player.AddComponent<PlayerWeapon>();
+		// The scene leaves the weapon unset: each match spawns it.
+		player.AddComponent<PlayerWeapon>().weapon = null;
 		player.AddComponent<PlayerWeaponAnimator>();
 		player.AddComponent<PlayerMonitor>();
 		player.AddComponent<PlayerArchery>();
@@ -120,7 +121,7 @@ public static class Host
 		Place<ParticlesManager>("ParticlesManager").gameObject.AddComponent<ParticlesSpawner>();
 		Place<LevelsManager>("LevelsManager");
 		Place<GlobalConfig>("GlobalConfig");
-		Place<MovementsManager>("MovementsManager");
+		Place<Gameplay.Enemies.Movements.MovementsManager>("MovementsManager");
 		Place<EnemiesSpawnersManager>("EnemiesSpawnersManager");
 		Place<ServerBetting>("ServerBetting");
 		Place<ShootingManager>("ShootingManager");

@@ -10,6 +10,8 @@ public class GameLoop : MonoBehaviour
 	
 	bool isConnected = false;
 
+	public ConnectionConfig connectionConfig = new ConnectionConfig("game-production.example", 443, true, "/", useEndpointSchemeName: true, urlEscape: true);
+
 	static GameLoop instance;
 	public static GameLoop Get
 	{
@@ -34,9 +36,8 @@ public class GameLoop : MonoBehaviour
 
 		Singleton<WindowManager>.Get.Clear();
 
-		// Start always connects to production; the server picker connects again with its own
-		// config.
-		ConnectionConfig connectionConfig = new ConnectionConfig("game-production.example", 443, true, "/", useEndpointSchemeName: true, urlEscape: true);
+		// Start connects to the configured server (production unless set otherwise); the server
+		// picker connects again with its own config.
 		ConnectToServer(connectionConfig);
 		
 		Singleton<WindowManager>.Get.Push<LoginWindow>().Start();
@@ -86,8 +87,8 @@ public class GameLoop : MonoBehaviour
 				Singleton<ConnectionHandler>.Get.SendNotification(new LeaveRoomRequest());
 			});
 
-			// The window stack returns to the main screen unless the game is in Prepare or the
-			// tutorial is running.
+			// The window stack returns to the main screen while a match is on (any phase but NONE),
+			// unless it is the tutorial.
 			if (Singleton<Minigame>.Get.currentPhase != Minigame.EPhase.NONE &&
 				!Singleton<TutorialManager>.Get.IsTutorial)
 			{
