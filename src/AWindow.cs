@@ -24,9 +24,12 @@ public abstract class AWindow<T> : ViewBase<T>, IWindowStackElement, System.IDis
         get { return isFullScreen; }
     }
 
+    /// <summary>
+    /// Only a window that does not fill the screen shows the blend behind it.
+    /// </summary>
     public bool HasBlend
     {
-        get { return hasBlend; }
+        get { return hasBlend && !isFullScreen; }
     }
 
     public bool UpdateWhenFrozen

@@ -162,7 +162,10 @@ namespace GameServer
 			lock (this)
 			{
 				if (session.player == null && !(message is LoginRequest) && !(message is ModelRequest))
-					Console.WriteLine("not logged in: " + name);
+				{
+					if (!(message is Ping))
+						Console.WriteLine("not logged in: " + name);
+				}
 				else if (handlers.TryGetValue(message.GetType(), out handler))
 				{
 					try

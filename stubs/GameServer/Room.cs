@@ -62,6 +62,7 @@ namespace GameServer
 	{
 		const double HOUSE_JOIN_SECONDS = 3;
 		const double HOUSE_CAST_SECONDS = 1;
+		const int NEXT_ROUND_SECONDS = 5;
 		const int PHASE_CAST = 7;
 		const int PHASE_BITE = 8;
 
@@ -355,6 +356,11 @@ namespace GameServer
 					Sit(room, House(room));
 					ToAll(room, RoomInfo(room));
 				}
+				if (room.stage == Stage.Ended && room.nextRoundAt != null && now >= room.nextRoundAt)
+				{
+					room.nextRoundAt = null;
+					ToAll(room, RoomInfo(room));
+				}
 				if (room.stage != Stage.Playing)
 					continue;
 				if (room.nextRoundAt == null)
@@ -598,18 +604,19 @@ namespace GameServer
 		/// <summary>
 		/// The winner takes the pot, the room's win trophies and the next duel chest; the loser
 		/// loses the room's loss trophies; a draw gives each fee back. Mini rounds won fill the
-		/// round chest. A forfeit loses.
+		/// round chest. A forfeit loses. The room tells who is left for the next round a few
+		/// seconds later.
 		/// </summary>
 		void EndDuel(Room room, Seat forfeit)
 		{
 			room.stage = Stage.Ended;
-			room.nextRoundAt = null;
+			room.nextRoundAt = DateTime.UtcNow.AddSeconds(NEXT_ROUND_SECONDS);
 			Seat first = room.seats[0], second = room.seats[1];
 			Seat winner = forfeit != null ? room.seats.First(s => s != forfeit)
 				: first.roundsWon != second.roundsWon ? (first.roundsWon > second.roundsWon ? first : second)
 				: first.points != second.points ? (first.points > second.points ? first : second) : null;
 			int pot = room.seats.Sum(s => s.feePaid);
-			EndRoundMessage end = new EndRoundMessage { RoundId = room.matchNo };
+			EndRoundMessage end = new EndRoundMessage { RoundId = room.matchNo, NextRoundIn = NEXT_ROUND_SECONDS };
 			foreach (Seat seat in room.seats)
 			{
 				PlayerState player = seat.player;
