@@ -14,6 +14,9 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
+	using GearPiece = Com.Dorvoro.Mango.Pvp.Messages.GearPiece;
+	using GearPreset = Com.Dorvoro.Mango.Pvp.Messages.GearPreset;
+
 	public class PlayerState
 	{
 		public long id;

@@ -10,6 +10,9 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
+	using GearPiece = Com.Dorvoro.Mango.Pvp.Messages.GearPiece;
+	using GearPreset = Com.Dorvoro.Mango.Pvp.Messages.GearPreset;
+
 	public partial class Game
 	{
 		const int TOP_PLAYERS = 10;

@@ -12,6 +12,9 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
+	using GearPiece = Com.Dorvoro.Mango.Pvp.Messages.GearPiece;
+	using GearPreset = Com.Dorvoro.Mango.Pvp.Messages.GearPreset;
+
 	public enum Stage
 	{
 		Waiting,

@@ -10,6 +10,9 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
+	using GearPiece = Com.Dorvoro.Mango.Pvp.Messages.GearPiece;
+	using GearPreset = Com.Dorvoro.Mango.Pvp.Messages.GearPreset;
+
 	public partial class Game
 	{
 		const int KEEP_COINS_PERCENT = 50;
