@@ -21,6 +21,7 @@ using UnityEngine.UI;
 public static class Host
 {
 	static ConnectionConfig connection;
+	static readonly string[] levels = { "tutorial", "Scene1", "Scene2", "Scene3" };
 
 	public static void Main(string[] args)
 	{
@@ -86,8 +87,10 @@ public static class Host
 	{
 		Engine.RegisterScene("Initial", () => Place<LoadMainScene>("LoadMainScene"));
 		Engine.RegisterScene("MainScene", BuildMainScene);
-		Engine.RegisterScene("Scene0", () => Place<Scenery>("Scenery"));
-		Engine.RegisterScene("tutorial", () => Place<Scenery>("Scenery"));
+		foreach (string level in levels)
+		{
+			Engine.RegisterScene(level, () => Place<Scenery>("Scenery"));
+		}
 		Engine.RegisterScene("Bots", () => Place<BotManager>("BotManager"));
 	}
 
@@ -119,13 +122,16 @@ public static class Host
 		player.AddComponent<PlayerArchery>();
 		Place<OpponentActuator>("OpponentActuator");
 		Place<ParticlesManager>("ParticlesManager").gameObject.AddComponent<ParticlesSpawner>();
-		Place<LevelsManager>("LevelsManager");
+		// The scene's level list: the tutorial, then one level a room, indexed by room id.
+		Place<LevelsManager>("LevelsManager").levels = levels.Select(name => new LevelConfig { sceneName = name }).ToList();
 		Place<GlobalConfig>("GlobalConfig");
 		Place<Gameplay.Enemies.Movements.MovementsManager>("MovementsManager");
 		Place<EnemiesSpawnersManager>("EnemiesSpawnersManager");
 		Place<ServerBetting>("ServerBetting");
 		Place<ShootingManager>("ShootingManager");
-		Place<BotArchery>("BotArchery");
+		GameObject bot = Engine.CreatePlaceholder("BotArchery");
+		bot.AddComponent<BotWeapon>().weapon = null;
+		bot.AddComponent<BotArchery>();
 		Place<Common.Audio.ClipsManager>("ClipsManager");
 		Place<Common.Managers.IronSourceManager>("IronSourceManager");
 		Place<QuaroVio.Crosspromo.CrosspromoController>("CrosspromoController");
@@ -144,6 +150,14 @@ public static class Host
 		if (verb == "show")
 		{
 			return Show();
+		}
+		if (verb == "click" && argument.Length == 0)
+		{
+			// A tap on the screen: the button is down for one frame.
+			Input.SetMouseButton(0, true);
+			Engine.RunFrame();
+			Input.SetMouseButton(0, false);
+			return "tap";
 		}
 		string[] words = argument.Split(new[] { ' ' }, 2);
 		GameObject target = FindUnderCanvas(words[0]);
@@ -224,6 +238,11 @@ public static class Host
 			if (toggle != null)
 			{
 				lines.Add("toggle " + t.name + ": " + (toggle.isOn ? "on" : "off"));
+			}
+			Slider slider = Get<Slider>(t.gameObject);
+			if (slider != null)
+			{
+				lines.Add("slider " + t.name + ": " + slider.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 			}
 			InputField input = Get<InputField>(t.gameObject);
 			if (input != null)
