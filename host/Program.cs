@@ -80,7 +80,8 @@ public static class Host
 			Engine.RunFrame();
 			Thread.Sleep(15);
 		}
-		Singleton<ConnectionHandler>.Get.Dispose();
+		Engine.Quit();
+		Environment.Exit(0);
 	}
 
 	static void RegisterScenes()
@@ -198,11 +199,29 @@ public static class Host
 	}
 
 	/// <summary>
-	/// The last active object of that name under the canvas: the one drawn on top.
+	/// The last active object of that name under the canvas: the one drawn on top. Failing that,
+	/// the button nearest to a text that shows the name, as a finger finds a labelled entry.
 	/// </summary>
 	static GameObject FindUnderCanvas(string name)
 	{
-		return Canvas().GetComponentsInChildren<Transform>().Where(t => t.name == name).Select(t => t.gameObject).LastOrDefault();
+		Transform[] all = Canvas().GetComponentsInChildren<Transform>();
+		GameObject named = all.Where(t => t.name == name).Select(t => t.gameObject).LastOrDefault();
+		if (named != null)
+		{
+			return named;
+		}
+		foreach (Transform t in all.Where(t => Get<Text>(t.gameObject) != null && Get<Text>(t.gameObject).text == name).Reverse())
+		{
+			for (Transform up = t; up != null; up = up.parent)
+			{
+				Button button = up.GetComponentsInChildren<Button>().FirstOrDefault();
+				if (button != null)
+				{
+					return button.gameObject;
+				}
+			}
+		}
+		return null;
 	}
 
 	/// <summary>

@@ -41,6 +41,14 @@ public class GameLoop : MonoBehaviour
 		ConnectToServer(connectionConfig);
 		
 		Singleton<WindowManager>.Get.Push<LoginWindow>().Start();
+
+		// Development tools: the server picker over the login window, the debug panel and the
+		// FPS display.
+		if (Debug.isDebugBuild)
+		{
+			Singleton<WindowManager>.Get.Push<SelectServerWindow>().Start();
+			new DebugView();
+		}
 	}
 
     public void ConnectToServer(ConnectionConfig config)
@@ -119,6 +127,10 @@ public class GameLoop : MonoBehaviour
 
 		Singleton<UIQueue>.Get.Update();
 		Singleton<WindowManager>.Get.Update();
+		if (Debug.isDebugBuild)
+		{
+			FPSDisplayer.Get.Update();
+		}
 
 		// Room, chest and shop updates are skipped while disconnected.
 		if (Singleton<ConnectionHandler>.Get.GetState() != State.CONNECTING)

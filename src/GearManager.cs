@@ -79,8 +79,7 @@ public class GearManager : Singleton<GearManager> {
     }
 
     /// <summary>
-    /// Builds one card material per rarity, keyed by rarity id; calling this twice would throw on
-    /// the duplicate key in Add.
+    /// Builds one card material per rarity, keyed by rarity id; a second login replaces them.
     /// </summary>
     private void CreateGearIconsMaterials() {
         foreach (RarityModel rarity in Singleton<Model>.Get.rarities.Values) {
@@ -93,7 +92,7 @@ public class GearManager : Singleton<GearManager> {
             ColorUtility.TryParseHtmlString(rarity.darkColor, out darkColor);
             mat.SetColor("_Color1", lightColor);
             mat.SetColor("_Color2", darkColor);
-            gearIconsMaterials.Add(rarity.id, mat);
+            gearIconsMaterials[rarity.id] = mat;
         }
     }
 

@@ -25,7 +25,8 @@ namespace UnityEngine
 		internal static readonly List<Animator> animators = new List<Animator>();
 		static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-		static readonly Dictionary<Type, Type> concreteTypes = new Dictionary<Type, Type>();
+		// A blank Graphic is a Text, the commonest one (an input field's placeholder, a label).
+		static readonly Dictionary<Type, Type> concreteTypes = new Dictionary<Type, Type> { { typeof(UI.Graphic), typeof(UI.Text) } };
 		static readonly Stopwatch clock = Stopwatch.StartNew();
 		static double lastReal;
 		static float fixedTime;

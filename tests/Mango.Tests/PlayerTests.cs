@@ -13,6 +13,7 @@ using Xunit;
 public class PlayerTests : IDisposable
 {
     private readonly GameServer.Server server;
+    private readonly ConnectionHandler connection = Singleton<ConnectionHandler>.Get;
 
     public PlayerTests()
     {
@@ -25,17 +26,17 @@ public class PlayerTests : IDisposable
 
     public void Dispose()
     {
-        Singleton<ConnectionHandler>.Get.Dispose();
+        connection.Dispose();
         Singleton<Player>.Get.Dispose();
         ConnectionHandler.ClearAsyncCallbacks();
         server.Stop();
     }
 
-    private static void Pump(Func<bool> done)
+    private static void Pump(ConnectionHandler connection, Func<bool> done)
     {
         for (int i = 0; i < 500 && !done(); i++)
         {
-            Singleton<ConnectionHandler>.Get.Update();
+            connection.Update();
             Thread.Sleep(10);
         }
     }
@@ -43,20 +44,19 @@ public class PlayerTests : IDisposable
     [Fact]
     public void APushedPlayerMessageChangesTheCoinsAndRaisesOnChange()
     {
-        ConnectionHandler connection = Singleton<ConnectionHandler>.Get;
         connection.Init(new ConnectionConfig("127.0.0.1", (ushort)server.Port, false, "/bottle/8702"),
             (prevState, state) => { }, null, null);
         Player player = Singleton<Player>.Get;
         // As LoginWindow does with the login's player.
         connection.SendRequest<LoginResponse>(new LoginRequest { Id = "", GameId = "default" }, r => player.Init(r.Player));
-        Pump(() => player.playerID != 0);
+        Pump(connection, () => player.playerID != 0);
         int coins = player.softCurrency, gems = player.hardCurrency, changes = 0;
         player.OnChange += p => changes++;
 
         // As CurrencyBuyWindow buys the first coin pack (500 coins for 10 gems in model.json);
         // the server answers only with pushes.
         connection.SendNotification(new BuySCPackMessage { ScPackId = 1 });
-        Pump(() => player.softCurrency != coins);
+        Pump(connection, () => player.softCurrency != coins);
 
         Assert.Equal(coins + 500, player.softCurrency);
         Assert.Equal(gems - 10, player.hardCurrency);
