@@ -116,8 +116,7 @@ public static class Host
 		player.AddComponent<PlayerInput>();
 		player.AddComponent<PlayerMainCamera>();
 		player.AddComponent<PlayerHitCamera>();
-		// The scene leaves the weapon unset: each match spawns it.
-		player.AddComponent<PlayerWeapon>().weapon = null;
+		player.AddComponent<PlayerWeapon>();
 		player.AddComponent<PlayerWeaponAnimator>();
 		player.AddComponent<PlayerMonitor>();
 		player.AddComponent<PlayerArchery>();
@@ -131,11 +130,17 @@ public static class Host
 		Place<ServerBetting>("ServerBetting");
 		Place<ShootingManager>("ShootingManager");
 		GameObject bot = Engine.CreatePlaceholder("BotArchery");
-		bot.AddComponent<BotWeapon>().weapon = null;
+		bot.AddComponent<BotWeapon>();
 		bot.AddComponent<BotArchery>();
 		Place<Common.Audio.ClipsManager>("ClipsManager");
 		Place<Common.Managers.IronSourceManager>("IronSourceManager");
 		Place<QuaroVio.Crosspromo.CrosspromoController>("CrosspromoController");
+		// The scene leaves every weapon unset: each match spawns it.
+		foreach (PlayerWeaponAnimator animator in UnityEngine.Object.FindObjectsOfType<PlayerWeaponAnimator>())
+		{
+			animator.GetComponent<PlayerWeapon>().weapon = null;
+		}
+		bot.GetComponent<BotWeapon>().weapon = null;
 	}
 
 	static T Place<T>(string name) where T : Component

@@ -21,7 +21,6 @@ public class PlayerTests : IDisposable
         Engine.persistentDataPath = Path.Combine(Path.GetTempPath(), "mango-tests");
         server = new GameServer.Server(0, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "model.json"));
         server.Start();
-        MessageCodeMap.Init(PvpMessagesReflection.Descriptor);
     }
 
     public void Dispose()
@@ -32,7 +31,7 @@ public class PlayerTests : IDisposable
         server.Stop();
     }
 
-    private static void Pump(ConnectionHandler connection, Func<bool> done)
+    private void Pump(Func<bool> done)
     {
         for (int i = 0; i < 500 && !done(); i++)
         {
@@ -49,14 +48,14 @@ public class PlayerTests : IDisposable
         Player player = Singleton<Player>.Get;
         // As LoginWindow does with the login's player.
         connection.SendRequest<LoginResponse>(new LoginRequest { Id = "", GameId = "default" }, r => player.Init(r.Player));
-        Pump(connection, () => player.playerID != 0);
+        Pump(() => player.playerID != 0);
         int coins = player.softCurrency, gems = player.hardCurrency, changes = 0;
         player.OnChange += p => changes++;
 
         // As CurrencyBuyWindow buys the first coin pack (500 coins for 10 gems in model.json);
         // the server answers only with pushes.
         connection.SendNotification(new BuySCPackMessage { ScPackId = 1 });
-        Pump(connection, () => player.softCurrency != coins);
+        Pump(() => player.softCurrency != coins);
 
         Assert.Equal(coins + 500, player.softCurrency);
         Assert.Equal(gems - 10, player.hardCurrency);
