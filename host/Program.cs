@@ -209,7 +209,7 @@ public static class Host
 	/// </summary>
 	static GameObject FindUnderCanvas(string name)
 	{
-		Transform[] all = Canvas().GetComponentsInChildren<Transform>();
+		Transform[] all = UnderCanvas();
 		GameObject named = all.Where(t => t.name == name).Select(t => t.gameObject).LastOrDefault();
 		if (named != null)
 		{
@@ -237,9 +237,13 @@ public static class Host
 		return target.GetComponents<T>().FirstOrDefault();
 	}
 
-	static Transform Canvas()
+	/// <summary>
+	/// Everything under the screen's canvases, the main one first.
+	/// </summary>
+	static Transform[] UnderCanvas()
 	{
-		return UnityEngine.Object.FindObjectOfType<MainCanvas>().transform;
+		return UnityEngine.Object.FindObjectsOfType<Canvas>().Select(c => c.transform.root).OrderBy(root => Get<MainCanvas>(root.gameObject) == null)
+			.Distinct().SelectMany(root => root.GetComponentsInChildren<Transform>()).ToArray();
 	}
 
 	static string Show()
@@ -247,7 +251,7 @@ public static class Host
 		var lines = new List<string>();
 		var stack = (List<IWindowStackElement>)typeof(WindowManager).GetField("stateStack", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Singleton<WindowManager>.Get);
 		lines.Add("windows: " + string.Join(" > ", stack.Select(w => w.GetType().Name)));
-		foreach (Transform t in Canvas().GetComponentsInChildren<Transform>())
+		foreach (Transform t in UnderCanvas())
 		{
 			Text text = Get<Text>(t.gameObject);
 			if (text != null && !string.IsNullOrEmpty(text.text))

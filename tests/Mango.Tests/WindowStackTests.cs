@@ -34,6 +34,7 @@ public class WindowStackTests : IDisposable
         windows.Dispose();
         Singleton<Model>.Get.Dispose();
         Singleton<LeaguesManager>.Get.Dispose();
+        Singleton<Player>.Get.Dispose();
         Engine.Reset();
     }
 

@@ -1,0 +1,68 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Xunit;
+
+/// <summary>
+/// Runs the game as a user does: the game server stand-in on a free loopback port, then the start
+/// (Host.exe under mono) reading the given commands, and gives back what the start printed.
+/// </summary>
+public static class GameSession
+{
+    public static string Run(string commands, bool dev = false, bool withServer = true, string data = null)
+    {
+        string dir = AppDomain.CurrentDomain.BaseDirectory;
+        GameServer.Server server = null;
+        int port;
+        if (withServer)
+        {
+            server = new GameServer.Server(0, Path.Combine(dir, "model.json"));
+            server.Start();
+            port = server.Port;
+        }
+        else
+        {
+            // A port that nobody listens on.
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+        }
+        data = data ?? Path.Combine(Path.GetTempPath(), "mango-test-" + Guid.NewGuid().ToString("N"));
+        try
+        {
+            var start = new ProcessStartInfo("mono", "Host.exe --port " + port + " --data " + data + (dev ? " --dev" : ""))
+            {
+                WorkingDirectory = dir,
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+            };
+            using (Process host = Process.Start(start))
+            {
+                var output = new System.Text.StringBuilder();
+                host.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+                host.BeginOutputReadLine();
+                host.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
+                host.StandardInput.Flush();
+                bool exited = host.WaitForExit(120000);
+                if (!exited)
+                {
+                    host.Kill();
+                }
+                Assert.True(exited, "the start did not quit");
+                host.WaitForExit();
+                lock (output) return output.ToString();
+            }
+        }
+        finally
+        {
+            if (server != null)
+            {
+                server.Stop();
+            }
+        }
+    }
+}
