@@ -18,7 +18,9 @@ public static class GameSession
         int port;
         if (withServer)
         {
-            server = new GameServer.Server(0, Path.Combine(dir, "model.json"));
+            // A development build's server picker connects to port 8701: tests that use it share the
+            // collection "port8701", so they run one at a time.
+            server = new GameServer.Server(dev ? 8701 : 0, Path.Combine(dir, "model.json"));
             server.Start();
             port = server.Port;
         }

@@ -9,6 +9,7 @@ using Xunit;
 /// Logs in to the game server stand-in through the game's own ConnectionHandler, as LoginWindow
 /// does.
 /// </summary>
+[Collection("engine")]
 public class LoginTests : IDisposable
 {
     private readonly GameServer.Server server;

@@ -3,6 +3,7 @@ using Xunit;
 /// <summary>
 /// The start's paths through MainScene, with the game server stand-in.
 /// </summary>
+[Collection("port8701")]
 public class StartTests
 {
     [Fact]
