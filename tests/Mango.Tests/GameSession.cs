@@ -5,6 +5,10 @@ using System.Net;
 using System.Net.Sockets;
 using Xunit;
 
+// The game's static state (the message map, singletons, the engine stand-in) is shared by every
+// test, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// Runs the game as a user does: the game server stand-in on a free loopback port, then the start
 /// (Host.exe under mono) reading the given commands, and gives back what the start printed.
