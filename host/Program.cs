@@ -27,6 +27,7 @@ public static class Host
 	{
 		connection = new ConnectionConfig { host = "127.0.0.1", port = 8701, isEncrypted = false, path = "/bottle/8702" };
 		string data = Path.Combine(Path.GetTempPath(), "mango-player");
+		string scene = "Initial";
 		for (int i = 0; i < args.Length; i++)
 		{
 			switch (args[i])
@@ -36,13 +37,14 @@ public static class Host
 				case "--port": connection.port = ushort.Parse(args[++i]); break;
 				case "--path": connection.path = args[++i]; break;
 				case "--data": data = args[++i]; break;
-				default: Console.Error.WriteLine("usage: Host.exe [--dev] [--host H] [--port P] [--path PATH] [--data DIR]"); return;
+				case "--scene": scene = args[++i]; break;
+				default: Console.Error.WriteLine("usage: Host.exe [--dev] [--host H] [--port P] [--path PATH] [--data DIR] [--scene NAME]"); return;
 			}
 		}
 		Directory.CreateDirectory(data);
 		Engine.persistentDataPath = data;
 		RegisterScenes();
-		UnityEngine.SceneManagement.SceneManager.LoadScene("Initial");
+		UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
 
 		var commands = new BlockingCollection<string>();
 		new Thread(() =>
@@ -92,13 +94,33 @@ public static class Host
 		{
 			Engine.RegisterScene(level, () => Place<Scenery>("Scenery"));
 		}
-		Engine.RegisterScene("Bots", () => Place<BotManager>("BotManager"));
+		Engine.RegisterScene("Bots", BuildBots);
+	}
+
+	/// <summary>
+	/// The load tester's screen: its fields, buttons and lists sit on a canvas; each list's row
+	/// prefab carries its row script, and the list views have their layout sizes (ten rows).
+	/// </summary>
+	static void BuildBots()
+	{
+		BotManager manager = Place<Canvas>("Canvas").gameObject.AddComponent<BotManager>();
+		foreach (BarrelScroll list in new BarrelScroll[] { manager.logScroll, manager.rankingScroll })
+		{
+			list.screensContainerParent.GetComponent<RectTransform>().sizeDelta = new Vector2(1000, 1000);
+			list.elementPrefab = Engine.CreatePlaceholder("row");
+			list.elementPrefab.GetComponent<RectTransform>().sizeDelta = new Vector2(1000, 100);
+		}
+		manager.logScroll.elementPrefab.AddComponent<BotLogLine>();
+		manager.rankingScroll.elementPrefab.AddComponent<BotRankingLine>();
 	}
 
 	static void BuildMainScene()
 	{
 		Place<GameLoop>("GameLoop").connectionConfig = connection;
-		Place<GlobalManager>("GlobalManager");
+		// The scene's art data has one entry per gear rarity (1 to 4, as the cards read them); the
+		// sprites are missing art.
+		Place<GlobalManager>("GlobalManager").spriteController.rarities.AddRange(Enumerable.Range(1, 4)
+			.Select(id => new SpriteController.RarityDesc { id = id }));
 		Place<FacebookManager>("FacebookManager");
 		Place<OneSignalManager>("OneSignalManager");
 		GameObject canvas = Engine.CreatePlaceholder("Canvas");
@@ -174,7 +196,13 @@ public static class Host
 		switch (verb)
 		{
 			case "click":
-				Get<Button>(target).onClick.Invoke();
+				// A finger on an object whose button sits on a child hits that button.
+				Button button = target.GetComponentsInChildren<Button>().FirstOrDefault();
+				if (button == null)
+				{
+					return "no button on " + words[0];
+				}
+				button.onClick.Invoke();
 				break;
 			case "toggle":
 				Toggle toggle = Get<Toggle>(target);
@@ -251,16 +279,18 @@ public static class Host
 		var lines = new List<string>();
 		var stack = (List<IWindowStackElement>)typeof(WindowManager).GetField("stateStack", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Singleton<WindowManager>.Get);
 		lines.Add("windows: " + string.Join(" > ", stack.Select(w => w.GetType().Name)));
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>()) if (Get<Text>(t.gameObject) != null) lines.Add("DBG " + t.name + " parent=" + (t.parent == null ? "-" : t.parent.name) + (t.parent != null && t.parent.parent != null ? "/" + t.parent.parent.name : "") + " text=" + Get<Text>(t.gameObject).text);//DBGJ9
 		foreach (Transform t in UnderCanvas())
 		{
 			Text text = Get<Text>(t.gameObject);
-			if (text != null && !string.IsNullOrEmpty(text.text))
+			if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
 			{
 				lines.Add("text " + t.name + ": " + text.text);
 			}
-			if (Get<Button>(t.gameObject) != null)
+			Button button = Get<Button>(t.gameObject);
+			if (button != null)
 			{
-				lines.Add("button " + t.name);
+				lines.Add("button " + t.name + (button.interactable ? "" : " (disabled)"));
 			}
 			Toggle toggle = Get<Toggle>(t.gameObject);
 			if (toggle != null)

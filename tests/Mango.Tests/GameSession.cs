@@ -25,7 +25,19 @@ public static class GameSession
             // A development build's server picker connects to port 8701: tests that use it share the
             // collection "port8701", so they run one at a time.
             server = new GameServer.Server(dev ? 8701 : 0, Path.Combine(dir, "model.json"));
-            server.Start();
+            // Another run may hold port 8701 for a while: wait for it.
+            for (int tries = 0; ; tries++)
+            {
+                try
+                {
+                    server.Start();
+                    break;
+                }
+                catch (SocketException) when (dev && tries < 300)
+                {
+                    System.Threading.Thread.Sleep(1000);
+                }
+            }
             port = server.Port;
         }
         else
