@@ -26,6 +26,8 @@ namespace GameServer
 			MessageCodeMap.Init(PvpMessagesReflection.Descriptor);
 			game = new Game(modelPath);
 			listener = new TcpListener(IPAddress.Loopback, port);
+			// A restarted server takes its port back at once.
+			listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 		}
 
 		public int Port
