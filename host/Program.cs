@@ -44,6 +44,9 @@ public static class Host
 		Directory.CreateDirectory(data);
 		Engine.persistentDataPath = data;
 		RegisterScenes();
+		PlaceRows();
+		PlaceRoomCard();
+		PlaceChestSlots();
 		UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
 
 		var commands = new BlockingCollection<string>();
@@ -76,7 +79,15 @@ public static class Host
 				}
 				else if (words[0].Length > 0)
 				{
-					Console.WriteLine(Execute(words[0], words.Length > 1 ? words[1] : ""));
+					try
+					{
+						Console.WriteLine(Execute(words[0], words.Length > 1 ? words[1] : ""));
+					}
+					catch (Exception e)
+					{
+						// As in Unity, an exception in an input handler is logged and the frames go on.
+						Console.WriteLine("Exception: " + e);
+					}
 				}
 			}
 			Engine.RunFrame();
@@ -84,6 +95,64 @@ public static class Host
 		}
 		Engine.Quit();
 		Environment.Exit(0);
+	}
+
+	/// <summary>
+	/// Each scrolled list's row prefab carries its row script, as in the prefabs.
+	/// </summary>
+	static void PlaceRows()
+	{
+		PlaceRow<RankingWindowConnector, GUI.DivisionElement>("GUI/RankingWindow/RankingWindow", c => c.barrelScrollDivision);
+		PlaceRow<DivisionResultsConnector, GUI.DivisionElement>("GUI/LeaguePopups/DivisionResultsPopup", c => c.barrelScroll);
+		// A player's row is a button that opens the player's profile.
+		foreach (RankingElement row in new[] {
+			PlaceRow<RankingWindowConnector, RankingElement>("GUI/RankingWindow/RankingWindow", c => c.barrelScrollRanking),
+			PlaceRow<DivisionPopupConnector, RankingElement>("GUI/LeaguePopups/DivisionPopup", c => c.barrelScroll) })
+		{
+			Engine.AddPersistentListener(row.gameObject.AddComponent<Button>().onClick, row.OnClick);
+		}
+	}
+
+	/// <summary>
+	/// A room card's locked bottom sits in its own bar, which the card hides for a room without wind.
+	/// </summary>
+	static void PlaceRoomCard()
+	{
+		RoomViewConnector card = Resources.Load<GameObject>("GUI/RoomSelection/RoomView").GetComponent<RoomViewConnector>();
+		Transform bar = Engine.CreatePlaceholder("bottomBar").transform;
+		bar.SetParent(card.transform, false);
+		card.lockedBottom.transform.SetParent(bar, false);
+	}
+
+	static TRow PlaceRow<TConnector, TRow>(string prefab, Func<TConnector, BarrelScroll> scroll) where TConnector : Component where TRow : Component
+	{
+		// The list's layout: a viewport of ten rows.
+		BarrelScroll list = scroll(Resources.Load<GameObject>(prefab).GetComponent<TConnector>());
+		list.GetComponent<RectTransform>().sizeDelta = new Vector2(1000, 1000);
+		list.screensContainerParent.GetComponent<RectTransform>().sizeDelta = new Vector2(1000, 1000);
+		list.elementPrefab.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+		return list.elementPrefab.AddComponent<TRow>();
+	}
+
+	/// <summary>
+	/// The home screen prefab carries its slots: four duel chest slots, each in a container whose
+	/// order is the chest's index, the free (or ad) chest, the round chest and the free coins.
+	/// </summary>
+	static void PlaceChestSlots()
+	{
+		Transform home = Resources.Load<GameObject>("GUI/MainScreen/HomeScreen").transform;
+		for (int i = 0; i < 4; i++)
+		{
+			home.Find("duelChests").Find("duelChest" + i).Find("slot").gameObject.AddComponent<DuelChestSlot>();
+		}
+		home.Find("freeChest").gameObject.AddComponent<FreeChestSlot>();
+		home.Find("roundChest").gameObject.AddComponent<RoundChestSlot>();
+		home.Find("freeCoins").gameObject.AddComponent<FreeCoinsSlot>();
+		// The gear windows show the two stats of a piece: their prefabs hold two stat bars.
+		GearInfoConnector info = Resources.Load<GameObject>("GUI/Gear/GearInfo").GetComponent<GearInfoConnector>();
+		info.statsBars = info.statsBars.Take(2).ToArray();
+		CompareGearConnector compare = Resources.Load<GameObject>("GUI/Gear/GearCompare").GetComponent<CompareGearConnector>();
+		compare.statBars = compare.statBars.Take(2).ToArray();
 	}
 
 	static void RegisterScenes()
@@ -119,8 +188,15 @@ public static class Host
 		Place<GameLoop>("GameLoop").connectionConfig = connection;
 		// The scene's art data has one entry per gear rarity (1 to 4, as the cards read them); the
 		// sprites are missing art.
-		Place<GlobalManager>("GlobalManager").spriteController.rarities.AddRange(Enumerable.Range(1, 4)
+		GlobalManager global = Place<GlobalManager>("GlobalManager");
+		global.spriteController.rarities.AddRange(Enumerable.Range(1, 4)
 			.Select(id => new SpriteController.RarityDesc { id = id }));
+		// The scene's feature switches: leagues and powerplays are on, the others off.
+		foreach (string feature in new[] { "leagues", "powerplays" })
+		{
+			typeof(Features).GetField(feature, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.SetValue(global.features, true);
+		}
 		Place<FacebookManager>("FacebookManager");
 		Place<OneSignalManager>("OneSignalManager");
 		GameObject canvas = Engine.CreatePlaceholder("Canvas");
@@ -198,9 +274,19 @@ public static class Host
 			case "click":
 				// A finger on an object whose button sits on a child hits that button.
 				Button button = target.GetComponentsInChildren<Button>().FirstOrDefault();
-				if (button == null)
+				// Else the object takes the tap itself (an EventTrigger's click).
+				IPointerClickHandler[] taps = target.GetComponents<IPointerClickHandler>();
+				if (button == null && taps.Length == 0)
 				{
 					return "no button on " + words[0];
+				}
+				if (button == null)
+				{
+					foreach (IPointerClickHandler handler in taps)
+					{
+						handler.OnPointerClick(new PointerEventData(null));
+					}
+					break;
 				}
 				button.onClick.Invoke();
 				break;
@@ -243,14 +329,18 @@ public static class Host
 		{
 			return named;
 		}
-		foreach (Transform t in all.Where(t => Get<Text>(t.gameObject) != null && Get<Text>(t.gameObject).text == name).Reverse())
+		// "LABEL/NAME": the object of that name nearest to a text that shows the label (a field of
+		// a labelled row).
+		string[] parts = name.Split(new[] { '/' }, 2);
+		foreach (Transform t in all.Where(t => Get<Text>(t.gameObject) != null && Get<Text>(t.gameObject).text == parts[0]).Reverse())
 		{
 			for (Transform up = t; up != null; up = up.parent)
 			{
 				Button button = up.GetComponentsInChildren<Button>().FirstOrDefault();
-				if (button != null)
+				Transform field = up.GetComponentsInChildren<Transform>().FirstOrDefault(c => parts.Length > 1 && c.name == parts[1]);
+				if (parts.Length > 1 ? field != null : button != null)
 				{
-					return button.gameObject;
+					return parts.Length > 1 ? field.gameObject : button.gameObject;
 				}
 			}
 		}
@@ -279,7 +369,6 @@ public static class Host
 		var lines = new List<string>();
 		var stack = (List<IWindowStackElement>)typeof(WindowManager).GetField("stateStack", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Singleton<WindowManager>.Get);
 		lines.Add("windows: " + string.Join(" > ", stack.Select(w => w.GetType().Name)));
-		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>()) if (Get<Text>(t.gameObject) != null) lines.Add("DBG " + t.name + " parent=" + (t.parent == null ? "-" : t.parent.name) + (t.parent != null && t.parent.parent != null ? "/" + t.parent.parent.name : "") + " text=" + Get<Text>(t.gameObject).text);//DBGJ9
 		foreach (Transform t in UnderCanvas())
 		{
 			Text text = Get<Text>(t.gameObject);

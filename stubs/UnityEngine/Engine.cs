@@ -40,6 +40,14 @@ namespace UnityEngine
 			SceneManagement.SceneManager.builders[name] = builder;
 		}
 
+		/// <summary>
+		/// Wires a call on a component as a prefab's inspector does (a persistent listener).
+		/// </summary>
+		public static void AddPersistentListener(Events.UnityEvent e, Events.UnityAction call)
+		{
+			e.persistentCalls.Add(new Events.PersistentCall { target = (Object)call.Target, methodName = call.Method.Name });
+		}
+
 		public static GameObject CreatePlaceholder(string name)
 		{
 			return Placeholders.Create(name);

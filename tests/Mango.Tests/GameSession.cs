@@ -15,7 +15,7 @@ using Xunit;
 /// </summary>
 public static class GameSession
 {
-    public static string Run(string commands, bool dev = false, bool withServer = true, string data = null)
+    public static string Run(string commands, bool dev = false, bool withServer = true, string data = null, string scene = null)
     {
         string dir = AppDomain.CurrentDomain.BaseDirectory;
         GameServer.Server server = null;
@@ -51,7 +51,7 @@ public static class GameSession
         data = data ?? Path.Combine(Path.GetTempPath(), "mango-test-" + Guid.NewGuid().ToString("N"));
         try
         {
-            var start = new ProcessStartInfo("mono", "Host.exe --port " + port + " --data " + data + (dev ? " --dev" : ""))
+            var start = new ProcessStartInfo("mono", "Host.exe --port " + port + " --data " + data + (dev ? " --dev" : "") + (scene == null ? "" : " --scene " + scene))
             {
                 WorkingDirectory = dir,
                 UseShellExecute = false,
@@ -63,7 +63,8 @@ public static class GameSession
                 var output = new System.Text.StringBuilder();
                 host.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
                 host.BeginOutputReadLine();
-                host.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
+                // "{port}" in the commands is the server's port, for fields that ask for it.
+                host.StandardInput.Write(commands.Replace("; ", "\n").Replace("{port}", port.ToString()) + "\nquit\n");
                 host.StandardInput.Flush();
                 bool exited = host.WaitForExit(120000);
                 if (!exited)

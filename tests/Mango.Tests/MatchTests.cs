@@ -7,9 +7,21 @@ using Xunit;
 public class MatchTests
 {
     [Fact]
-    public void DuelFromTheRoomsPlayButton()
+    public void NewPlayersTutorialRunsToThePullPhase()
     {
-        string output = GameSession.Run("wait 1; click localhost; wait 3; click; wait 2; show; click playButton; wait 2; show; wait 6; show", dev: true);
-        System.IO.File.WriteAllText("/tmp/j9/duel.log", output);
+        string output = GameSession.Run("wait 3; click; wait 8; show");
+
+        Assert.Contains("windows: LoginWindow > MainScreenWindow > ShootingTutorialWindow", output);
+        Assert.Contains("text text: Pull to aim", output);
+    }
+
+    [Fact]
+    public void BotsLogInGetCoinsAndPlayEachOtherInRoomTwo()
+    {
+        string output = GameSession.Run("wait 1; type hostInput 127.0.0.1; type portInput {port}; type strengthInput 0.5; type numBotsInput 2; click spawnBtn; wait 8; show", scene: "Bots");
+
+        Assert.Contains("input numBotsInput: 2", output);
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(output, ">>> .*DevCommand").Count);
+        Assert.Contains("<<< <color=#0B5800>MiniRoundEnd", output);
     }
 }

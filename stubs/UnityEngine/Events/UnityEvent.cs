@@ -9,6 +9,10 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		internal readonly List<System.Delegate> calls = new List<System.Delegate>();
+		// The calls a prefab wires in the inspector (target and method name): a copy made by
+		// Instantiate calls the copied target.
+		[SerializeField]
+		internal List<PersistentCall> persistentCalls = new List<PersistentCall>();
 
 		public void RemoveAllListeners()
 		{
@@ -30,6 +34,8 @@ namespace UnityEngine.Events
 
 		public void Invoke()
 		{
+			foreach (PersistentCall call in persistentCalls.ToArray())
+				Engine.SendMessage((Component)call.target, call.methodName);
 			foreach (UnityAction call in calls.ToArray())
 				call();
 		}
@@ -47,5 +53,12 @@ namespace UnityEngine.Events
 			foreach (UnityAction<T0> call in calls.ToArray())
 				call(arg0);
 		}
+	}
+
+	[System.Serializable]
+	internal class PersistentCall
+	{
+		public Object target;
+		public string methodName;
 	}
 }
