@@ -46,7 +46,7 @@ public static class Host
 		RegisterScenes();
 		PlaceRows();
 		PlaceRoomCard();
-		PlaceChestSlots();
+		PlacePrefabContent();
 		UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
 
 		var commands = new BlockingCollection<string>();
@@ -135,10 +135,11 @@ public static class Host
 	}
 
 	/// <summary>
-	/// The home screen prefab carries its slots: four duel chest slots, each in a container whose
-	/// order is the chest's index, the free (or ad) chest, the round chest and the free coins.
+	/// Prefab content that no field names. The home screen carries four duel chest slots, each in a
+	/// container whose order is the chest's index, the free (or ad) chest, the round chest, the free
+	/// coins and the special offer banner.
 	/// </summary>
-	static void PlaceChestSlots()
+	static void PlacePrefabContent()
 	{
 		Transform home = Resources.Load<GameObject>("GUI/MainScreen/HomeScreen").transform;
 		for (int i = 0; i < 4; i++)
@@ -148,11 +149,29 @@ public static class Host
 		home.Find("freeChest").gameObject.AddComponent<FreeChestSlot>();
 		home.Find("roundChest").gameObject.AddComponent<RoundChestSlot>();
 		home.Find("freeCoins").gameObject.AddComponent<FreeCoinsSlot>();
+		home.Find("offerBanner").gameObject.AddComponent<OfferPackBanner>();
 		// The gear windows show the two stats of a piece: their prefabs hold two stat bars.
 		GearInfoConnector info = Resources.Load<GameObject>("GUI/Gear/GearInfo").GetComponent<GearInfoConnector>();
 		info.statsBars = info.statsBars.Take(2).ToArray();
 		CompareGearConnector compare = Resources.Load<GameObject>("GUI/Gear/GearCompare").GetComponent<CompareGearConnector>();
 		compare.statBars = compare.statBars.Take(2).ToArray();
+		GearBuyConnector buy = Resources.Load<GameObject>("GUI/Gear/BuyGear").GetComponent<GearBuyConnector>();
+		buy.statsBars = buy.statsBars.Take(2).ToArray();
+		// The shop's category panels, top to bottom.
+		ShopScreenConnector shop = Resources.Load<GameObject>("GUI/MainScreen/ShopScreen").GetComponent<ShopScreenConnector>();
+		shop.categoryPanels.AddRange(new ShopCategoryPanel[] {
+			shop.transform.Find("dailyDeals").gameObject.AddComponent<DailyDealsPanel>(),
+			shop.transform.Find("shopChests").gameObject.AddComponent<ChestShopPanel>(),
+			shop.transform.Find("powerplayPacks").gameObject.AddComponent<PowerplayShopPanel>(),
+			shop.transform.Find("gemPacks").gameObject.AddComponent<HardCurrencyPanel>(),
+			shop.transform.Find("coinPacks").gameObject.AddComponent<SoftCurrencyPanel>() });
+		// One button per preset, each with its index.
+		GearScreenConnector gear = Resources.Load<GameObject>("GUI/MainScreen/Gear").GetComponent<GearScreenConnector>();
+		gear.selectPresetButtons = gear.selectPresetButtons.Take(4).ToArray();
+		for (int i = 0; i < 4; i++)
+		{
+			gear.selectPresetButtons[i].presetIndex = i;
+		}
 	}
 
 	static void RegisterScenes()
@@ -222,7 +241,8 @@ public static class Host
 		Place<ParticlesManager>("ParticlesManager").gameObject.AddComponent<ParticlesSpawner>();
 		// The scene's level list: the tutorial, then one level a room, indexed by room id.
 		Place<LevelsManager>("LevelsManager").levels = levels.Select(name => new LevelConfig { sceneName = name }).ToList();
-		Place<GlobalConfig>("GlobalConfig");
+		// The scene's aim shake curve: it grows over 3 s, when the shot goes on its own.
+		Place<GlobalConfig>("GlobalConfig").weaponShakeFactorByTime = AnimationCurve.Linear(0, 0, 3, 1);
 		Place<Gameplay.Enemies.Movements.MovementsManager>("MovementsManager");
 		Place<EnemiesSpawnersManager>("EnemiesSpawnersManager");
 		Place<ServerBetting>("ServerBetting");
@@ -263,8 +283,10 @@ public static class Host
 			Input.SetMouseButton(0, false);
 			return "tap";
 		}
-		string[] words = argument.Split(new[] { ' ' }, 2);
-		GameObject target = FindUnderCanvas(words[0]);
+		// Only "type" takes a text after the name; the other verbs take a whole label as the name.
+		string[] words = verb == "type" ? argument.Split(new[] { ' ' }, 2) : new[] { argument };
+		// Only type has a text after the name; the others take the whole rest as the name (a label may hold spaces).
+		GameObject target = FindUnderCanvas(verb == "type" ? words[0] : argument);
 		if (target == null)
 		{
 			return "no active object named " + words[0];
@@ -337,7 +359,7 @@ public static class Host
 			for (Transform up = t; up != null; up = up.parent)
 			{
 				Button button = up.GetComponentsInChildren<Button>().FirstOrDefault();
-				Transform field = up.GetComponentsInChildren<Transform>().FirstOrDefault(c => parts.Length > 1 && c.name == parts[1]);
+				Transform field = up.GetComponentsInChildren<Transform>().LastOrDefault(c => parts.Length > 1 && c.name == parts[1]);
 				if (parts.Length > 1 ? field != null : button != null)
 				{
 					return parts.Length > 1 ? field.gameObject : button.gameObject;

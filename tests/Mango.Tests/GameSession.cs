@@ -15,7 +15,7 @@ using Xunit;
 /// </summary>
 public static class GameSession
 {
-    public static string Run(string commands, bool dev = false, bool withServer = true, string data = null, string scene = null)
+    public static string Run(string commands, bool dev = false, bool withServer = true, string data = null, string scene = null, string model = null)
     {
         string dir = AppDomain.CurrentDomain.BaseDirectory;
         GameServer.Server server = null;
@@ -24,7 +24,7 @@ public static class GameSession
         {
             // A development build's server picker connects to port 8701: tests that use it share the
             // collection "port8701", so they run one at a time.
-            server = new GameServer.Server(dev ? 8701 : 0, Path.Combine(dir, "model.json"));
+            server = new GameServer.Server(dev ? 8701 : 0, model ?? Path.Combine(dir, "model.json"));
             // Another run may hold port 8701 for a while: wait for it.
             for (int tries = 0; ; tries++)
             {

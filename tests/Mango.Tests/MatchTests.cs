@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -13,6 +14,26 @@ public class MatchTests
 
         Assert.Contains("windows: LoginWindow > MainScreenWindow > ShootingTutorialWindow", output);
         Assert.Contains("text text: Pull to aim", output);
+    }
+
+    [Fact]
+    public void DuelPlaysItsMiniRoundsAgainstTheServersPlayerToTheSummaryAndTheMainScreen()
+    {
+        // The model's mini rounds last 30 s: a copy with 3 s rounds keeps the match short.
+        string model = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "mango-model-" + System.Guid.NewGuid().ToString("N") + ".json");
+        System.IO.File.WriteAllText(model, System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "model.json"))
+            .Replace("\"miniRoundTime\": 30", "\"miniRoundTime\": 3"));
+
+        string output = GameSession.Run("wait 1; click localhost; wait 3; click; wait 2; click closeButton; wait 1; click PLAY; wait 1; "
+            + "click Arena 1; wait 1; click playButton; wait 8; show; wait 16; show; click playAgainNoButton; wait 2; show", dev: true, model: model);
+
+        Assert.Contains("> MainScreenWindow > ShootingGameWindow" + System.Environment.NewLine, output);
+        // The debug panel's log repeats lines in each show: each message counts once.
+        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(output, "^[0-9:.]+ <<< .*MiniRoundEnd.*$", System.Text.RegularExpressions.RegexOptions.Multiline)
+            .Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value).Distinct().Count());
+        Assert.Contains("> MainScreenWindow > ShootingGameWindow > DuelSummaryWindow", output);
+        Assert.Contains("text roundResultText: DRAW", output);
+        Assert.EndsWith("> MainScreenWindow", output.Substring(output.LastIndexOf("windows:")).Split('\n')[0].TrimEnd());
     }
 
     [Fact]
