@@ -172,6 +172,14 @@ public static class Host
 		{
 			gear.selectPresetButtons[i].presetIndex = i;
 		}
+		// The matchmaking window's looping avatars: five avatar images in a container under their
+		// animator.
+		MatchmakingConnector matchmaking = Resources.Load<GameObject>("GUI/Duel/MatchmakingWindow").GetComponent<MatchmakingConnector>();
+		matchmaking.avatarsContainer.SetParent(matchmaking.loopingAvatarsAnimator.transform, false);
+		for (int i = 0; i < 5; i++)
+		{
+			matchmaking.avatarsContainer.Find("avatar" + i).gameObject.AddComponent<Image>();
+		}
 	}
 
 	static void RegisterScenes()
@@ -231,7 +239,8 @@ public static class Host
 		loader.AddComponent<ShootingLoader>();
 		GameObject player = Engine.CreatePlaceholder("PlayerArchery");
 		player.AddComponent<PlayerInput>();
-		player.AddComponent<PlayerMainCamera>();
+		// The player's camera is the scene's main camera.
+		player.AddComponent<PlayerMainCamera>().mainCamera.gameObject.tag = "MainCamera";
 		player.AddComponent<PlayerHitCamera>();
 		player.AddComponent<PlayerWeapon>();
 		player.AddComponent<PlayerWeaponAnimator>();
@@ -239,8 +248,15 @@ public static class Host
 		player.AddComponent<PlayerArchery>();
 		Place<OpponentActuator>("OpponentActuator");
 		Place<ParticlesManager>("ParticlesManager").gameObject.AddComponent<ParticlesSpawner>();
-		// The scene's level list: the tutorial, then one level a room, indexed by room id.
-		Place<LevelsManager>("LevelsManager").levels = levels.Select(name => new LevelConfig { sceneName = name }).ToList();
+		// The scene's level list: the tutorial, then one level a room, indexed by room id. Each level
+		// spawns one standing mob (a prefab on the "Enemy" layer; its art is missing).
+		GameObject mob = Resources.Load<GameObject>("Enemies/mob");
+		mob.layer = LayerMask.NameToLayer("Enemy");
+		Place<LevelsManager>("LevelsManager").levels = levels.Select(name => new LevelConfig
+		{
+			sceneName = name,
+			enemies = { new EnemiesSpawnConfiguration { enemy = mob.GetComponent<Enemy>(), movement = Resources.Load<GameObject>("Enemies/standing").GetComponent<Gameplay.Enemies.Movements.StandingEnemyMovement>(), spawnOnStart = 1 } }
+		}).ToList();
 		// The scene's aim shake curve: it grows over 3 s, when the shot goes on its own.
 		Place<GlobalConfig>("GlobalConfig").weaponShakeFactorByTime = AnimationCurve.Linear(0, 0, 3, 1);
 		Place<Gameplay.Enemies.Movements.MovementsManager>("MovementsManager");
@@ -274,6 +290,17 @@ public static class Host
 		if (verb == "show")
 		{
 			return Show();
+		}
+		if (verb == "hit")
+		{
+			// The bow's animations are missing art, so its aim state never comes and a release shoots
+			// nothing; with no physics an arrow hits nothing. This is the game's own shot, and the
+			// collision the physics would report when it strikes the first live mob.
+			PlayerArchery.get.Shoot();
+			Arrow arrow = ShootingManager.get.GetComponentsInChildren<Arrow>().Last();
+			Enemy mob = EnemiesSpawnersManager.get.Mobs.Values.First(e => e != null && !e.isDead);
+			arrow.SendMessage("OnCollisionEnter", new Collision { collider = mob.GetComponent<Collider>(), contacts = new[] { new ContactPoint { normal = -arrow.transform.forward } } });
+			return "hit mob " + mob.mobId;
 		}
 		if (verb == "click" && argument.Length == 0)
 		{

@@ -15,7 +15,7 @@ using Xunit;
 /// </summary>
 public static class GameSession
 {
-    public static string Run(string commands, bool dev = false, bool withServer = true, string data = null, string scene = null, string model = null)
+    public static string Run(string commands, bool dev = false, bool withServer = true, string data = null, string scene = null, string model = null, string then = null)
     {
         string dir = AppDomain.CurrentDomain.BaseDirectory;
         GameServer.Server server = null;
@@ -58,13 +58,15 @@ public static class GameSession
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
             };
+            // "then": a second start by the same player on the same server, after the first quits.
+            var output = new System.Text.StringBuilder();
+            foreach (string run in then == null ? new[] { commands } : new[] { commands, then })
             using (Process host = Process.Start(start))
             {
-                var output = new System.Text.StringBuilder();
                 host.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
                 host.BeginOutputReadLine();
                 // "{port}" in the commands is the server's port, for fields that ask for it.
-                host.StandardInput.Write(commands.Replace("; ", "\n").Replace("{port}", port.ToString()) + "\nquit\n");
+                host.StandardInput.Write(run.Replace("; ", "\n").Replace("{port}", port.ToString()) + "\nquit\n");
                 host.StandardInput.Flush();
                 bool exited = host.WaitForExit(120000);
                 if (!exited)
@@ -73,8 +75,8 @@ public static class GameSession
                 }
                 Assert.True(exited, "the start did not quit");
                 host.WaitForExit();
-                lock (output) return output.ToString();
             }
+            lock (output) return output.ToString();
         }
         finally
         {

@@ -8,12 +8,21 @@ using Xunit;
 public class MatchTests
 {
     [Fact]
-    public void NewPlayersTutorialRunsToThePullPhase()
+    public void NewPlayersTutorialRunsToItsEndAndTheServerRemembersIt()
     {
-        string output = GameSession.Run("wait 3; click; wait 8; show");
+        // "hit": the shot and the collision that the missing bow animations and physics would make.
+        string output = GameSession.Run("wait 3; click; wait 8; show; hit; wait 5; show; click battleButton; wait 2; show; click continueButton; wait 2; show",
+            then: "wait 3; click; wait 3; show");
 
-        Assert.Contains("windows: LoginWindow > MainScreenWindow > ShootingTutorialWindow", output);
+        Assert.Contains("windows: LoginWindow > MainScreenWindow > ShootingTutorialWindow" + System.Environment.NewLine, output);
         Assert.Contains("text text: Pull to aim", output);
+        Assert.Contains("windows: LoginWindow > MainScreenWindow > ShootingTutorialWindow > EndTutorialPopup", output);
+        Assert.Contains("text text: Well done! You are ready for your first duel.", output);
+        Assert.Contains("windows: LoginWindow > MainScreenWindow > TutorialGameRulesPopup", output);
+        // The second start by the same player goes to the main screen, without the tutorial.
+        string second = output.Substring(output.LastIndexOf("<color=orange>LoginWindow<"));
+        Assert.Contains("windows: LoginWindow > MainScreenWindow > OfferPackPopup", second);
+        Assert.DoesNotContain("ShootingTutorialWindow", second);
     }
 
     [Fact]
@@ -24,8 +33,9 @@ public class MatchTests
         System.IO.File.WriteAllText(model, System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "model.json"))
             .Replace("\"miniRoundTime\": 30", "\"miniRoundTime\": 3"));
 
-        string output = GameSession.Run("wait 1; click localhost; wait 3; click; wait 2; click closeButton; wait 1; click PLAY; wait 1; "
-            + "click Arena 1; wait 1; click playButton; wait 8; show; wait 16; show; click playAgainNoButton; wait 2; show", dev: true, model: model);
+        // A new player's tutorial first (see the test above), then a duel in room 1.
+        string output = GameSession.Run("wait 3; click; wait 8; hit; wait 5; click battleButton; wait 2; click continueButton; wait 2; click closeButton; wait 1; "
+            + "click Arena 1; wait 1; click playButton; wait 8; show; wait 16; show; click playAgainNoButton; wait 2; show", model: model);
 
         Assert.Contains("> MainScreenWindow > ShootingGameWindow" + System.Environment.NewLine, output);
         // The debug panel's log repeats lines in each show: each message counts once.

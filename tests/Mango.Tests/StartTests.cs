@@ -7,14 +7,6 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void NewPlayerGoesFromTheLoginBarToTheTutorialMatch()
-    {
-        string output = GameSession.Run("wait 3; click; wait 2; show");
-
-        Assert.Contains("windows: LoginWindow > MainScreenWindow > ShootingTutorialWindow", output);
-    }
-
-    [Fact]
     public void DevelopmentBuildPicksTheLocalServerAndReachesTheMainScreen()
     {
         string output = GameSession.Run("wait 1; show; click localhost; wait 3; click; wait 2; show", dev: true);
