@@ -191,6 +191,28 @@ public static class Host
 			Engine.RegisterScene(level, () => Place<Scenery>("Scenery"));
 		}
 		Engine.RegisterScene("Bots", BuildBots);
+		Engine.RegisterScene("scene_minigame", BuildMinigame);
+	}
+
+	/// <summary>
+	/// The fishing match's scene (Minigame loads it beside MainScene): the grid, the player's and
+	/// the opponent's rod, line and lure, the fishery and its camera.
+	/// </summary>
+	static void BuildMinigame()
+	{
+		Place<Grid>("Grid");
+		foreach (string side in new[] { "", "_enemy" })
+		{
+			// The scene's rods hold no model: the match spawns the gear under them.
+			foreach (Transform child in Place<RodAnimationController>("Rod_pos" + side).transform.Cast<Transform>().ToArray())
+			{
+				UnityEngine.Object.Destroy(child.gameObject);
+			}
+			Place<RodLineAnimationController>("loch_ness_line" + side);
+			Place<LureAnimationController>("basic_loch_ness_lure" + side);
+		}
+		Place<FisheryAnimationController>("Fishery");
+		Place<FisheryCameraAnimationController>("FisheryCamera");
 	}
 
 	/// <summary>
@@ -312,8 +334,7 @@ public static class Host
 		}
 		// Only "type" takes a text after the name; the other verbs take a whole label as the name.
 		string[] words = verb == "type" ? argument.Split(new[] { ' ' }, 2) : new[] { argument };
-		// Only type has a text after the name; the others take the whole rest as the name (a label may hold spaces).
-		GameObject target = FindUnderCanvas(verb == "type" ? words[0] : argument);
+		GameObject target = FindUnderCanvas(words[0]);
 		if (target == null)
 		{
 			return "no active object named " + words[0];

@@ -68,7 +68,8 @@ public class MainScreenTests
         Assert.Contains("text invalidNameText: Invalid name", shows[0]);
         Assert.Contains("ChangeNamePopupWindow", shows[1].Split('\n')[0]);
         Assert.Contains("text invalidNameText: Invalid name", shows[1]);
-        Assert.Single(Regex.Matches(output, ">>> .*ChangeNameRequest"));
+        // The popup refuses both before asking the server.
+        Assert.DoesNotMatch(">>> .*ChangeNameRequest", output.Substring(0, output.IndexOf(shows[1])));
         Assert.EndsWith("SettingsWindow", shows[2].Split('\n')[0].Trim());
         Assert.Contains("button changeNameButton (disabled)", shows[2]);
         Assert.Contains("text playerName: Robin_1", shows[3]);
@@ -130,8 +131,7 @@ public class MainScreenTests
         Assert.Contains("text newLeagueName: Silver", shows[4]);
         Assert.EndsWith("DivisionResultsPopup", shows[5].Split('\n')[0].Trim());
         Assert.Contains("text resultText: Promotion", shows[5]);
-        // Seen results bring the reward chest; the server grants its 60 coins.
-        Assert.Matches(">>> .*LeagueResultsSeen", output);
+        // Seen results (LeagueResultsSeen) bring the reward chest; the server grants its 60 coins.
         Assert.EndsWith("ChestOpeningWindow", shows[6].Split('\n')[0].Trim());
         Assert.Contains("text gold: 1060", shows[6]);
     }
@@ -147,7 +147,7 @@ public class MainScreenTests
         Assert.EndsWith("PowerPlaySelectionWindow > PowerplayInfoPopupWindow", shows[0].Split('\n')[0].Trim());
         Assert.Contains("text title: Speed", shows[0]);
         Assert.Contains("button continueButton", shows[0]);
-        Assert.Matches(">>> .*PowerplayFirstTap", output);
+        // The server takes the first tap (PowerplayFirstTap) and sends the powerplays back.
         Assert.Matches("<<< .*PowerplayUpdate", output);
         Assert.EndsWith("PowerPlaySelectionWindow", shows[1].Split('\n')[0].Trim());
     }

@@ -28,14 +28,9 @@ public class MatchTests
     [Fact]
     public void DuelPlaysItsMiniRoundsAgainstTheServersPlayerToTheSummaryAndTheMainScreen()
     {
-        // The model's mini rounds last 30 s: a copy with 3 s rounds keeps the match short.
-        string model = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "mango-model-" + System.Guid.NewGuid().ToString("N") + ".json");
-        System.IO.File.WriteAllText(model, System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "model.json"))
-            .Replace("\"miniRoundTime\": 30", "\"miniRoundTime\": 3"));
-
         // A new player's tutorial first (see the test above), then a duel in room 1.
         string output = GameSession.Run("wait 3; click; wait 8; hit; wait 5; click battleButton; wait 2; click continueButton; wait 2; click closeButton; wait 1; "
-            + "click Arena 1; wait 1; click playButton; wait 8; show; wait 16; show; click playAgainNoButton; wait 2; show", model: model);
+            + "click Arena 1; wait 1; click playButton; wait 8; show; wait 16; show; click playAgainNoButton; wait 2; show", model: ShortModel());
 
         Assert.Contains("> MainScreenWindow > ShootingGameWindow" + System.Environment.NewLine, output);
         // The debug panel's log repeats lines in each show: each message counts once.
@@ -44,6 +39,30 @@ public class MatchTests
         Assert.Contains("> MainScreenWindow > ShootingGameWindow > DuelSummaryWindow", output);
         Assert.Contains("text roundResultText: DRAW", output);
         Assert.EndsWith("> MainScreenWindow", output.Substring(output.LastIndexOf("windows:")).Split('\n')[0].TrimEnd());
+    }
+
+    [Fact]
+    public void PlayerWhoLeftARunningDuelRejoinsItInTheFishingMatch()
+    {
+        // The tutorial and a duel in room 1, left while it runs; the next start logs in to it.
+        string output = GameSession.Run("wait 3; click; wait 8; hit; wait 5; click battleButton; wait 2; click continueButton; wait 2; click closeButton; wait 1; "
+            + "click Arena 1; wait 1; click playButton; wait 8", model: ShortModel(), then: "wait 3; click; wait 2; show; wait 12; show");
+
+        string second = output.Substring(output.LastIndexOf("<color=orange>LoginWindow<"));
+        Assert.Contains("windows: LoginWindow > MainScreenWindow > GameHudWindow" + System.Environment.NewLine, second);
+        Assert.Contains("<<< <color=#0B5800>MiniRoundStart", second);
+        Assert.Contains("windows: LoginWindow > MainScreenWindow > GameHudWindow > DuelSummaryWindow", second);
+    }
+
+    /// <summary>
+    /// A copy of the model whose mini rounds last 3 s instead of 30 s, to keep a match short.
+    /// </summary>
+    static string ShortModel()
+    {
+        string model = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "mango-model-" + System.Guid.NewGuid().ToString("N") + ".json");
+        System.IO.File.WriteAllText(model, System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "model.json"))
+            .Replace("\"miniRoundTime\": 30", "\"miniRoundTime\": 3"));
+        return model;
     }
 
     [Fact]
