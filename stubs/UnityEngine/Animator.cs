@@ -5,7 +5,8 @@ namespace UnityEngine
 {
 	// The clips are missing art: each state the code starts plays a blank clip of 0.5 s whose two events
 	// call OnEvent (0.2 s) and OnSecondEvent (0.4 s) on the components of this object; at its end the
-	// state machine behaviours get OnStateExit.
+	// state machine behaviours get OnStateExit. The default state entered when the object becomes
+	// active plays a blank clip without events.
 	public class Animator : Behaviour
 	{
 		const float clipLength = 0.5f;
@@ -15,6 +16,7 @@ namespace UnityEngine
 		readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		int stateHash;
 		float elapsed = -1;
+		bool raiseEvents;
 
 		public float speed { get; set; } = 1;
 
@@ -33,7 +35,7 @@ namespace UnityEngine
 		{
 			if (!Engine.animators.Contains(this))
 				Engine.animators.Add(this);
-			StartClip();
+			StartClip(false);
 		}
 
 		internal override void OnEngineDisable()
@@ -42,9 +44,10 @@ namespace UnityEngine
 			elapsed = -1;
 		}
 
-		void StartClip()
+		void StartClip(bool events = true)
 		{
 			elapsed = 0;
+			raiseEvents = events;
 			foreach (StateMachineBehaviour b in stateBehaviours.ToArray())
 				b.OnStateEnter(this, StateInfo, 0);
 		}
@@ -72,9 +75,9 @@ namespace UnityEngine
 			elapsed += dt * speed;
 			foreach (StateMachineBehaviour b in stateBehaviours.ToArray())
 				b.OnStateUpdate(this, StateInfo, 0);
-			if (before < 0.2f && elapsed >= 0.2f)
+			if (raiseEvents && before < 0.2f && elapsed >= 0.2f)
 				CallOnComponents("OnEvent");
-			if (before < 0.4f && elapsed >= 0.4f)
+			if (raiseEvents && before < 0.4f && elapsed >= 0.4f)
 				CallOnComponents("OnSecondEvent");
 			if (elapsed >= clipLength && this)
 			{
