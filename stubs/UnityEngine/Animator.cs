@@ -5,8 +5,7 @@ namespace UnityEngine
 {
 	// The clips are missing art: each state the code starts plays a blank clip of 0.5 s whose two events
 	// call OnEvent (0.2 s) and OnSecondEvent (0.4 s) on the components of this object; at its end the
-	// state machine behaviours get OnStateExit. The default state entered when the object becomes
-	// active plays a blank clip without events.
+	// state machine behaviours get OnStateExit.
 	public class Animator : Behaviour
 	{
 		const float clipLength = 0.5f;
@@ -16,7 +15,6 @@ namespace UnityEngine
 		readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		int stateHash;
 		float elapsed = -1;
-		bool raiseEvents;
 
 		public float speed { get; set; } = 1;
 
@@ -35,7 +33,7 @@ namespace UnityEngine
 		{
 			if (!Engine.animators.Contains(this))
 				Engine.animators.Add(this);
-			StartClip(false);
+			StartClip();
 		}
 
 		internal override void OnEngineDisable()
@@ -44,10 +42,9 @@ namespace UnityEngine
 			elapsed = -1;
 		}
 
-		void StartClip(bool events = true)
+		void StartClip()
 		{
 			elapsed = 0;
-			raiseEvents = events;
 			foreach (StateMachineBehaviour b in stateBehaviours.ToArray())
 				b.OnStateEnter(this, StateInfo, 0);
 		}
@@ -75,9 +72,9 @@ namespace UnityEngine
 			elapsed += dt * speed;
 			foreach (StateMachineBehaviour b in stateBehaviours.ToArray())
 				b.OnStateUpdate(this, StateInfo, 0);
-			if (raiseEvents && before < 0.2f && elapsed >= 0.2f)
+			if (before < 0.2f && elapsed >= 0.2f)
 				CallOnComponents("OnEvent");
-			if (raiseEvents && before < 0.4f && elapsed >= 0.4f)
+			if (before < 0.4f && elapsed >= 0.4f)
 				CallOnComponents("OnSecondEvent");
 			if (elapsed >= clipLength && this)
 			{
