@@ -180,6 +180,40 @@ public static class Host
 		{
 			matchmaking.avatarsContainer.Find("avatar" + i).gameObject.AddComponent<Image>();
 		}
+		// Its window animator sits on its root: the "Leave" clip closes the window.
+		matchmaking.windowAnimator = matchmaking.GetComponent<Animator>();
+		Engine.SetClipEvents(matchmaking.windowAnimator, "Leave", "LeaveMatchmakingWindow");
+		PlaceDuelSummaryClips();
+	}
+
+	/// <summary>
+	/// The duel summary's clips: the players' panel shows the opponent's score as it starts, and
+	/// again with the result as the scores go out; a player's panel counts the trophies as the winner shows and as
+	/// the loser's trophies go, and shows the prize ribbon after its prize; the ribbon pays out as
+	/// it shows. The other states have no events. One medal a mini round.
+	/// </summary>
+	static void PlaceDuelSummaryClips()
+	{
+		DuelSummaryConnector summary = Resources.Load<GameObject>("GUI/Duel/DuelSummaryWindow").GetComponent<DuelSummaryConnector>();
+		Engine.SetClipEvents(summary.playersAnimator, "Start", "OnEvent");
+		foreach (string state in new[] { "Chest", "playerHasPoints", "enemyHasPoints" })
+		{
+			Engine.SetClipEvents(summary.playersAnimator, state);
+		}
+		foreach (DuelSummaryPlayerInfo info in new[] { summary.playerInfo, summary.opponentInfo })
+		{
+			Engine.SetClipEvents(info.playerAnimator, "Show", "OnEvent");
+			Engine.SetClipEvents(info.playerAnimator, "TrophyLoser", "OnEvent");
+			Engine.SetClipEvents(info.playerAnimator, "ShowPrize", "OnSecondEvent");
+			Engine.SetClipEvents(info.playerAnimator, "noTrophies");
+			Engine.SetClipEvents(info.playerAnimator, "draw");
+		}
+		Engine.SetClipEvents(summary.prizeRibbonAnimator, "Close");
+		for (int i = 0; i < 3; i++)
+		{
+			summary.medals.Add(Engine.CreatePlaceholder("medal" + i).AddComponent<Animator>());
+			summary.medals[i].transform.SetParent(summary.transform, false);
+		}
 	}
 
 	static void RegisterScenes()
@@ -240,6 +274,8 @@ public static class Host
 		GlobalManager global = Place<GlobalManager>("GlobalManager");
 		global.spriteController.rarities.AddRange(Enumerable.Range(1, 4)
 			.Select(id => new SpriteController.RarityDesc { id = id }));
+		// One medal sound a mini round (the clips are missing art).
+		global.soundManager.medals = Enumerable.Range(0, 3).Select(i => new SoundManager.MangoSound()).ToArray();
 		// The scene's feature switches: leagues and powerplays are on, the others off.
 		foreach (string feature in new[] { "leagues", "powerplays" })
 		{

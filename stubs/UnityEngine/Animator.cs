@@ -1,14 +1,25 @@
 // Part of the stand-in for the Unity engine (see README): it lets the game scripts run; it renders and simulates nothing.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
 	// The clips are missing art: each state the code starts plays a blank clip of 0.5 s whose two events
 	// call OnEvent (0.2 s) and OnSecondEvent (0.4 s) on the components of this object; at its end the
-	// state machine behaviours get OnStateExit.
+	// state machine behaviours get OnStateExit. The state entered on activation is an idle one without
+	// events. Where a prefab's clip calls other functions, the start gives them (Engine.SetClipEvents).
 	public class Animator : Behaviour
 	{
+		internal struct Clip
+		{
+			internal int state;
+			internal string[] events;
+		}
+
 		const float clipLength = 0.5f;
+		static readonly string[] wrapperEvents = { "OnEvent", "OnSecondEvent" };
+		internal Clip[] clips = new Clip[0];
+		string[] events = wrapperEvents;
 		readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
 		readonly List<StateMachineBehaviour> stateBehaviours = new List<StateMachineBehaviour>();
 		readonly List<string> layers = new List<string> { "Base Layer" };
@@ -33,7 +44,9 @@ namespace UnityEngine
 		{
 			if (!Engine.animators.Contains(this))
 				Engine.animators.Add(this);
-			StartClip();
+			elapsed = -1;
+			if (clips.Any(c => c.state == EntryState))
+				StartClip(EntryState);
 		}
 
 		internal override void OnEngineDisable()
@@ -42,8 +55,15 @@ namespace UnityEngine
 			elapsed = -1;
 		}
 
-		void StartClip()
+		internal static int EntryState
 		{
+			get { return StringToHash(""); }
+		}
+
+		void StartClip(int state)
+		{
+			Clip clip = clips.FirstOrDefault(c => c.state == state);
+			events = clip.events ?? wrapperEvents;
 			elapsed = 0;
 			foreach (StateMachineBehaviour b in stateBehaviours.ToArray())
 				b.OnStateEnter(this, StateInfo, 0);
@@ -55,7 +75,7 @@ namespace UnityEngine
 			if (parameters.TryGetValue(id, out old) && Equals(old, value))
 				return;
 			parameters[id] = value;
-			StartClip();
+			StartClip(id);
 		}
 
 		T GetParameter<T>(int id)
@@ -72,10 +92,9 @@ namespace UnityEngine
 			elapsed += dt * speed;
 			foreach (StateMachineBehaviour b in stateBehaviours.ToArray())
 				b.OnStateUpdate(this, StateInfo, 0);
-			if (before < 0.2f && elapsed >= 0.2f)
-				CallOnComponents("OnEvent");
-			if (before < 0.4f && elapsed >= 0.4f)
-				CallOnComponents("OnSecondEvent");
+			for (int i = 0; i < events.Length; i++)
+				if (before < 0.2f * (i + 1) && elapsed >= 0.2f * (i + 1))
+					CallOnComponents(events[i]);
 			if (elapsed >= clipLength && this)
 			{
 				AnimatorStateInfo info = StateInfo;
@@ -105,7 +124,7 @@ namespace UnityEngine
 		public void Play(string stateName)
 		{
 			stateHash = StringToHash(stateName);
-			StartClip();
+			StartClip(stateHash);
 		}
 
 		public void SetTrigger(string name)
@@ -116,7 +135,7 @@ namespace UnityEngine
 		public void SetTrigger(int id)
 		{
 			parameters[id] = true;
-			StartClip();
+			StartClip(id);
 		}
 
 		public void ResetTrigger(string name)

@@ -107,7 +107,9 @@ namespace UnityEngine
 			copy = v;
 			if (typeof(Delegate).IsAssignableFrom(type) || depth > 10)
 				return false;
-			if (v == null || v is string || v.GetType().IsValueType)
+			// A [Serializable] struct of the game's is copied field by field, as a class is.
+			if (v == null || v is string || v.GetType().IsValueType && (v.GetType().Assembly == engine || v.GetType().Assembly == typeof(object).Assembly
+				|| v.GetType().IsEnum || !v.GetType().IsDefined(typeof(SerializableAttribute), false)))
 				return true;
 			Object o = v as Object;
 			if (o != null)
@@ -138,7 +140,7 @@ namespace UnityEngine
 				return true;
 			}
 			bool plain = vt.Assembly == engine || vt.IsDefined(typeof(SerializableAttribute), false) && vt.Assembly != typeof(object).Assembly && !(vt.Namespace ?? "").StartsWith("System");
-			if (!plain || vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+			if (!plain || !vt.IsValueType && vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
 				return false;
 			copy = Activator.CreateInstance(vt, true);
 			CopyFields(v, copy, map, depth + 1);

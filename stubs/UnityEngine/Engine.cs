@@ -48,6 +48,16 @@ namespace UnityEngine
 			e.persistentCalls.Add(new Events.PersistentCall { target = (Object)call.Target, methodName = call.Method.Name });
 		}
 
+		/// <summary>
+		/// Prefab data of a missing animation: the functions that the clip of a state (a trigger,
+		/// parameter or Play name; "" for the state entered on activation) calls by its events, in place
+		/// of OnEvent and OnSecondEvent.
+		/// </summary>
+		public static void SetClipEvents(Animator animator, string state, params string[] functions)
+		{
+			animator.clips = animator.clips.Concat(new[] { new Animator.Clip { state = Animator.StringToHash(state), events = functions } }).ToArray();
+		}
+
 		public static GameObject CreatePlaceholder(string name)
 		{
 			return Placeholders.Create(name);
