@@ -44,6 +44,8 @@ public static class Host
 		Directory.CreateDirectory(data);
 		Engine.persistentDataPath = data;
 		RegisterScenes();
+		// The prefabs' lists all run top to bottom.
+		Engine.SetConcreteType(typeof(BarrelScroll), typeof(BarrelScrollVertical));
 		PlaceRows();
 		PlaceRoomCard();
 		PlacePrefabContent();
@@ -104,6 +106,7 @@ public static class Host
 	{
 		PlaceRow<RankingWindowConnector, GUI.DivisionElement>("GUI/RankingWindow/RankingWindow", c => c.barrelScrollDivision);
 		PlaceRow<DivisionResultsConnector, GUI.DivisionElement>("GUI/LeaguePopups/DivisionResultsPopup", c => c.barrelScroll);
+		PlaceRow<RoomDetailsConnector, FishDetails>("GUI/RoomSelection/RoomDetailsPanel", c => c.scroll);
 		// A player's row is a button that opens the player's profile.
 		foreach (RankingElement row in new[] {
 			PlaceRow<RankingWindowConnector, RankingElement>("GUI/RankingWindow/RankingWindow", c => c.barrelScrollRanking),
@@ -180,7 +183,9 @@ public static class Host
 		{
 			matchmaking.avatarsContainer.Find("avatar" + i).gameObject.AddComponent<Image>();
 		}
-		// Its window animator sits on its root: the "Leave" clip closes the window.
+		// A chest's card jumps to its end on a second tap, without the card clip's events.
+		Engine.SetClipEvents(Resources.Load<GameObject>("GUI/Gatcha/ChestOpenPanel").GetComponent<ChestOpeningWindowConnector>().cardsAnimator, "FastForward");
+		// The matchmaking window's animator sits on its root: the "Leave" clip closes the window.
 		matchmaking.windowAnimator = matchmaking.GetComponent<Animator>();
 		Engine.SetClipEvents(matchmaking.windowAnimator, "Leave", "LeaveMatchmakingWindow");
 		PlaceDuelSummaryClips();
@@ -242,7 +247,17 @@ public static class Host
 			{
 				UnityEngine.Object.Destroy(child.gameObject);
 			}
-			Place<RodLineAnimationController>("loch_ness_line" + side);
+			// The line's shapes: a straight one for the throw and one for the fight.
+			GameObject line = Engine.CreatePlaceholder("loch_ness_line" + side);
+			line.SetActive(false);
+			RodLineElements shapes = line.AddComponent<RodLineElements>();
+			foreach (string field in new[] { "throwingLineShapes", "fightingLineShapes" })
+			{
+				typeof(RodLineElements).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.SetValue(shapes, new[] { new RodLineElements.LinePosition { curve = AnimationCurve.Linear(0, 0, 1, 0), progress = 1, length = 1 } });
+			}
+			line.AddComponent<RodLineAnimationController>();
+			line.SetActive(true);
 			Place<LureAnimationController>("basic_loch_ness_lure" + side);
 		}
 		Place<FisheryAnimationController>("Fishery");
@@ -259,6 +274,11 @@ public static class Host
 		foreach (BarrelScroll list in new BarrelScroll[] { manager.logScroll, manager.rankingScroll })
 		{
 			list.screensContainerParent.GetComponent<RectTransform>().sizeDelta = new Vector2(1000, 1000);
+			// The rows' container hangs from the top of the view, across its width.
+			RectTransform content = list.GetComponent<ScrollRect>().content;
+			content.anchorMin = new Vector2(0, 1);
+			content.anchorMax = new Vector2(1, 1);
+			content.pivot = new Vector2(0.5f, 1);
 			list.elementPrefab = Engine.CreatePlaceholder("row");
 			list.elementPrefab.GetComponent<RectTransform>().sizeDelta = new Vector2(1000, 100);
 		}
@@ -290,7 +310,8 @@ public static class Host
 		canvas.AddComponent<GraphicRaycaster>();
 		canvas.AddComponent<MainCanvas>();
 		Place<Camera>("UICamera");
-		Place<Camera>("LensCamera");
+		// The lens camera renders into a global texture.
+		Place<Camera>("LensCamera").gameObject.AddComponent<GlobalTextureCreator>().textureName = "_LensTexture";
 		GameplayContext context = Place<GameplayContext>("GameplayContext");
 		GameObject loader = Engine.CreatePlaceholder("ShootingLoader");
 		loader.transform.SetParent(context.transform, false);
@@ -304,7 +325,6 @@ public static class Host
 		player.AddComponent<PlayerWeaponAnimator>();
 		player.AddComponent<PlayerMonitor>();
 		player.AddComponent<PlayerArchery>();
-		Place<OpponentActuator>("OpponentActuator");
 		Place<ParticlesManager>("ParticlesManager").gameObject.AddComponent<ParticlesSpawner>();
 		// The scene's level list: the tutorial, then one level a room, indexed by room id. Each level
 		// spawns one standing mob (a prefab on the "Enemy" layer; its art is missing).
@@ -323,7 +343,10 @@ public static class Host
 		Place<ShootingManager>("ShootingManager");
 		GameObject bot = Engine.CreatePlaceholder("BotArchery");
 		bot.AddComponent<BotWeapon>();
-		bot.AddComponent<BotArchery>();
+		// The server's player shoots through the scene's opponent.
+		BotArchery botArchery = bot.AddComponent<BotArchery>();
+		UnityEngine.Object.Destroy(botArchery.actuator.gameObject);
+		botArchery.actuator = Place<OpponentActuator>("OpponentActuator");
 		Place<Common.Audio.ClipsManager>("ClipsManager");
 		Place<Common.Managers.IronSourceManager>("IronSourceManager");
 		Place<QuaroVio.Crosspromo.CrosspromoController>("CrosspromoController");

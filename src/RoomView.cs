@@ -25,6 +25,7 @@ public class RoomView : ViewBase<RoomViewConnector>
 
         Refresh();
 
+        connector.infoButton.onClick.AddListener(OnClickInfoButton);
         Singleton<UnlocksManager>.Get.OnChange += OnUnlocksChange;
         connector.roomUnlockAnimationWrapper.onEvent += onEndRoomUnlockAnimation;
 

@@ -9,6 +9,7 @@ using UnityEngine.UI;
 public class RoomViewConnector : MonoBehaviour
 {
     public Button playButton;
+    public Button infoButton;
     public Text progressText;
     public Text fisheryName;
     public Text geartext;

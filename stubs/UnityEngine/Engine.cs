@@ -58,6 +58,14 @@ namespace UnityEngine
 			animator.clips = animator.clips.Concat(new[] { new Animator.Clip { state = Animator.StringToHash(state), events = functions } }).ToArray();
 		}
 
+		/// <summary>
+		/// The class that a blank of an abstract type gets, where the prefabs all use one.
+		/// </summary>
+		public static void SetConcreteType(Type type, Type concrete)
+		{
+			concreteTypes[type] = concrete;
+		}
+
 		public static GameObject CreatePlaceholder(string name)
 		{
 			return Placeholders.Create(name);

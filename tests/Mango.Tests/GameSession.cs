@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Xunit;
@@ -15,7 +16,7 @@ using Xunit;
 /// </summary>
 public static class GameSession
 {
-    public static string Run(string commands, bool dev = false, bool withServer = true, string data = null, string scene = null, string model = null, string then = null)
+    public static string Run(string commands, bool dev = false, bool withServer = true, string data = null, string scene = null, string model = null, string then = null, string beside = null, string expectedException = null)
     {
         string dir = AppDomain.CurrentDomain.BaseDirectory;
         GameServer.Server server = null;
@@ -48,35 +49,33 @@ public static class GameSession
             port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
         }
-        data = data ?? Path.Combine(Path.GetTempPath(), "mango-test-" + Guid.NewGuid().ToString("N"));
+        data = data ?? NewData();
         try
         {
-            var start = new ProcessStartInfo("mono", "Host.exe --port " + port + " --data " + data + (dev ? " --dev" : "") + (scene == null ? "" : " --scene " + scene))
-            {
-                WorkingDirectory = dir,
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-            };
             // "then": a second start by the same player on the same server, after the first quits.
-            var output = new System.Text.StringBuilder();
+            // "beside": another player's start on the same server a second later (it logs in
+            // second); its output follows the first's after a line "--- beside ---".
+            string printed = "";
             foreach (string run in then == null ? new[] { commands } : new[] { commands, then })
-            using (Process host = Process.Start(start))
             {
-                host.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
-                host.BeginOutputReadLine();
-                // "{port}" in the commands is the server's port, for fields that ask for it.
-                host.StandardInput.Write(run.Replace("; ", "\n").Replace("{port}", port.ToString()) + "\nquit\n");
-                host.StandardInput.Flush();
-                bool exited = host.WaitForExit(120000);
-                if (!exited)
-                {
-                    host.Kill();
-                }
-                Assert.True(exited, "the start did not quit");
-                host.WaitForExit();
+                var first = Start(run, dev, port, data, scene);
+                System.Threading.Thread.Sleep(beside == null ? 0 : 1000);
+                var second = beside == null ? null : Start(beside, dev, port, NewData(), scene);
+                printed += Finish(first) + (second == null ? "" : "--- beside ---\n" + Finish(second));
+                beside = null;
             }
-            lock (output) return output.ToString();
+            // A run that prints an exception fails, unless the test names the one it expects (by its
+            // type or the method that threw it).
+            string[] lines = printed.Split('\n');
+            for (int i = 0; i < lines.Length; i++)
+            {
+                string exception = string.Join("\n", lines.Skip(i).Take(4));
+                if (lines[i].StartsWith("Exception: "))
+                {
+                    Assert.True(expectedException != null && exception.Contains(expectedException), "the start printed " + exception);
+                }
+            }
+            return printed;
         }
         finally
         {
@@ -84,6 +83,49 @@ public static class GameSession
             {
                 server.Stop();
             }
+        }
+    }
+
+    static string NewData()
+    {
+        return Path.Combine(Path.GetTempPath(), "mango-test-" + Guid.NewGuid().ToString("N"));
+    }
+
+    static Tuple<Process, System.Text.StringBuilder> Start(string commands, bool dev, int port, string data, string scene)
+    {
+        var start = new ProcessStartInfo("mono", "Host.exe --port " + port + " --data " + data + (dev ? " --dev" : "") + (scene == null ? "" : " --scene " + scene))
+        {
+            WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+            UseShellExecute = false,
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+        };
+        var output = new System.Text.StringBuilder();
+        Process host = Process.Start(start);
+        host.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+        host.BeginOutputReadLine();
+        // "{port}" in the commands is the server's port, for fields that ask for it.
+        host.StandardInput.Write(commands.Replace("; ", "\n").Replace("{port}", port.ToString()) + "\nquit\n");
+        host.StandardInput.Flush();
+        return Tuple.Create(host, output);
+    }
+
+    static string Finish(Tuple<Process, System.Text.StringBuilder> run)
+    {
+        using (Process host = run.Item1)
+        {
+            bool exited = host.WaitForExit(120000);
+            bool ended = host.HasExited;
+            if (!exited)
+            {
+                host.Kill();
+            }
+            string[] printedLines;
+            lock (run.Item2) printedLines = run.Item2.ToString().Split('\n');
+            Assert.True(exited, "the start did not quit (" + (ended ? "it ended, its output did not" : "it runs") + "); it printed last:\n"
+                + string.Join("\n", printedLines.Skip(Math.Max(0, printedLines.Length - 15))));
+            host.WaitForExit();
+            lock (run.Item2) return run.Item2.ToString();
         }
     }
 }

@@ -78,8 +78,11 @@ public class MainScreenTests
     [Fact]
     public void LanguageChangeReloadsTheSceneWithTheChosenTexts()
     {
+        // The switch disposes the game's singletons when the server answers, in the middle of a
+        // frame: the offer banner, updated later in that frame, reads the new empty offer manager
+        // once before the scene reloads.
         string output = GameSession.Run(MainScreen + "click settingsButton; wait 1; click changeLangButton; wait 1; click LangButton(Clone); wait 2; show; " +
-            MainScreen + "click settingsButton; wait 1; show", dev: true);
+            MainScreen + "click settingsButton; wait 1; show", dev: true, expectedException: "at OfferPackManager.GetRemainingTime");
         string[] shows = Shows(output);
 
         Assert.Matches(">>> .*Disconnect", output);
@@ -134,6 +137,15 @@ public class MainScreenTests
         // Seen results (LeagueResultsSeen) bring the reward chest; the server grants its 60 coins.
         Assert.EndsWith("ChestOpeningWindow", shows[6].Split('\n')[0].Trim());
         Assert.Contains("text gold: 1060", shows[6]);
+    }
+
+    [Fact]
+    public void RoomDetailsOpenFromARoomCardsInfoButtonAndClose()
+    {
+        string[] shows = Shows(GameSession.Run(MainScreen + "click PLAY; wait 1; click Arena 2/infoButton; wait 1; show; click closeButton; wait 1; show", dev: true));
+
+        Assert.EndsWith("> MainScreenWindow > RoomDetailsWindow", shows[0].Split('\n')[0].Trim());
+        Assert.EndsWith("> MainScreenWindow", shows[1].Split('\n')[0].Trim());
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
@@ -25,28 +26,57 @@ public class MatchTests
         Assert.DoesNotContain("ShootingTutorialWindow", second);
     }
 
-    [Fact]
-    public void DuelPlaysItsMiniRoundsAgainstTheServersPlayerToTheSummaryAndTheMainScreen()
-    {
-        // A new player's tutorial first (see the test above), then a duel in room 1.
-        string output = GameSession.Run("wait 3; click; wait 8; hit; wait 5; click battleButton; wait 2; click continueButton; wait 2; click closeButton; wait 1; "
-            + "click Arena 1; wait 1; click playButton; wait 8; show; wait 16; show; click playAgainNoButton; wait 2; show", model: ShortModel());
+    const string Tutorial = "wait 3; click; wait 8; hit; wait 5; click battleButton; wait 2; click continueButton; wait 2; click closeButton; wait 1; ";
 
-        Assert.Contains("> MainScreenWindow > ShootingGameWindow" + System.Environment.NewLine, output);
-        // The debug panel's log repeats lines in each show: each message counts once.
-        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(output, "^[0-9:.]+ <<< .*MiniRoundEnd.*$", System.Text.RegularExpressions.RegexOptions.Multiline)
-            .Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value).Distinct().Count());
-        Assert.Contains("> MainScreenWindow > ShootingGameWindow > DuelSummaryWindow", output);
-        Assert.Contains("text roundResultText: DRAW", output);
-        Assert.EndsWith("> MainScreenWindow", output.Substring(output.LastIndexOf("windows:")).Split('\n')[0].TrimEnd());
+    [Fact]
+    public void LeavingMatchmakingGoesBackAndADuelIsWonByAHitThatScores()
+    {
+        // A new player's tutorial first (see the test above), then matchmaking left before the
+        // server's player sits down, then a duel in room 1: the server's player sits down after
+        // 3 s and the first mini round starts about 4 s later.
+        string output = GameSession.Run(Tutorial + "click Arena 1; wait 1; click playButton; wait 1; click backButton; wait 2; show; " +
+            "click Arena 1; wait 1; click playButton; wait 10; hit; wait 3; show; wait 28; show; click playAgainNoButton; wait 2; show", model: ShortModel(6));
+        string[] shows = Regex.Split(output, "(?=^windows: )", RegexOptions.Multiline).Skip(1).ToArray();
+
+        Assert.Matches("<<< .*LeaveRoomResponse", output);
+        Assert.Equal("windows: LoginWindow > MainScreenWindow", shows[0].Split('\n')[0].Trim());
+        Assert.Contains("text gold: 1000", shows[0]);
+        Assert.EndsWith("> MainScreenWindow > ShootingGameWindow", shows[1].Split('\n')[0].Trim());
+        // The hit's points count up on the screen.
+        Assert.Matches("text scoreMe: [1-9]", shows[1]);
+        Assert.Equal(3, Regex.Matches(output, "^[0-9:.]+ <<< .*MiniRoundEnd.*$", RegexOptions.Multiline).Count);
+        Assert.EndsWith("> MainScreenWindow > ShootingGameWindow > DuelSummaryWindow", shows[2].Split('\n')[0].Trim());
+        Assert.Contains("text roundResultText: YOU WIN", shows[2]);
+        Assert.Contains("text playerPrizeText: +100", shows[2]);
+        Assert.Equal("windows: LoginWindow > MainScreenWindow", shows[3].Split('\n')[0].Trim());
+    }
+
+    [Fact]
+    public void TwoPlayersDuelTheLoserIsOfferedToKeepCoinsAndTheWinnerRanksUp()
+    {
+        // Both start within a second, so they sit down in the same room; only the second player,
+        // who logged in second, hits.
+        string duel = Tutorial + "click Arena 1; wait 1; click playButton; wait 7; ";
+        string[] outputs = Regex.Split(GameSession.Run(duel + "wait 33; show; click watchButton; wait 1; show",
+            beside: duel + "hit; wait 30; show; click playAgainNoButton; wait 2; click laterButton; wait 1; click rankingButton; wait 2; show",
+            model: ShortModel(6)), "^--- beside ---$", RegexOptions.Multiline);
+        string[] loser = Regex.Split(outputs[0], "(?=^windows: )", RegexOptions.Multiline).Skip(1).ToArray();
+        string[] winner = Regex.Split(outputs[1], "(?=^windows: )", RegexOptions.Multiline).Skip(1).ToArray();
+
+        Assert.EndsWith("> DuelSummaryWindow > KeepCoinsPopup", loser[0].Split('\n')[0].Trim());
+        Assert.Contains("text roundResultText: YOU LOSE", loser[0]);
+        Assert.EndsWith("> DuelSummaryWindow > NoAdsPopup", loser[1].Split('\n')[0].Trim());
+        Assert.Contains("text roundResultText: YOU WIN", winner[0]);
+        Assert.Contains("text playerTrophiesText: 30", winner[0]);
+        // The league tab's update tells the climb from second to first.
+        Assert.Equal("windows: LoginWindow > MainScreenWindow > DivisionRankUpPopup", winner[1].Split('\n')[0].Trim());
     }
 
     [Fact]
     public void PlayerWhoLeftARunningDuelRejoinsItInTheFishingMatch()
     {
         // The tutorial and a duel in room 1, left while it runs; the next start logs in to it.
-        string output = GameSession.Run("wait 3; click; wait 8; hit; wait 5; click battleButton; wait 2; click continueButton; wait 2; click closeButton; wait 1; "
-            + "click Arena 1; wait 1; click playButton; wait 8", model: ShortModel(), then: "wait 3; click; wait 2; show; wait 12; show");
+        string output = GameSession.Run(Tutorial + "click Arena 1; wait 1; click playButton; wait 8", model: ShortModel(3), then: "wait 3; click; wait 2; show; wait 12; show");
 
         string second = output.Substring(output.LastIndexOf("<color=orange>LoginWindow<"));
         Assert.Contains("windows: LoginWindow > MainScreenWindow > GameHudWindow" + System.Environment.NewLine, second);
@@ -55,13 +85,14 @@ public class MatchTests
     }
 
     /// <summary>
-    /// A copy of the model whose mini rounds last 3 s instead of 30 s, to keep a match short.
+    /// A copy of the model whose mini rounds last the given seconds instead of 30, to keep a match
+    /// short.
     /// </summary>
-    static string ShortModel()
+    static string ShortModel(int seconds)
     {
         string model = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "mango-model-" + System.Guid.NewGuid().ToString("N") + ".json");
         System.IO.File.WriteAllText(model, System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "model.json"))
-            .Replace("\"miniRoundTime\": 30", "\"miniRoundTime\": 3"));
+            .Replace("\"miniRoundTime\": 30", "\"miniRoundTime\": " + seconds));
         return model;
     }
 
@@ -71,7 +102,11 @@ public class MatchTests
         string output = GameSession.Run("wait 1; type hostInput 127.0.0.1; type portInput {port}; type strengthInput 0.5; type numBotsInput 2; click spawnBtn; wait 8; show", scene: "Bots");
 
         Assert.Contains("input numBotsInput: 2", output);
-        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(output, ">>> .*DevCommand").Count);
+        Assert.Equal(2, Regex.Matches(output, ">>> .*DevCommand").Count);
         Assert.Contains("<<< <color=#0B5800>MiniRoundEnd", output);
+        // The lists show the ranking's header and a row per bot, and the log.
+        Assert.Contains("text line:   #  trophy plrId", output);
+        Assert.Equal(2, Regex.Matches(output, "^text line: +[12] ", RegexOptions.Multiline).Count);
+        Assert.Contains("text logText: ", output);
     }
 }
