@@ -96,8 +96,15 @@ public static class Host
 			Thread.Sleep(15);
 		}
 		Engine.Quit();
-		Environment.Exit(0);
+		// As the Unity player does, the process ends once the scripts had OnApplicationQuit, without
+		// the runtime's shutdown: Mono's Environment.Exit could wait for ever on a socket callback of
+		// the game's connection, caught on the connection's lock while the runtime tears it down.
+		Console.Out.Flush();
+		EndProcess(0);
 	}
+
+	[System.Runtime.InteropServices.DllImport("libc", EntryPoint = "_exit")]
+	static extern void EndProcess(int status);
 
 	/// <summary>
 	/// Each scrolled list's row prefab carries its row script, as in the prefabs.

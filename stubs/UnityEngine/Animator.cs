@@ -45,19 +45,12 @@ namespace UnityEngine
 			if (!Engine.animators.Contains(this))
 				Engine.animators.Add(this);
 			elapsed = -1;
-			if (clips.Any(c => c.state == EntryState))
-				StartClip(EntryState);
 		}
 
 		internal override void OnEngineDisable()
 		{
 			Engine.animators.Remove(this);
 			elapsed = -1;
-		}
-
-		internal static int EntryState
-		{
-			get { return StringToHash(""); }
 		}
 
 		void StartClip(int state)

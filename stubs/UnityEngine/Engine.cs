@@ -50,8 +50,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Prefab data of a missing animation: the functions that the clip of a state (a trigger,
-		/// parameter or Play name; "" for the state entered on activation) calls by its events, in place
-		/// of OnEvent and OnSecondEvent.
+		/// parameter or Play name) calls by its events, in place of OnEvent and OnSecondEvent.
 		/// </summary>
 		public static void SetClipEvents(Animator animator, string state, params string[] functions)
 		{
