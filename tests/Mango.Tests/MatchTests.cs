@@ -48,7 +48,8 @@ public class MatchTests
         Assert.EndsWith("> MainScreenWindow > ShootingGameWindow > DuelSummaryWindow", shows[2].Split('\n')[0].Trim());
         Assert.Contains("text roundResultText: YOU WIN", shows[2]);
         Assert.Contains("text playerPrizeText: +100", shows[2]);
-        Assert.Equal("windows: LoginWindow > MainScreenWindow", shows[3].Split('\n')[0].Trim());
+        // Back on the main screen, the win asks for a rating.
+        Assert.Equal("windows: LoginWindow > MainScreenWindow > RateUsPopup", shows[3].Split('\n')[0].Trim());
     }
 
     [Fact]
