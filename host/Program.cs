@@ -200,9 +200,9 @@ public static class Host
 
 	/// <summary>
 	/// The duel summary's clips: the players' panel shows the opponent's score as it starts, and
-	/// again with the result as the scores go out; a player's panel counts the trophies as the winner shows and as
-	/// the loser's trophies go, and shows the prize ribbon after its prize; the ribbon pays out as
-	/// it shows. The other states have no events. One medal a mini round.
+	/// again with the result as the scores go out; a player's panel counts the trophies as the
+	/// winner shows and as the loser's trophies go, and shows the prize ribbon after its prize; the
+	/// ribbon pays out as it shows. The other states have no events. One medal a mini round.
 	/// </summary>
 	static void PlaceDuelSummaryClips()
 	{

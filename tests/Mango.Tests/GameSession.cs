@@ -69,9 +69,9 @@ public static class GameSession
             string[] lines = printed.Split('\n');
             for (int i = 0; i < lines.Length; i++)
             {
-                string exception = string.Join("\n", lines.Skip(i).Take(4));
                 if (lines[i].StartsWith("Exception: "))
                 {
+                    string exception = string.Join("\n", lines.Skip(i).Take(4));
                     Assert.True(expectedException != null && exception.Contains(expectedException), "the start printed " + exception);
                 }
             }
@@ -84,6 +84,22 @@ public static class GameSession
                 server.Stop();
             }
         }
+    }
+
+    /// <summary>
+    /// What each show printed, from its window stack on.
+    /// </summary>
+    public static string[] Shows(string output)
+    {
+        return System.Text.RegularExpressions.Regex.Split(output, "(?=^windows: )", System.Text.RegularExpressions.RegexOptions.Multiline).Skip(1).ToArray();
+    }
+
+    /// <summary>
+    /// The window stack a show printed.
+    /// </summary>
+    public static string Windows(string show)
+    {
+        return show.Split('\n')[0].Trim();
     }
 
     static string NewData()

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameSession;
 
 /// <summary>
 /// The jobs from the main screen, run as a player runs them through the start, with the game
@@ -12,14 +13,6 @@ using Xunit;
 public class MainScreenTests
 {
     const string MainScreen = "wait 1; click localhost; wait 3; click; wait 2; click closeButton; wait 1; ";
-
-    /// <summary>
-    /// What each show printed, from its window stack on.
-    /// </summary>
-    static string[] Shows(string output)
-    {
-        return Regex.Split(output, "(?=^windows: )", RegexOptions.Multiline).Skip(1).ToArray();
-    }
 
     [Fact]
     public void BottomBarSwitchesTabsAndTopBarFollowsThePlayer()
@@ -144,8 +137,8 @@ public class MainScreenTests
     {
         string[] shows = Shows(GameSession.Run(MainScreen + "click PLAY; wait 1; click Arena 2/infoButton; wait 1; show; click closeButton; wait 1; show", dev: true));
 
-        Assert.EndsWith("> MainScreenWindow > RoomDetailsWindow", shows[0].Split('\n')[0].Trim());
-        Assert.EndsWith("> MainScreenWindow", shows[1].Split('\n')[0].Trim());
+        Assert.EndsWith("> MainScreenWindow > RoomDetailsWindow", Windows(shows[0]));
+        Assert.EndsWith("> MainScreenWindow", Windows(shows[1]));
     }
 
     [Fact]

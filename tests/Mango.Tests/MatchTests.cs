@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameSession;
 
 /// <summary>
 /// The match jobs from the start, with the game server stand-in playing the server's part.
@@ -36,20 +37,20 @@ public class MatchTests
         // 3 s and the first mini round starts about 4 s later.
         string output = GameSession.Run(Tutorial + "click Arena 1; wait 1; click playButton; wait 1; click backButton; wait 2; show; " +
             "click Arena 1; wait 1; click playButton; wait 10; hit; wait 3; show; wait 28; show; click playAgainNoButton; wait 2; show", model: ShortModel(6));
-        string[] shows = Regex.Split(output, "(?=^windows: )", RegexOptions.Multiline).Skip(1).ToArray();
+        string[] shows = Shows(output);
 
         Assert.Matches("<<< .*LeaveRoomResponse", output);
-        Assert.Equal("windows: LoginWindow > MainScreenWindow", shows[0].Split('\n')[0].Trim());
+        Assert.Equal("windows: LoginWindow > MainScreenWindow", Windows(shows[0]));
         Assert.Contains("text gold: 1000", shows[0]);
-        Assert.EndsWith("> MainScreenWindow > ShootingGameWindow", shows[1].Split('\n')[0].Trim());
+        Assert.EndsWith("> MainScreenWindow > ShootingGameWindow", Windows(shows[1]));
         // The hit's points count up on the screen.
         Assert.Matches("text scoreMe: [1-9]", shows[1]);
         Assert.Equal(3, Regex.Matches(output, "^[0-9:.]+ <<< .*MiniRoundEnd.*$", RegexOptions.Multiline).Count);
-        Assert.EndsWith("> MainScreenWindow > ShootingGameWindow > DuelSummaryWindow", shows[2].Split('\n')[0].Trim());
+        Assert.EndsWith("> MainScreenWindow > ShootingGameWindow > DuelSummaryWindow", Windows(shows[2]));
         Assert.Contains("text roundResultText: YOU WIN", shows[2]);
         Assert.Contains("text playerPrizeText: +100", shows[2]);
         // Back on the main screen, the win asks for a rating.
-        Assert.Equal("windows: LoginWindow > MainScreenWindow > RateUsPopup", shows[3].Split('\n')[0].Trim());
+        Assert.Equal("windows: LoginWindow > MainScreenWindow > RateUsPopup", Windows(shows[3]));
     }
 
     [Fact]
@@ -61,16 +62,16 @@ public class MatchTests
         string[] outputs = Regex.Split(GameSession.Run(duel + "wait 33; show; click watchButton; wait 1; show",
             beside: duel + "hit; wait 30; show; click playAgainNoButton; wait 2; click laterButton; wait 1; click rankingButton; wait 2; show",
             model: ShortModel(6)), "^--- beside ---$", RegexOptions.Multiline);
-        string[] loser = Regex.Split(outputs[0], "(?=^windows: )", RegexOptions.Multiline).Skip(1).ToArray();
-        string[] winner = Regex.Split(outputs[1], "(?=^windows: )", RegexOptions.Multiline).Skip(1).ToArray();
+        string[] loser = Shows(outputs[0]);
+        string[] winner = Shows(outputs[1]);
 
-        Assert.EndsWith("> DuelSummaryWindow > KeepCoinsPopup", loser[0].Split('\n')[0].Trim());
+        Assert.EndsWith("> DuelSummaryWindow > KeepCoinsPopup", Windows(loser[0]));
         Assert.Contains("text roundResultText: YOU LOSE", loser[0]);
-        Assert.EndsWith("> DuelSummaryWindow > NoAdsPopup", loser[1].Split('\n')[0].Trim());
+        Assert.EndsWith("> DuelSummaryWindow > NoAdsPopup", Windows(loser[1]));
         Assert.Contains("text roundResultText: YOU WIN", winner[0]);
         Assert.Contains("text playerTrophiesText: 30", winner[0]);
         // The league tab's update tells the climb from second to first.
-        Assert.Equal("windows: LoginWindow > MainScreenWindow > DivisionRankUpPopup", winner[1].Split('\n')[0].Trim());
+        Assert.Equal("windows: LoginWindow > MainScreenWindow > DivisionRankUpPopup", Windows(winner[1]));
     }
 
     [Fact]

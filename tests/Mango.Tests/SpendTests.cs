@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameSession;
 
 /// <summary>
 /// The jobs that spend and earn, run from the main screen as a player runs them, with the game
@@ -12,22 +13,6 @@ public class SpendTests
     const string Start = "wait 1; click localhost; wait 3; click; wait 2; ";
     const string MainScreen = Start + "click closeButton; wait 1; ";
     const string Tap = "click ChestOpenPanel(Clone); wait 1; ";
-
-    /// <summary>
-    /// What each show printed, from its window stack on.
-    /// </summary>
-    static string[] Shows(string output)
-    {
-        return Regex.Split(output, "(?=^windows: )", RegexOptions.Multiline).Skip(1).ToArray();
-    }
-
-    /// <summary>
-    /// The window stack a show printed.
-    /// </summary>
-    static string Windows(string show)
-    {
-        return show.Split('\n')[0].Trim();
-    }
 
     static string Repeat(string commands, int times)
     {
