@@ -42,12 +42,12 @@ internal class BarrelScrollHorizontal : BarrelScroll
 
 	protected override void SetContainerOffset(float offset)
 	{
-		var pos = screensContainer.gameObject.GetComponent<RectTransform>().position;
-		// Sets world position, while the offset is read from offsetMin; the two agree only if the
-		// content's parent has no offset or scale.
-		pos.x = offset;
+		var pos = screensContainer.gameObject.GetComponent<RectTransform>().anchoredPosition;
+		// Shifts the local anchored position so that offsetMin.x, which the offset is read from,
+		// becomes the requested offset while the size is kept.
+		pos.x += offset - GetContainerOffset();
 
-		screensContainer.gameObject.GetComponent<RectTransform>().position = pos;
+		screensContainer.gameObject.GetComponent<RectTransform>().anchoredPosition = pos;
 	}
 
 	public override float GetScreenSize()
