@@ -50,6 +50,8 @@ namespace BottleClient
 		State state;
 		readonly Queue<Frame> outputQueue;
 		readonly Queue<Frame> inputQueue;
+		readonly Queue<byte[]> pendingWrites = new Queue<byte[]>();
+		bool writing;
 
 		int sequenceNoGen;
 
@@ -101,14 +103,14 @@ namespace BottleClient
 		void WriteFrame(Frame frame)
 		{
 			outputQueue.Enqueue(frame);
-			while (outputQueue.Count > OUTPUT_BUFFER_SIZE)
+			while (state == State.CONNECTED && outputQueue.Count > OUTPUT_BUFFER_SIZE)
 				outputQueue.Dequeue();
 			if (frame.requestNo != 0)
 				inFlightRequests++;
 			if (state == State.CONNECTED)
 			{
 				byte[] bytes= codec.Encode(frame);
-				connection.Stream.BeginWrite(bytes, 0, bytes.Length, null, null);
+				QueueWrite(bytes);
 				if (inFlightRequests > 0)
 					ArmTimeout(TimeoutCallback, REQUEST_TIMEOUT);
 			}
@@ -121,10 +123,48 @@ namespace BottleClient
 				foreach (Frame f in outputQueue)
 				{
 					byte[] bytes= codec.Encode(f);
-					connection.Stream.BeginWrite(bytes, 0, bytes.Length, null, null);
+					QueueWrite(bytes);
 				}
 				if (inFlightRequests > 0)
 					ArmTimeout(TimeoutCallback, REQUEST_TIMEOUT);
+			}
+		}
+
+		void QueueWrite(byte[] bytes)
+		{
+			pendingWrites.Enqueue(bytes);
+			if (!writing)
+				StartNextWrite();
+		}
+
+		void StartNextWrite()
+		{
+			if (pendingWrites.Count == 0)
+			{
+				writing= false;
+				return;
+			}
+			writing= true;
+			byte[] bytes= pendingWrites.Dequeue();
+			connection.Stream.BeginWrite(bytes, 0, bytes.Length, WriteFinished, connection);
+		}
+
+		void WriteFinished(IAsyncResult ar)
+		{
+			lock (locker)
+			{
+				if (connection == null || ar.AsyncState != connection)
+					return;
+				try
+				{
+					connection.Stream.EndWrite(ar);
+				}
+				catch (Exception)
+				{
+					RetryOrFail();
+					return;
+				}
+				StartNextWrite();
 			}
 		}
 
@@ -148,6 +188,8 @@ namespace BottleClient
 				connection.Dispose();
 				connection= null;
 			}
+			pendingWrites.Clear();
+			writing= false;
 			inputBufferOffset= 0;
 		}
 
@@ -215,7 +257,8 @@ namespace BottleClient
 
 		public void Dispose()
 		{
-			Fail();
+			lock (locker)
+				Fail();
 		}
 
 		public void SendRequest(int code, int requestNo, byte[] payload)
