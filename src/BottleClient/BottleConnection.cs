@@ -268,6 +268,9 @@ namespace BottleClient
 				{
 					if (CheckPins(certificate))
 						return true;
+					// A pinned key further up the chain counts only for a chain that validates.
+					if (errors != SslPolicyErrors.None)
+						return false;
 					foreach (X509ChainElement element in chain.ChainElements)
 					{
 						if (CheckPins(element.Certificate))
