@@ -20,7 +20,7 @@ namespace BottleClient
 
 		public void setHeader(string name, string value)
 		{
-			headers[name.ToLowerInvariant()]= value.ToLowerInvariant();
+			headers[name.ToLowerInvariant()]= value;
 		}
 
 		public string FormatString()
