@@ -163,7 +163,10 @@ public class BottomBarView : ViewBase<BottomBarConnector>, System.IDisposable
     /// </summary>
     public void Unselect()
     {
-        connector.homeButton.Unselect();
+        if (currentButton != null)
+        {
+            currentButton.Unselect();
+        }
         currentButton = null;
 
         // Three screen widths to the right puts the glow well outside the bar without hiding its
