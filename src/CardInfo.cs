@@ -51,10 +51,10 @@ public class CardInfo : MonoBehaviour
                 GearModel gearModel = Singleton<Model>.Get.GetGearModel(item.ModelId);
                 cardImage.sprite = Resources.Load<Sprite>(gearModel.icon);
                 cardImage.GetComponent<RectTransform>().sizeDelta = new Vector2(316, 316);
-                // Throws if the gear is not owned, even though the upgrade it leads to is never
-                // used.
-                GearPiece piece = Singleton<GearManager>.Get.ownedPieces[item.ModelId];
-                GearUpgradeModel upgrade = gearModel.GetUpgrade(piece.Level);
+                // The upgrade is looked up only for owned gear, and is never used.
+                GearPiece piece;
+                GearUpgradeModel upgrade = Singleton<GearManager>.Get.ownedPieces.TryGetValue(item.ModelId, out piece)
+                    ? gearModel.GetUpgrade(piece.Level) : null;
                 quantityText.text = "x" + item.Quantity.ToString();
                 tempMaterial = Singleton<GearManager>.Get.gearIconsMaterials[gearModel.rarity];
                 break;
