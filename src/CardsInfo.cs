@@ -42,6 +42,7 @@ public class CardsInfo : MonoBehaviour {
 
 		cardName.gameObject.SetActive(true);
 		pearlsText.SetActive(false);
+		unlockedText.SetActive(false);
 		// The material is reset first because only rarity 1 gear sets fontMaterial, and this
 		// object is reused for every card.
 		cardName.material = null;
