@@ -133,6 +133,7 @@ public class DebugConnector : MonoBehaviour
     void OnDestroy()
     {
         Player.Get.OnChange -= refreshPlayerInfo;
+        Application.logMessageReceived -= handleLog;
     }
 
     void refreshPlayerInfo(Player plr)
