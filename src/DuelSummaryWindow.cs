@@ -455,7 +455,7 @@ public class DuelSummaryWindow : AWindow<DuelSummaryConnector>
 			roomInfoResponseCo = null;
 		}
 
-		if(connector != null && connector.playAgainAnimator != null)
+		if(connector != null && connector.playAgainAnimator != null && (msg.Players == null || msg.Players.Count < 2))
 		{
 			connector.playAgainAnimator.SetTrigger("Close");
 		}
@@ -527,6 +527,8 @@ public class DuelSummaryWindow : AWindow<DuelSummaryConnector>
 			{
 				Singleton<WindowManager>.Get.Push<MatchmakingWindow>().Start(roomID, isRematch: true);
 			}
+
+			Singleton<ConnectionHandler>.Get.UnregisterAllCallbacks( this );
 		}
 		else
 		{
