@@ -200,6 +200,10 @@ public class FacebookManager : MonoBehaviour
             accessToken = AccessToken.CurrentAccessToken;
             FB.ActivateApp();
             AndroidJNIHelper.debug = false;
+            if (initialized != null)
+            {
+                initialized();
+            }
         }
         else
         {
