@@ -75,6 +75,7 @@ public class FakeArrow : MonoBehaviour
 
 		if (hits.Length > 0)
 		{
+			Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
 			return hits[0];
 		}
 

@@ -34,6 +34,7 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point;
+		public float distance;
 	}
 
 	public struct Ray
