@@ -53,6 +53,7 @@ public class FishAnimationController : MonoBehaviour
     void Awake()
     {
         animator = GetComponent<Animator>();
+        rockLayerIndex = animator.GetLayerIndex(ROCK_LAYER_NAME);
 
         animator.SetFloat(FLOAT_ROTATE_SPEED, defaultRotateSpeed);
 
@@ -87,7 +88,7 @@ public class FishAnimationController : MonoBehaviour
         animator.SetBool(BOOL_ROCK, true);
         animator.SetBool(BOOL_ROTATE, true);
         animator.SetTrigger(TRIGGER_BREATHE);
-        // rockLayerIndex is -1 unless it is set elsewhere.
+        // rockLayerIndex is set in Awake from the rock layer name.
         animator.SetLayerWeight(rockLayerIndex, 1);
     }
 
