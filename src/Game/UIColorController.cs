@@ -34,8 +34,11 @@ namespace Game
             }
             // Deactivating and reactivating runs OnDisable and OnEnable again on this object's
             // components and children after the swap.
-            gameObject.SetActive(false);
-            gameObject.SetActive(true);
+            if (gameObject.activeSelf)
+            {
+                gameObject.SetActive(false);
+                gameObject.SetActive(true);
+            }
         }
 
         public void SetColorType(UIColors.ColorType type)
