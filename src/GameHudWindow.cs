@@ -429,7 +429,7 @@ public class GameHudWindow : AWindow<GameHudConnector> {
 	void OnMiniRoundStart(MiniRoundStart msg) {
 		// The timer is seeded 5 seconds below the room's mini-round time. A 60 s room therefore
 		// shows 55 s at start.
-		InitMiniRound(msg.Round, Singleton<Model>.Get.rooms.First().Value.miniRoundTime - 5);
+		InitMiniRound(msg.Round, Singleton<Model>.Get.GetRoomModel(roomID).miniRoundTime - 5);
 		Singleton<Minigame>.Get.lastMiniRoundEndMsg = null;
 
 		// Clears any pending trigger first, so two starts in a row cannot queue a second play of
