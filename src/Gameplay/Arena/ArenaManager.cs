@@ -66,9 +66,10 @@ namespace Gameplay.Arena
         [ContextMenu("Load the thing")]
         public void Load()
         {
-            // With no saved key this reads an empty string; the result of parsing that replaces
-            // arenaList.
+            // With no saved key this reads an empty string, and the current arenaList is kept.
+            // Otherwise the result of parsing replaces arenaList.
             var jsonText = PlayerPrefs.GetString(PREFSKEY);
+            if (string.IsNullOrEmpty(jsonText)) return;
             arenaList = JsonUtility.FromJson<ArenaList>(jsonText);
         }
     }
