@@ -82,7 +82,7 @@ namespace Gameplay.Enemies
 
             var from = path.points[lastTargetPathPointIndex];
             var to = path.points[targetPathPointIndex];
-            var newPosition = Vector3.zero;
+            var newPosition = from;
 
             if (newPosition.x != to.x)
                 newPosition.x = Easing.Ease(easeType, from.x, to.x, progress);
