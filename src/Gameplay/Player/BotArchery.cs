@@ -401,9 +401,9 @@ namespace Gameplay.Player
 			// turn in about 0.56 seconds.
 			while (Mathf.Abs(angleToTarget) > 5)
 			{
-				if (enemyTarget == null || enemyTarget.gameObject == null)
+				if (enemyTarget == null || enemyTarget.gameObject == null || enemyTarget.isDead)
 				{
-					yield return null;
+					break;
 				}
 
 				if (enemyTarget != null && !enemyTarget.isDead)
