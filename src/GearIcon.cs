@@ -172,5 +172,6 @@ public class GearIcon : MonoBehaviour
             piece = GearManager.Get.ownedPieces[model.id];
         }
         Fill(model, piece, true);
+        SetIcon(model);
     }
 }
