@@ -57,7 +57,12 @@ public class GearInfoWindow : AWindow<GearInfoConnector>
         // response.
         gearManager.ownedPieces.TryGetValue(pieceId, out gear);
 
-        // gear is dereferenced with no null check, so Refresh expects the piece to be owned.
+        // Without an owned piece there are no upgrade stats to show.
+        if (gear == null)
+        {
+            return;
+        }
+
         GearUpgradeModel currentUpgrade = gear.GetUpgradeModel();
 
         connector.upgradeInfo.Init(OnClickUpgradeButton, gear);
