@@ -20,8 +20,7 @@ public class GearScreenView : ViewBase<GearScreenConnector>, IMainScreenElement
     /// </summary>
     private GameObject spawnedGear1GameObject;
     /// <summary>
-    /// Used only by the local loading path; the asset-bundle path attaches its extra gear under the
-    /// first gear's parent.
+    /// The spawned third gear; the asset-bundle path attaches it under the first gear's parent.
     /// </summary>
     private GameObject spawnedGear3GameObject;
 
@@ -29,6 +28,11 @@ public class GearScreenView : ViewBase<GearScreenConnector>, IMainScreenElement
     /// Is loading gear.
     /// </summary>
     private bool loadingGear;
+
+    /// <summary>
+    /// A spawn was requested while gear was loading.
+    /// </summary>
+    private bool pendingGear;
 
     /// <summary>
     /// Is initialized.
@@ -219,9 +223,10 @@ public class GearScreenView : ViewBase<GearScreenConnector>, IMainScreenElement
 
     private void SpawnGear(GearPreset currentPreset)
     {
-        // Only one spawn can run at a time; while one runs, later requests are dropped.
+        // Only one spawn can run at a time; while one runs, a later request waits until it ends.
         if (loadingGear)
         {
+            pendingGear = true;
             return;
         }
 
@@ -234,6 +239,19 @@ public class GearScreenView : ViewBase<GearScreenConnector>, IMainScreenElement
         else
         {
             LoadPrefabFromLocal();
+        }
+    }
+
+    /// <summary>
+    /// Ends the current gear load and starts the one requested meanwhile, if any.
+    /// </summary>
+    private void FinishLoading()
+    {
+        loadingGear = false;
+        if (pendingGear)
+        {
+            pendingGear = false;
+            RefreshGearPreset();
         }
     }
 
@@ -306,6 +324,11 @@ public class GearScreenView : ViewBase<GearScreenConnector>, IMainScreenElement
 
             AssetBundleManager.GetAsset<GameObject>(gear2Model.model, gear2Model.model, (reelPrefab) =>
             {
+                if (spawnedGear1GameObject == null)
+                {
+                    FinishLoading();
+                    return;
+                }
                 GearTypeModel gearTypeModel = Model.Get.gearTypes[gear2Model.type];
                 // A reel type that matches none of the three names is loaded but never placed.
                 if (gearTypeModel.lockit == "Baitcasting")
@@ -323,12 +346,18 @@ public class GearScreenView : ViewBase<GearScreenConnector>, IMainScreenElement
 
                 AssetBundleManager.GetAsset<GameObject>(gear3Model.model, gear3Model.model, (gear3Prefab) =>
                 {
-                    Object.Instantiate(gear3Prefab, connector.gear1Parent.transform, false);
+                    if (spawnedGear1GameObject == null)
+                    {
+                        FinishLoading();
+                        return;
+                    }
+                    spawnedGear3GameObject = Object.Instantiate(gear3Prefab, connector.gear1Parent.transform, false);
 
                     spawnedGear1GameObject.SetLayerRecursively(LayerMask.NameToLayer(connector.gearLayer));
-                    // loadingGear is released only when the last load returns, so a failed load
+                    spawnedGear3GameObject.SetLayerRecursively(LayerMask.NameToLayer(connector.gearLayer));
+                    // loadingGear is released only when a load returns, so a failed load
                     // leaves spawning blocked.
-                    loadingGear = false;
+                    FinishLoading();
                 });
             });
         });
