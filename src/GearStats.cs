@@ -54,7 +54,7 @@ public class GearStats {
         scope += combo.scope;
         reelingSpeed += combo.reelingSpeed;
         maxStars += combo.maxStars;
-        endurance -= combo.endurance;
+        endurance += combo.endurance;
         castingSpeed += combo.castingSpeed;
     }
 
