@@ -153,6 +153,8 @@ public class GearStatsPanel : MonoBehaviour
         combo.addCombo(comboGear2Model);
         combo.addCombo(comboGear3Model);
         comboBackground.enabled = true;
+        firstStatComboValue.gameObject.SetActive(true);
+        secondStatComboValue.gameObject.SetActive(true);
 
         var computedGearStats = combo.GetStatPercent(Model.Get.minPresetStats, Model.Get.maxPresetStats);
 
