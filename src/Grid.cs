@@ -67,7 +67,7 @@ public class Grid : MonoBehaviour {
 			}
 		}
 
-		center = transform.position+new Vector3(width/2,height/2);
+		center = transform.position+new Vector3(width/2,0,height/2);
 	}
 	
 	public int AddFish(FishGrid fishGrid){
@@ -119,7 +119,7 @@ public class Grid : MonoBehaviour {
 			// Only the first food spot in range counts. The pull toward it grows with distance
 			// from its centre, and z carries the spot's id.
 			if (d <= p.gridRadius){
-				v = new Vector2(p.gridX-i,p.gridY-j).normalized*d/p.gridRadius*ParticleFunction(1-Mathf.Clamp01(p.time/particleLife),0.15f);
+				v = new Vector2(p.gridX-i,p.gridY-j).normalized*d/p.gridRadius*ParticleFunction(1-Mathf.Clamp01(p.time/foodTime),0.15f);
 				return new Vector3(v.x,v.y,p.id);
 			}
 		}
