@@ -58,6 +58,7 @@ public class LeaguesManager: Singleton<LeaguesManager> {
         }
         // Throws if the local player is missing from the ranking. Otherwise a lower position
         // number is a climb: last seen 10 and now 7 gives a delta of -3.
+        this.playerPositionDelta = 0;
         if (msg.LastSeenPosition > 0) {
             int currentPosition = playerToPosition[Singleton<Player>.Get.playerID].Postion;
             this.playerPositionDelta = currentPosition - msg.LastSeenPosition;
