@@ -29,21 +29,24 @@ public class LocalizationModel
                         string id = reader.GetAttribute("id");
                         // Reads up to the closing sentence tag, so children of other sentences
                         // never mix.
-                        while (reader.Read() && !(reader.NodeType == XmlNodeType.EndElement && reader.Name == "sentence"))
+                        bool consumed = false;
+                        while ((consumed || reader.Read()) && !(reader.NodeType == XmlNodeType.EndElement && reader.Name == "sentence"))
                         {
+                            consumed = false;
                             if (reader.NodeType == XmlNodeType.Element)
                             {
                                 if (reader.Name == languageId)
                                 {
                                     // ReadElementContentAsString moves the reader past the
-                                    // element, so the next Read skips a node. Adjacent children
-                                    // may then be missed.
+                                    // element, so the next node is examined without another Read.
                                     AddLockit(id, reader.ReadElementContentAsString());
+                                    consumed = true;
                                 }
                                 
                                 else if(reader.Name == DEFAULT_LANGUAGE_ID)
                                 {
                                     AddLockit(id, reader.ReadElementContentAsString(), false);
+                                    consumed = true;
                                 }
                             }
                         }
