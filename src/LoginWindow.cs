@@ -101,10 +101,12 @@ public class LoginWindow : AWindow<LoginConnector>
                 www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes("{\"method\":\"get\",\"params\":{}}"));
                 yield return www.Send();
      
-                // On a download error the error is only logged and the flow stops here, so init is
-                // never sent.
+                // On a download error the error is logged and the download is started again a
+                // second later, so init is sent once the model arrives.
                 if(www.isError) {
                     Debug.LogError("Can't load model: "+www.error);
+                    yield return new WaitForSeconds(1);
+                    GlobalManager.instance.StartCoroutine(ModelRequest(msg));
                 }
                 else {
                     Model.ParseHttpJson(www.downloadHandler.data);
