@@ -137,6 +137,7 @@ public class MatchmakingWindow : AWindow<MatchmakingConnector> {
 			ConnectionHandler connectionHandler = Singleton<ConnectionHandler>.Get;
 			connectionHandler.RegisterResponseCallback<RoomInfoResponse>(OnRoomInfo, this);
 		} else {
+			Singleton<ConnectionHandler>.Get.RegisterResponseCallback<JoinRoomResponse>(OnJoinRoomResponse, this);
 			JoinRoom();
 		}
 	}
