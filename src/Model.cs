@@ -375,10 +375,10 @@ public class Model : Singleton<Model>
         {
             if (upgrade.castingSpeed > maxCastingSpeed) maxCastingSpeed = upgrade.castingSpeed;
             if (upgrade.castingSpeed > 0 && upgrade.castingSpeed < minCastingSpeed) minCastingSpeed = upgrade.castingSpeed;
-            if (upgrade.castingSpeed > 0) avgCastingSpeed += upgrade.castingSpeed;
+            if (upgrade.castingSpeed > 0) { avgCastingSpeed += upgrade.castingSpeed; count++; }
         }
 
-        // count is never incremented, so avgCastingSpeed keeps the raw sum.
+        // count holds the number of positive speeds, so avgCastingSpeed becomes their mean.
         if (count > 0) avgCastingSpeed /= count;
 
     }
