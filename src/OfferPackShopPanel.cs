@@ -106,7 +106,7 @@ public class OfferPackShopPanel : MonoBehaviour
             contentRectPos.y = offerPackPanels.Count == 1 ? oneOfferOffset : 0;
             contentRect.anchoredPosition = contentRectPos;
             GetComponent<LayoutElement>().preferredHeight = basePrefferedHeight - (offerPackPanels.Count == 1 ? oneOfferOffset : 0);
-            snappingScroll.Init(Mathf.Max(0, currentOfferId - 1), remainingOffers.Count);
+            snappingScroll.Init(currentOfferId, remainingOffers.Count);
             snappingScroll.Refresh();
         }
     }
