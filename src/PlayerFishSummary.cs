@@ -83,8 +83,8 @@ public class PlayerFishSummary: MonoBehaviour
         fishShadow.SetActive(true);
         stars = msg.Stars;
 
-        // With no lostSign assigned, this takes the else branch, which still calls SetActive on
-        // lostSign.
+        // With no lostSign assigned, this takes the else branch, which then leaves lostSign
+        // untouched.
         if (lostSign && !msg.IsCaught)
         {
             lostSign.SetActive(true);
@@ -93,7 +93,8 @@ public class PlayerFishSummary: MonoBehaviour
         else
         {
             fishIcon.material = null;
-            lostSign.SetActive(false);
+            if (lostSign)
+                lostSign.SetActive(false);
         }
     }
 
