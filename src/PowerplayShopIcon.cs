@@ -45,7 +45,7 @@ public class PowerplayShopIcon : ShopIcon
                 if (cItem.probabilityWeight >= 1)
                 {
                     minQ += cItem.minQuantity;
-                    maxQ = cItem.maxQuantity;
+                    maxQ += cItem.maxQuantity;
                 }
                 else
                 {
