@@ -299,9 +299,9 @@ public class RodAnimationController : MonoBehaviour
 
     private void SetAudioAndPlay(AudioClip clip, bool value)
     {
-        // The clip is not restarted when it is the same as the current one, so a looping reel
-        // sound keeps playing across repeated calls.
-        if (audioSource.clip != clip)
+        // The clip is not restarted when it is the same as the current one and still playing, so a
+        // looping reel sound keeps playing across repeated calls.
+        if (audioSource.clip != clip || !audioSource.isPlaying)
         {
             audioSource.loop = value;
             audioSource.clip = clip;
