@@ -88,6 +88,11 @@ public class RodLineRenderer : MonoBehaviour
                 newCylinders[i] = cylinder;
             }
 
+            for (int j = maxElements; j < cylinders.Length; j++) 
+            {
+                Destroy(cylinders[j]);
+            }
+            numberOfActiveCylinders = Mathf.Min(numberOfActiveCylinders, maxElements);
             cylinders = newCylinders;
         }
     }
