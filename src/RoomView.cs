@@ -37,6 +37,12 @@ public class RoomView : ViewBase<RoomViewConnector>
 
     void OnUnlocksChange()
     {
+        // A card whose UI is gone no longer listens for unlock changes.
+        if (connector == null)
+        {
+            Singleton<UnlocksManager>.Get.OnChange -= OnUnlocksChange;
+            return;
+        }
         Refresh();
     }
 
