@@ -225,7 +225,7 @@ public class RoundSummaryWindow : AWindow<RoundSummaryConnector>
         }
         else if (enemyWon)
         {
-            connector.enemyScore.text = enemy.Points.ToString();
+            connector.enemyScore.text = enemy != null ? enemy.Points.ToString() : "0";
         }
     }
 
