@@ -19,6 +19,7 @@ public class ShootingTutorialWindow : AWindow<ShootingTutorialConnector>
     private PlayerArchery playerArchery;
     private bool aimAtTheFishNotificationVisible;
     private bool tapNotificationVisible;
+    private bool pullPhaseStarted;
     /// <summary>
     /// Seconds until the first aim check. After that, aim is rechecked once per second.
     /// </summary>
@@ -90,6 +91,11 @@ public class ShootingTutorialWindow : AWindow<ShootingTutorialConnector>
 
     private void GoToPullPhase()
     {
+        if (pullPhaseStarted)
+        {
+            return;
+        }
+        pullPhaseStarted = true;
         playerArchery.InitializeTutorialThings();
         Minigame.Get.StartMiniRound();
     }
