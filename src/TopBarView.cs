@@ -95,6 +95,12 @@ public class TopBarView : ViewBase<TopbarConnector>
 
     private void OnPlayerChange(Player plr)
     {
+        if (view == null)
+        {
+            Singleton<Player>.Get.OnChange -= OnPlayerChange;
+            return;
+        }
+
         Refresh();
     }
 
