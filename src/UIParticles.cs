@@ -105,7 +105,14 @@ public class UIParticles : MonoBehaviour
         {
             // The hidden instance is destroyed and rebuilt on each disable/enable cycle, so no
             // state carries over.
-            Destroy(instance);
+            if (Application.isPlaying)
+            {
+                Destroy(instance);
+            }
+            else
+            {
+                DestroyImmediate(instance);
+            }
         }
         else
         {
