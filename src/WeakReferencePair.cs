@@ -4,18 +4,20 @@ public class WeakReferencePair<T>
 {
     public Pair<T, WeakReference> tuple;
 
+    private readonly int referenceHash;
+
     public WeakReferencePair(T value, object reference)
     {
         tuple = new Pair<T, WeakReference>(value, new WeakReference(reference));
+        referenceHash = reference == null ? 0 : reference.GetHashCode();
     }
 
     public override int GetHashCode()
     {
-        // Target is read through the weak reference and is null after collection, which makes
-        // these calls throw.
+        // The target's hash is taken at construction, so it stays stable after collection.
         int hash = tuple.Item1.GetHashCode();
 
-        hash = hash * 31 + tuple.Item2.Target.GetHashCode();
+        hash = hash * 31 + referenceHash;
 
         return hash;
 
