@@ -148,11 +148,16 @@ public class WindowManager : Singleton<WindowManager>
                 SetBlendActivePop(true);
                 int index = stateStack.Count - 1;
                 IWindowStackElement topmost = poppedState;
-                // Walks down until a window with a blend is found; if none exists, the blend stays
-                // off.
+                // Walks down until a window with a blend is found, stopping at a full-screen window;
+                // if none exists, the blend stays off.
                 while (index >= 0)
                 {
-                    if (!topmost.HasBlend)
+                    if (topmost.IsFullScreen)
+                    {
+                        blend.Set(false);
+                        break;
+                    }
+                    else if (!topmost.HasBlend)
                     {
                         topmost = stateStack[index--];
                         blend.Set(false);
