@@ -41,10 +41,7 @@ public class BuyPowerplaysWindow : AWindow<BuyPowerplaysWindowConnector>
                 if (cItem.probabilityWeight >= 1)
                 {
                     minQ += cItem.minQuantity;
-                    // A guaranteed item replaces the maximum rather than adding to it, so item
-                    // order changes the result. Example: chance 2 then guaranteed 3..5 gives 3 -
-                    // 5; in the reverse order, 3 - 7.
-                    maxQ = cItem.maxQuantity;
+                    maxQ += cItem.maxQuantity;
                 }
                 else
                 {
