@@ -65,6 +65,13 @@ public class WindowStackTests : IDisposable
 
         Assert.False(login.Visible || settings.Visible);
 
+        // A dimmed popup over the full-screen window closes: the popup hidden under it keeps its
+        // blend off.
+        windows.Push<ChoiceWindow>();
+        windows.Pop();
+
+        Assert.False(blend.Visible);
+
         windows.Pop();
 
         Assert.True(login.Visible && settings.Visible);
