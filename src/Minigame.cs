@@ -213,15 +213,15 @@ public class Minigame : Singleton<Minigame>
 		if (Singleton<TutorialManager>.Get.IsTutorial)
 		{
 			Vector3 worldPosition = fisheryAC.GetWorldPosition(0.5f, 1f);
-			Vector3 vector = Camera.main.WorldToScreenPoint(worldPosition);
+			Vector3 nearScreenPosition = Camera.main.WorldToScreenPoint(worldPosition);
 			Vector3 worldPosition2 = fisheryAC.GetWorldPosition(0.5f, 0f);
-			Vector3 vector2 = Camera.main.WorldToScreenPoint(worldPosition2);
-			Vector3 vector3 = ScreenToWorldPositionOnWater(new Vector3(0f, vector.y, vector.z));
-			Vector3 v = ScreenToWorldPositionOnWater(new Vector3(0f, vector2.y, vector2.z));
-			Vector3 vector4 = ScreenToWorldPositionOnWater(new Vector3(Screen.width, vector.y, vector.z));
-			Vector3 v2 = ScreenToWorldPositionOnWater(new Vector3(Screen.width, vector2.y, vector2.z));
+			Vector3 farScreenPosition = Camera.main.WorldToScreenPoint(worldPosition2);
+			Vector3 nearLeftPosition = ScreenToWorldPositionOnWater(new Vector3(0f, nearScreenPosition.y, nearScreenPosition.z));
+			Vector3 farLeftPosition = ScreenToWorldPositionOnWater(new Vector3(0f, farScreenPosition.y, farScreenPosition.z));
+			Vector3 nearRightPosition = ScreenToWorldPositionOnWater(new Vector3(Screen.width, nearScreenPosition.y, nearScreenPosition.z));
+			Vector3 farRightPosition = ScreenToWorldPositionOnWater(new Vector3(Screen.width, farScreenPosition.y, farScreenPosition.z));
 			FishListEntryModel fishListEntryModel = ((Singleton<Model>.Get.tutorialFishListId != 0) ? Singleton<Model>.Get.fishListEntries[Singleton<Model>.Get.tutorialFishListId] : Singleton<Model>.Get.fishListEntries[20]);
-			Vector3 position = Vector3.Lerp(Vector3.Lerp(vector3, v, 0.7f), Vector3.Lerp(vector4, v2, 0.7f), 0.5f);
+			Vector3 position = Vector3.Lerp(Vector3.Lerp(nearLeftPosition, farLeftPosition, 0.7f), Vector3.Lerp(nearRightPosition, farRightPosition, 0.7f), 0.5f);
 			AssetBundleManager.GetAsset<GameObject>(roomModel.assetsBundle, fishListEntryModel.Fish.prefab, delegate(GameObject prefab)
 			{
 				grid.StartCoroutine(SpawnFishSilhouette(fishListEntryModel.Fish, fishListEntryModel, prefab, position, 1f, 1));
@@ -297,22 +297,22 @@ public class Minigame : Singleton<Minigame>
 			AssetBundleManager.GetAsset<GameObject>(reelModel.model, reelModel.model, delegate(GameObject reelPrefab)
 			{
 				GearTypeModel gearTypeModel = Singleton<Model>.Get.gearTypes[reelModel.type];
-				GameObject gameObject2 = null;
+				GameObject reelObject = null;
 				// The reel is parented to the socket that matches its gear type. A type other than
-				// these three leaves gameObject2 null.
+				// these three leaves reelObject null.
 				if (gearTypeModel.lockit == "Baitcasting")
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(reelPrefab, rodAC.gameObject.GetChildRecursively("Reel_Start_Baitcasting").transform, false);
+					reelObject = UnityEngine.Object.Instantiate(reelPrefab, rodAC.gameObject.GetChildRecursively("Reel_Start_Baitcasting").transform, false);
 				}
 				if (gearTypeModel.lockit == "Flyfishing")
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(reelPrefab, rodAC.gameObject.GetChildRecursively("Reel_Start_Flyfishing").transform, false);
+					reelObject = UnityEngine.Object.Instantiate(reelPrefab, rodAC.gameObject.GetChildRecursively("Reel_Start_Flyfishing").transform, false);
 				}
 				if (gearTypeModel.lockit == "Spinning")
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(reelPrefab, rodAC.gameObject.GetChildRecursively("Reel_Start_Spinning").transform, false);
+					reelObject = UnityEngine.Object.Instantiate(reelPrefab, rodAC.gameObject.GetChildRecursively("Reel_Start_Spinning").transform, false);
 				}
-				Animator reelAnimator = gameObject2.GetComponent<Animator>();
+				Animator reelAnimator = reelObject.GetComponent<Animator>();
 				rodAC.SetAnimators(rodAnimator, reelAnimator);
 				rodAC.SetCastSpeed(Singleton<GearManager>.Get.TotalCastingSpeed);
 			});
@@ -332,20 +332,20 @@ public class Minigame : Singleton<Minigame>
 			AssetBundleManager.GetAsset<GameObject>(reelModel.model, reelModel.model, delegate(GameObject reelPrefab)
 			{
 				GearTypeModel gearTypeModel = Singleton<Model>.Get.gearTypes[reelModel.type];
-				GameObject gameObject2 = null;
+				GameObject reelObject = null;
 				if (gearTypeModel.lockit == "Baitcasting")
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(reelPrefab, enemyRodAC.gameObject.GetChildRecursively("Reel_Start_Baitcasting").transform, false);
+					reelObject = UnityEngine.Object.Instantiate(reelPrefab, enemyRodAC.gameObject.GetChildRecursively("Reel_Start_Baitcasting").transform, false);
 				}
 				if (gearTypeModel.lockit == "Flyfishing")
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(reelPrefab, enemyRodAC.gameObject.GetChildRecursively("Reel_Start_Flyfishing").transform, false);
+					reelObject = UnityEngine.Object.Instantiate(reelPrefab, enemyRodAC.gameObject.GetChildRecursively("Reel_Start_Flyfishing").transform, false);
 				}
 				if (gearTypeModel.lockit == "Spinning")
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(reelPrefab, enemyRodAC.gameObject.GetChildRecursively("Reel_Start_Spinning").transform, false);
+					reelObject = UnityEngine.Object.Instantiate(reelPrefab, enemyRodAC.gameObject.GetChildRecursively("Reel_Start_Spinning").transform, false);
 				}
-				Animator reelAnimator = gameObject2.GetComponent<Animator>();
+				Animator reelAnimator = reelObject.GetComponent<Animator>();
 				enemyRodAC.SetAnimators(rodAnimator, reelAnimator);
 				enemyRodAC.SetCastSpeed(Singleton<GearManager>.Get.EnemyTotalCastingSpeed);
 			});
@@ -361,12 +361,12 @@ public class Minigame : Singleton<Minigame>
 
 	public void SetFishArea(RectTransform fishArea)
 	{
-		Vector3 vector = GuiUtils.WorldToCanvasPosition(fisheryAC.fishSwimConstraint[0].position, Camera.main);
-		Vector3 vector2 = GuiUtils.WorldToCanvasPosition(fisheryAC.fishSwimConstraint[3].position, Camera.main);
-		fishArea.localPosition = vector;
+		Vector3 topLeftCanvasPosition = GuiUtils.WorldToCanvasPosition(fisheryAC.fishSwimConstraint[0].position, Camera.main);
+		Vector3 bottomRightCanvasPosition = GuiUtils.WorldToCanvasPosition(fisheryAC.fishSwimConstraint[3].position, Camera.main);
+		fishArea.localPosition = topLeftCanvasPosition;
 		// Corner 0 is treated as the top-left and corner 3 as the bottom-right of the swim area in
 		// canvas space, so the height is top y minus bottom y.
-		fishArea.sizeDelta = new Vector2(vector2.x - vector.x, vector.y - vector2.y);
+		fishArea.sizeDelta = new Vector2(bottomRightCanvasPosition.x - topLeftCanvasPosition.x, topLeftCanvasPosition.y - bottomRightCanvasPosition.y);
 	}
 
 	public void Update()
@@ -407,25 +407,26 @@ public class Minigame : Singleton<Minigame>
 				// Maps the curve sample around 1 through endurance. With endurance 0.5 and a curve
 				// value of 1.4 this gives 0.5 * 0.4 + 1 = 1.2, and with endurance 0 it is always
 				// 1, so the curve has no effect.
-				float num = Singleton<GearManager>.Get.TotalEndurance * (f - 1f) + 1f;
+				float curveFactor = Singleton<GearManager>.Get.TotalEndurance * (f - 1f) + 1f;
 				// Drain per second is scaled up by 1.19 normally and by 0.91 while the
 				// tranquilizer is active, then by up to 1.5 as aggression rises above the top of
 				// the green zone. Below that edge the Lerp factor goes under 1, which makes the
 				// drain lighter.
-				float num2 = num * (Singleton<TranquilizerPowerplay>.Get.tranquilizerActive ? 0.91f : 1.19f) * Time.deltaTime * Mathf.Lerp(1f, 1.5f, (aggression - reelZone.y) / (1f - reelZone.y));
-				float num3 = Time.deltaTime / fishHP;
-				float num4 = (Singleton<TutorialManager>.Get.IsTutorial ? 0f : (Time.realtimeSinceStartup - startReelingTime));
+				float aggressionDrain = curveFactor * (Singleton<TranquilizerPowerplay>.Get.tranquilizerActive ? 0.91f : 1.19f) * Time.deltaTime * Mathf.Lerp(1f, 1.5f, (aggression - reelZone.y) / (1f - reelZone.y));
+				float progressStep = Time.deltaTime / fishHP;
+				float timeSinceReelingStart = (Singleton<TutorialManager>.Get.IsTutorial ? 0f : (Time.realtimeSinceStartup - startReelingTime));
 				// Aggression starts to drain only after the first tap, or after a 2-second grace
-				// period. In the tutorial num4 is forced to 0, so only a tap starts the drain.
-				if (isFirstTap || num4 > 2f)
+				// period. In the tutorial timeSinceReelingStart is forced to 0, so only a tap starts
+				// the drain.
+				if (isFirstTap || timeSinceReelingStart > 2f)
 				{
 					if (Singleton<ElectricEelPowerplay>.Get.electricEelAggressionModifierEnabled)
 					{
-						aggression -= Singleton<ElectricEelPowerplay>.Get.GetAggression() * Time.deltaTime + num2 * Singleton<ElectricEelPowerplay>.Get.GetModel.parameter2;
+						aggression -= Singleton<ElectricEelPowerplay>.Get.GetAggression() * Time.deltaTime + aggressionDrain * Singleton<ElectricEelPowerplay>.Get.GetModel.parameter2;
 					}
 					else
 					{
-						aggression -= num2;
+						aggression -= aggressionDrain;
 					}
 				}
 				if (isReelControllerTapped)
@@ -440,17 +441,17 @@ public class Minigame : Singleton<Minigame>
 				// value and the zone tests that follow all rely on that range.
 				aggression = Mathf.Clamp01(aggression);
 				rodAC.SetReelSpeed(aggression, reelZoneSize);
-				float num5 = Mathf.InverseLerp(fisheryAC.fishSwimConstraint[0].transform.position.x, fisheryAC.fishSwimConstraint[1].transform.position.x, fishAC.gameObject.transform.position.x);
+				float fishHorizontalPosition = Mathf.InverseLerp(fisheryAC.fishSwimConstraint[0].transform.position.x, fisheryAC.fishSwimConstraint[1].transform.position.x, fishAC.gameObject.transform.position.x);
 				rodAC.SetLeftRight(aggression * 2f - 1f, progress);
 				rodAC.SetDownLayerWeight(progress);
 				// When aggression is exactly 1 the index equals Count and would fall outside the
 				// list, so it is pulled back to the last sound.
-				int num6 = (int)(aggression * (float)rodAC.reelingSounds.Count);
-				if (num6 == rodAC.reelingSounds.Count)
+				int reelingSoundIndex = (int)(aggression * (float)rodAC.reelingSounds.Count);
+				if (reelingSoundIndex == rodAC.reelingSounds.Count)
 				{
-					num6--;
+					reelingSoundIndex--;
 				}
-				rodAC.PlayReelingSound(num6);
+				rodAC.PlayReelingSound(reelingSoundIndex);
 				// Outside the green zone the phone vibrates only every vibrationFrameSkip frames.
 				// The pulse length grows with the distance past the zone edge and with the skipped
 				// time, so the total buzz per second stays roughly frame-rate independent.
@@ -468,7 +469,7 @@ public class Minigame : Singleton<Minigame>
 						// Outside the zone progress falls by the fish's regeneration rate, and a
 						// smaller fishHP makes it fall faster. The tutorial skips this loss, so
 						// the player cannot lose the fish there.
-						progress -= num3 * hpRegeneration;
+						progress -= progressStep * hpRegeneration;
 					}
 				}
 				else
@@ -477,7 +478,7 @@ public class Minigame : Singleton<Minigame>
 					{
 						// Progress only rises after the first tap. A 5 HP fish at speed modifier 1
 						// takes about 5 seconds of in-zone reeling to go from 0 to 1.
-						progress += num3 * Singleton<SpeedPowerplay>.Get.speedReelingModifier * Singleton<GearManager>.Get.TotalReelingSpeed;
+						progress += progressStep * Singleton<SpeedPowerplay>.Get.speedReelingModifier * Singleton<GearManager>.Get.TotalReelingSpeed;
 						timeOutOfGreenZone = -100f;
 					}
 				}
@@ -545,8 +546,8 @@ public class Minigame : Singleton<Minigame>
 		{
 			// Between one and two intervals from either end, shake ramps linearly from 0 at the
 			// inner boundary to full strength at the outer one.
-			float num = (2f * Mathf.Abs(aggression - 0.5f) - (1f - 4f * shakeInterval)) / (4f * shakeInterval);
-			return num * rodAC.shakeStrength;
+			float shakeFactor = (2f * Mathf.Abs(aggression - 0.5f) - (1f - 4f * shakeInterval)) / (4f * shakeInterval);
+			return shakeFactor * rodAC.shakeStrength;
 		}
 		return 0f;
 	}
@@ -562,12 +563,12 @@ public class Minigame : Singleton<Minigame>
 
 	private void SetShakeValue(float aggresion, float progress)
 	{
-		float num = 0f;
+		float shakeWeight = 0f;
 		// Before the first tap, shake grows with the time spent reeling. After the first tap it
 		// depends on how close aggression is to either extreme.
-		num = ((!isFirstTap) ? (Time.realtimeSinceStartup - startReelingTime) : GetIntervalShake(aggression));
-		num = Mathf.Max(num, GetLowHpShake(progress));
-		rodAC.SetShakeLayerWeight(num);
+		shakeWeight = ((!isFirstTap) ? (Time.realtimeSinceStartup - startReelingTime) : GetIntervalShake(aggression));
+		shakeWeight = Mathf.Max(shakeWeight, GetLowHpShake(progress));
+		rodAC.SetShakeLayerWeight(shakeWeight);
 	}
 
 	private int GetCameraTilt(Vector3 position)
@@ -597,8 +598,8 @@ public class Minigame : Singleton<Minigame>
 		{
 			return;
 		}
-		Vector3 vector = Camera.main.WorldToScreenPoint(Singleton<Minigame>.Get.rodLineAC.throwTargetPosition);
-		Vector3 thrwVirtualPoint = GlobalManager.instance.CanvasScaler.GetVirtualPosition(vector);
+		Vector3 throwScreenPosition = Camera.main.WorldToScreenPoint(Singleton<Minigame>.Get.rodLineAC.throwTargetPosition);
+		Vector3 thrwVirtualPoint = GlobalManager.instance.CanvasScaler.GetVirtualPosition(throwScreenPosition);
 		(Singleton<TutorialManager>.Get.IsTutorial ? GlobalManager.instance.TutorialGameHUD.aimHelpers : GlobalManager.instance.GameHUD.aimHelpers).Values.ToList().ForEach(delegate(TargetHelper x)
 		{
 			x.CalculateDistance(thrwVirtualPoint);
@@ -696,9 +697,9 @@ public class Minigame : Singleton<Minigame>
 
 	public void Cast(Vector3 screenPosition)
 	{
-		Vector2 vector = NormalizeVector(screenPosition);
-		pullStr = vector.y;
-		pullDir = vector.x;
+		Vector2 normalizedPosition = NormalizeVector(screenPosition);
+		pullStr = normalizedPosition.y;
+		pullDir = normalizedPosition.x;
 		rodLineAC.ThrowTargetPosition = ScreenToWorldPositionOnWater(screenPosition);
 		if (currentPhase == EPhase.TARGETING)
 		{
@@ -718,21 +719,21 @@ public class Minigame : Singleton<Minigame>
 
 	public Vector2 NormalizeVector(Vector3 screenPosition)
 	{
-		Vector3 vector = ScreenToWorldPositionOnWater(screenPosition);
-		Vector3 vector2 = Vector3.Lerp(fisheryAC.fishSwimConstraint[2].position, fisheryAC.fishSwimConstraint[3].position, 0.5f);
-		Vector3 vector3 = Vector3.Lerp(fisheryAC.fishSwimConstraint[0].position, fisheryAC.fishSwimConstraint[1].position, 0.5f);
-		Vector3 vector4 = vector2 - vector3;
-		Vector3 vector5 = vector - vector3;
-		float num = Vector3.Dot(vector5, vector4);
+		Vector3 waterPosition = ScreenToWorldPositionOnWater(screenPosition);
+		Vector3 farEdgeCenter = Vector3.Lerp(fisheryAC.fishSwimConstraint[2].position, fisheryAC.fishSwimConstraint[3].position, 0.5f);
+		Vector3 nearEdgeCenter = Vector3.Lerp(fisheryAC.fishSwimConstraint[0].position, fisheryAC.fishSwimConstraint[1].position, 0.5f);
+		Vector3 depthAxis = farEdgeCenter - nearEdgeCenter;
+		Vector3 offsetFromNearEdge = waterPosition - nearEdgeCenter;
+		float depthProjection = Vector3.Dot(offsetFromNearEdge, depthAxis);
 		Vector2 result = default(Vector2);
 		// y is the projection onto the axis from the near edge to the far edge of the swim area,
 		// where 0 is the near edge and 1 is the far edge. Values outside 0..1 are allowed.
-		result.y = num / vector4.sqrMagnitude;
+		result.y = depthProjection / depthAxis.sqrMagnitude;
 		// x is measured across the swim area at depth y, so that casts at different distances use
 		// the edges at that distance.
 		Vector3 a = Vector3.Lerp(fisheryAC.fishSwimConstraint[2].position, fisheryAC.fishSwimConstraint[0].position, 1f - result.y);
 		Vector3 b = Vector3.Lerp(fisheryAC.fishSwimConstraint[3].position, fisheryAC.fishSwimConstraint[1].position, 1f - result.y);
-		result.x = vector.InverseLerp(a, b);
+		result.x = waterPosition.InverseLerp(a, b);
 		return result;
 	}
 
@@ -1009,22 +1010,22 @@ public class Minigame : Singleton<Minigame>
 			silhouette = null;
 			return null;
 		}
-		float num = float.MaxValue;
+		float closestSqrDistance = float.MaxValue;
 		FishSilhouette fishSilhouette = null;
 		foreach (FishSilhouette item in fishToCheck)
 		{
 			float sqrMagnitude = (item.GetTargetHelperCenter() - throwTargetPosition).sqrMagnitude;
-			if (num > sqrMagnitude)
+			if (closestSqrDistance > sqrMagnitude)
 			{
-				num = sqrMagnitude;
+				closestSqrDistance = sqrMagnitude;
 				fishSilhouette = item;
 			}
 		}
-		Vector3 vector = Camera.main.WorldToScreenPoint(fishSilhouette.GetTargetHelperCenter());
-		Vector3 vector2 = GlobalManager.instance.CanvasScaler.GetVirtualPosition(vector);
-		Vector3 vector3 = Camera.main.WorldToScreenPoint(throwTargetPosition);
-		Vector3 vector4 = GlobalManager.instance.CanvasScaler.GetVirtualPosition(vector3);
-		float magnitude = (vector4 - vector2).magnitude;
+		Vector3 fishScreenPosition = Camera.main.WorldToScreenPoint(fishSilhouette.GetTargetHelperCenter());
+		Vector3 fishVirtualPosition = GlobalManager.instance.CanvasScaler.GetVirtualPosition(fishScreenPosition);
+		Vector3 throwScreenPosition = Camera.main.WorldToScreenPoint(throwTargetPosition);
+		Vector3 throwVirtualPosition = GlobalManager.instance.CanvasScaler.GetVirtualPosition(throwScreenPosition);
+		float magnitude = (throwVirtualPosition - fishVirtualPosition).magnitude;
 		// FishSpine is disabled on the nearest fish even when the result is a miss.
 		fishSilhouette.gameObject.GetComponent<FishSpine>().enabled = false;
 		AccuracyBonus accuracyBonus = Singleton<Model>.Get.CalculateAccuracyBonus((int)magnitude);
@@ -1085,24 +1086,24 @@ public class Minigame : Singleton<Minigame>
 
 	public float CalculateAccuracyDistance(Vector3 throwTargetPosition)
 	{
-		float num = float.MaxValue;
+		float closestSqrDistance = float.MaxValue;
 		FishSilhouette fishSilhouette = null;
 		foreach (FishSilhouette fishSilhouette2 in fishSilhouettes)
 		{
 			float sqrMagnitude = (fishSilhouette2.GetTargetHelperCenter() - throwTargetPosition).sqrMagnitude;
-			if (num > sqrMagnitude)
+			if (closestSqrDistance > sqrMagnitude)
 			{
-				num = sqrMagnitude;
+				closestSqrDistance = sqrMagnitude;
 				fishSilhouette = fishSilhouette2;
 			}
 		}
 		if (fishSilhouette != null)
 		{
-			Vector3 vector = Camera.main.WorldToScreenPoint(fishSilhouette.GetTargetHelperCenter());
-			Vector3 vector2 = GlobalManager.instance.CanvasScaler.GetVirtualPosition(vector);
-			Vector3 vector3 = Camera.main.WorldToScreenPoint(throwTargetPosition);
-			Vector3 vector4 = GlobalManager.instance.CanvasScaler.GetVirtualPosition(vector3);
-			return (vector4 - vector2).magnitude;
+			Vector3 fishScreenPosition = Camera.main.WorldToScreenPoint(fishSilhouette.GetTargetHelperCenter());
+			Vector3 fishVirtualPosition = GlobalManager.instance.CanvasScaler.GetVirtualPosition(fishScreenPosition);
+			Vector3 throwScreenPosition = Camera.main.WorldToScreenPoint(throwTargetPosition);
+			Vector3 throwVirtualPosition = GlobalManager.instance.CanvasScaler.GetVirtualPosition(throwScreenPosition);
+			return (throwVirtualPosition - fishVirtualPosition).magnitude;
 		}
 		return 0f;
 	}
@@ -1183,14 +1184,14 @@ public class Minigame : Singleton<Minigame>
 		// A random delay staggers fish appearances. The extra speed boost is removed later by
 		// dividing by the same factor.
 		yield return new WaitForSeconds(UnityEngine.Random.Range(0f, Singleton<Model>.Get.fishSpawnMaxDelay));
-		float num = UnityEngine.Random.Range(Singleton<Model>.Get.fishSpawnMinSpeed, Singleton<Model>.Get.fishSpawnMaxSpeed);
+		float speedMultiplier = UnityEngine.Random.Range(Singleton<Model>.Get.fishSpawnMinSpeed, Singleton<Model>.Get.fishSpawnMaxSpeed);
 		GameObject gameObject = UnityEngine.Object.Instantiate(prefab);
 		gameObject.transform.position = position + new Vector3(0f, 0.051f, 0f);
 		FishAnimationController componentInChildren = gameObject.GetComponentInChildren<FishAnimationController>();
 		FishGrid component = gameObject.GetComponent<FishGrid>();
 		component.FillBehaviourModel(entryModel.Fish.FishBehaviourModel);
-		component.maxSpeed *= num;
-		component.minSpeed *= num;
+		component.maxSpeed *= speedMultiplier;
+		component.minSpeed *= speedMultiplier;
 		component.boids = entryModel.boidsEnabled;
 		component.boidId = entryModel.boidID;
 		component.targetBoidId = entryModel.boidTarget;
@@ -1220,8 +1221,8 @@ public class Minigame : Singleton<Minigame>
 		gameObject.transform.localScale = gameObject.transform.localScale * scale;
 		fishSilhouettes.Add(fishSilhouette);
 		yield return new WaitForSeconds(UnityEngine.Random.Range(Singleton<Model>.Get.fishSpawnMinSpeedTime, Singleton<Model>.Get.fishSpawnMaxSpeedTime));
-		component.maxSpeed /= num;
-		component.minSpeed /= num;
+		component.maxSpeed /= speedMultiplier;
+		component.minSpeed /= speedMultiplier;
 	}
 
 	public FishAnimationController CreateFish(GameObject prefab, Vector3 position, Vector3 reelInPosition)
@@ -1394,13 +1395,13 @@ public class Minigame : Singleton<Minigame>
 			return;
 		}
 		Vector3 worldPosition = fisheryAC.GetWorldPosition(0.5f, 1f);
-		Vector3 vector = Camera.main.WorldToScreenPoint(worldPosition);
+		Vector3 nearScreenPosition = Camera.main.WorldToScreenPoint(worldPosition);
 		Vector3 worldPosition2 = fisheryAC.GetWorldPosition(0.5f, 0f);
-		Vector3 vector2 = Camera.main.WorldToScreenPoint(worldPosition2);
-		Vector3 vector3 = ScreenToWorldPositionOnWater(new Vector3(0f, vector.y, vector.z));
-		Vector3 v = ScreenToWorldPositionOnWater(new Vector3(0f, vector2.y, vector2.z));
-		Vector3 vector4 = ScreenToWorldPositionOnWater(new Vector3(Screen.width, vector.y, vector.z));
-		Vector3 v2 = ScreenToWorldPositionOnWater(new Vector3(Screen.width, vector2.y, vector2.z));
+		Vector3 farScreenPosition = Camera.main.WorldToScreenPoint(worldPosition2);
+		Vector3 nearLeftPosition = ScreenToWorldPositionOnWater(new Vector3(0f, nearScreenPosition.y, nearScreenPosition.z));
+		Vector3 farLeftPosition = ScreenToWorldPositionOnWater(new Vector3(0f, farScreenPosition.y, farScreenPosition.z));
+		Vector3 nearRightPosition = ScreenToWorldPositionOnWater(new Vector3(Screen.width, nearScreenPosition.y, nearScreenPosition.z));
+		Vector3 farRightPosition = ScreenToWorldPositionOnWater(new Vector3(Screen.width, farScreenPosition.y, farScreenPosition.z));
 		List<int> list = new List<int>();
 		// Spawn slots run along both screen edges: 0..1 is the right edge and 1..2 is the left
 		// edge, spaced fishSpawnDistance apart. Shuffling them gives random positions with no
@@ -1410,38 +1411,38 @@ public class Minigame : Singleton<Minigame>
 			list.Add(i);
 		}
 		list = list.OrderBy((int item) => UnityEngine.Random.value).ToList();
-		Dictionary<int, List<int>> dictionary = new Dictionary<int, List<int>>();
+		Dictionary<int, List<int>> starsByFishId = new Dictionary<int, List<int>>();
 		for (int j = 0; j < fishToBeSpawned.Count; j++)
 		{
 			FishListEntryModel fishListEntryModel = Singleton<Model>.Get.fishListEntries[fishToBeSpawned[j].FishEntryId];
-			if (!dictionary.ContainsKey(fishListEntryModel.fishId))
+			if (!starsByFishId.ContainsKey(fishListEntryModel.fishId))
 			{
-				dictionary[fishListEntryModel.fishId] = new List<int>();
+				starsByFishId[fishListEntryModel.fishId] = new List<int>();
 			}
-			dictionary[fishListEntryModel.fishId].Add(fishToBeSpawned[j].Stars);
+			starsByFishId[fishListEntryModel.fishId].Add(fishToBeSpawned[j].Stars);
 		}
-		Dictionary<int, List<int>> dictionary2 = new Dictionary<int, List<int>>();
-		foreach (KeyValuePair<int, List<int>> item2 in dictionary)
+		Dictionary<int, List<int>> sortedStarsByFishId = new Dictionary<int, List<int>>();
+		foreach (KeyValuePair<int, List<int>> starsEntry in starsByFishId)
 		{
-			dictionary2[item2.Key] = item2.Value.OrderBy((int stars) => stars).ToList();
+			sortedStarsByFishId[starsEntry.Key] = starsEntry.Value.OrderBy((int stars) => stars).ToList();
 		}
 		for (int k = 0; k < fishToBeSpawned.Count; k++)
 		{
 			SpawnedFish fish = fishToBeSpawned[k];
-			float num = (float)list[k] * Singleton<Model>.Get.fishSpawnDistance;
+			float edgePosition = (float)list[k] * Singleton<Model>.Get.fishSpawnDistance;
 			FishListEntryModel fishListEntryModel2 = Singleton<Model>.Get.fishListEntries[fish.FishEntryId];
 			// Fish of the same species grow one scale step per star rank, capped at
 			// maxNumberOfScaleSteps - 1. For example, with a step of 0.1 the third-lowest rank
 			// gets a scale of 1.2.
-			float scale = 1f + (float)Mathf.Min(Singleton<Model>.Get.maxNumberOfScaleSteps - 1, dictionary2[fishListEntryModel2.fishId].IndexOf(fish.Stars)) * Singleton<Model>.Get.fishScaleStep;
+			float scale = 1f + (float)Mathf.Min(Singleton<Model>.Get.maxNumberOfScaleSteps - 1, sortedStarsByFishId[fishListEntryModel2.fishId].IndexOf(fish.Stars)) * Singleton<Model>.Get.fishScaleStep;
 			Vector3 position;
-			if (num > 1f)
+			if (edgePosition > 1f)
 			{
-				position = Vector3.Lerp(vector3, v, num - 1f);
+				position = Vector3.Lerp(nearLeftPosition, farLeftPosition, edgePosition - 1f);
 			}
 			else
 			{
-				position = Vector3.Lerp(vector4, v2, num);
+				position = Vector3.Lerp(nearRightPosition, farRightPosition, edgePosition);
 			}
 			AssetBundleManager.GetAsset<GameObject>(roomModel.assetsBundle, fishListEntryModel2.Fish.prefab, delegate(GameObject prefab)
 			{
