@@ -54,6 +54,17 @@ public class MatchTests
     }
 
     [Fact]
+    public void ARematchWithTheServersPlayerOpensThePowerplaySelection()
+    {
+        // The server's player wants a rematch as soon as the duel ends, so "yes" starts it; the
+        // closed summary no longer hears the room's answers.
+        string output = GameSession.Run(Tutorial + "click Arena 1; wait 1; click playButton; wait 35; click playAgainYesButton; wait 5; show", model: ShortModel(6));
+
+        Assert.EndsWith("> MainScreenWindow > ShootingGameWindow > PowerPlaySelectionWindow", Windows(Shows(output)[0]));
+        Assert.Matches("<<< .*RoomInfoResponse", output.Substring(output.IndexOf("click playAgainYesButton")));
+    }
+
+    [Fact]
     public void TwoPlayersDuelTheLoserIsOfferedToKeepCoinsAndTheWinnerRanksUp()
     {
         // Both start within a second, so they sit down in the same room; only the second player,
