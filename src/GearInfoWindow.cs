@@ -80,10 +80,10 @@ public class GearInfoWindow : AWindow<GearInfoConnector>
 
             // The green "upgrade" preview shows only once enough duplicates are held; below that
             // threshold it shows 0 and add stays non-positive.
-            float upgradeValue = (nextStats != null && gear.Quantity >= currentUpgrade.duplicatePrice ? (float)nextStats.GetValue(barIndex, gearModel.kind) : 0);
-            float maxValue = (float)(maxStats != null ? maxStats.GetValue(barIndex, gearModel.kind) : 0);
+            float upgradeValue = (nextStats != null && gear.Quantity >= currentUpgrade.duplicatePrice ? nextStats.GetValue(barIndex, gearModel.kind) : 0);
+            float maxValue = maxStats != null ? maxStats.GetValue(barIndex, gearModel.kind) : 0;
 
-            bar.SetBar((float)currentStats.GetValue(barIndex, gearModel.kind), upgradeValue, maxValue);
+            bar.SetBar(currentStats.GetValue(barIndex, gearModel.kind), upgradeValue, maxValue);
         }
 
         GearIcon gearIcon = connector.gearIcon;

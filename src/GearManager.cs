@@ -378,7 +378,7 @@ public class GearManager : Singleton<GearManager> {
 
 
     public float EnemyTotalMaxStars {
-        get { return (float)EnemyGear3.GetUpgrade(enemyPreset.gear3Level).maxStars; }
+        get { return EnemyGear3.GetUpgrade(enemyPreset.gear3Level).maxStars; }
     }
 
 

@@ -71,7 +71,7 @@ public class LoginWindow : AWindow<LoginConnector>
         
         GlobalManager.instance.appsFlyer.Login(
             (msg.Player.Id).ToString(),
-            (bool)msg.Registration
+            msg.Registration
         );
         
         // The id returned by the server is stored for the next login.

@@ -85,7 +85,7 @@ namespace Gameplay.Player
         public void SpawnPoints3D(Vector3 position, int points)
         {
             var newPointsRotation = Quaternion.LookRotation(position - Camera.main.transform.position);
-            var newPointsInstance = Instantiate(pointsPrefab, position, newPointsRotation) as GameObject;
+            var newPointsInstance = Instantiate(pointsPrefab, position, newPointsRotation);
             newPointsInstance.GetComponentInChildren<Text>().text = string.Format("+{0}", points);
         }
 
@@ -95,7 +95,7 @@ namespace Gameplay.Player
         /// </summary>
         public void SpawnPoints(Vector3 position, int points, string additionalText = "", bool enemy = false)
         {
-            var newPointsInstance = Instantiate(pointsPrefab, pointsCanvas.transform) as GameObject;
+            var newPointsInstance = Instantiate(pointsPrefab, pointsCanvas.transform);
             var newPointsInstanceRect = newPointsInstance.GetComponent<RectTransform>();
             newPointsInstanceRect.SetAsLastSibling();
 

@@ -32,7 +32,7 @@ namespace UnityEngine.UI
             {
                 // With 8 copies the step is 45 degrees, so at a thickness of 3 the i=1 offset is
                 // about (2.12, 2.12).
-                theta = ((float)i * Mathf.PI * 2f) / (float)outlineCount;
+                theta = (i * Mathf.PI * 2f) / outlineCount;
                 float x = thickness * Mathf.Cos(theta);
                 float y = thickness * Mathf.Sin(theta);
                 float yOffsetCurrent = 0f;
