@@ -35,9 +35,7 @@ internal class BarrelScrollHorizontal : BarrelScroll
 
 	public override float GetContainerOffset()
 	{
-		var res = screensContainer.gameObject.GetComponent<RectTransform>().offsetMin.x;
-
-		return res;
+		return screensContainer.gameObject.GetComponent<RectTransform>().offsetMin.x;
 	}
 
 	protected override void SetContainerOffset(float offset)

@@ -22,9 +22,7 @@ public class BarrelScrollVertical : BarrelScroll
 
 	public override float GetContainerOffset()
 	{
-		var res = screensContainer.gameObject.GetComponent<RectTransform>().offsetMax.y;
-
-		return res;
+		return screensContainer.gameObject.GetComponent<RectTransform>().offsetMax.y;
 	}
 
 	protected override void SetContainerOffset(float offset)

@@ -33,7 +33,7 @@ public class GearStats {
     /// truncated.
     /// </summary>
     public GearStats acc(GearStats gs, Func<double, double, double> op) {
-        GearStats s = new GearStats {
+        return new GearStats {
             power = op(power, gs.power),
             scope = op(scope, gs.scope),
             reelingSpeed = op(reelingSpeed, gs.reelingSpeed),
@@ -43,7 +43,6 @@ public class GearStats {
             accuracy = op(accuracy, gs.accuracy),
             windResistance = op(windResistance, gs.windResistance)
         };
-        return s;
     }
     public GearStats add(GearStats gs) {
         return acc(gs, (a, b) => a + b);
@@ -78,7 +77,7 @@ public class GearStats {
     /// speed and max stars. Accuracy and wind resistance stay at 0.
     /// </summary>
     public static GearStats GetPresetStats(GearStats rodStats, GearStats reelStats, GearStats gear3Stats) {
-        GearStats result = new GearStats {
+        return new GearStats {
             power = rodStats.power,
             endurance = reelStats.endurance,
             scope = rodStats.scope,
@@ -86,13 +85,12 @@ public class GearStats {
             castingSpeed = gear3Stats.castingSpeed,
             maxStars = gear3Stats.maxStars,
         };
-        return result;
     }
 
     // Naming IS based on weird gear keys.
     // Value IS NOT.
     public GearStats GetStatPercent(GearStats min, GearStats max) {
-        GearStats result = new GearStats {
+        return new GearStats {
             power = GetStatPercentage(min.power, max.power, power),
             scope = GetStatPercentage(min.scope, max.scope, scope),
             reelingSpeed = GetStatPercentage(min.reelingSpeed, max.reelingSpeed, reelingSpeed),
@@ -102,7 +100,6 @@ public class GearStats {
             accuracy = GetStatPercentage(min.accuracy, max.accuracy, accuracy),
             windResistance = GetStatPercentage(min.windResistance, max.windResistance, windResistance)
         };
-        return result;
     }
     /// <summary>
     /// Maps value into 10..100. Example: min 2, max 6, value 4 gives 90*0.5+10 = 55. When min

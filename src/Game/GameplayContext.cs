@@ -110,7 +110,7 @@ namespace Game {
 		public string gear3PrefabPath;
 
 		public static GameplayGear FromGearManagerPlayer() {
-			var ret = new GameplayGear() {
+			return new GameplayGear() {
 				stat1 = Singleton<GearManager>.Get.TotalPower,
 				stat2 = Singleton<GearManager>.Get.TotalScope,
 				stat3 = Singleton<GearManager>.Get.TotalEndurance,
@@ -121,7 +121,6 @@ namespace Game {
 				gear2PrefabPath = ModelMapper.CurrentGear2.model,
 				gear3PrefabPath = ModelMapper.CurrentGear3.model,
 			};
-			return ret;
 		}
 
 		/// <summary>

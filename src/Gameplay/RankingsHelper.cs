@@ -11,14 +11,12 @@ namespace Gameplay
 		/// </summary>
 		public static long TimeToScore(float time)
 		{
-			long score = Mathf.FloorToInt(time * TIME_DIVIDER);
-			return score;
+			return Mathf.FloorToInt(time * TIME_DIVIDER);
 		}
 
 		public static float ScoreToTime(long score)
 		{
-			float time = score / TIME_DIVIDER;
-			return time;
+			return score / TIME_DIVIDER;
 		}
 
 		public static string FormatTime(float time)

@@ -52,8 +52,7 @@ namespace Gameplay.Enemies
 
                 float dist = smallSize + (overalSize - smallSize) * (points / 100);
                 Vector3 fromCenter = bestTargetTransform.position + (worstTargetTransform.position - bestTargetTransform.position).normalized * dist;
-                Vector3 local = transform.InverseTransformPoint(fromCenter);
-                return local;
+                return transform.InverseTransformPoint(fromCenter);
             }
         }
 
