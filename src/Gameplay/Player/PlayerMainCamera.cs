@@ -192,10 +192,9 @@ namespace Gameplay.Player
         /// </summary>
         private float GetHorizontalFOV(float fov, float aspect)
         {
-            var degToRad = 0.017453292f;
-            var vertFOVRad = fov * degToRad;
+            var vertFOVRad = fov * Mathf.Deg2Rad;
             var horzFOVRad = 2.0f * Mathf.Atan(Mathf.Tan(vertFOVRad / 2.0f) * aspect);
-            return 57.29578f * horzFOVRad;
+            return Mathf.Rad2Deg * horzFOVRad;
         }
 
         private void UpdateCameraRotation()
