@@ -204,13 +204,13 @@ namespace Gameplay.Player
             float fov = this.GetHorizontalFOV(this.mainCamera.fieldOfView, this.mainCamera.aspect);
             // The yaw range is how much wider the base horizontal FOV is than the current one, so
             // zooming in allows more yaw.
-            var realFov = (baseFov / 2f) - (fov / 2f);
-            var maxHorizontal = BetterSingleton<GlobalConfig>.get.cameraFovMain / 2f;
-            float xRotation = this.weapon.GetCurrentYRotationFactor();
-            float yRotation = this.weapon.GetCurrentXRotationFactor();
+            var maxYaw = (baseFov / 2f) - (fov / 2f);
+            var maxPitch = BetterSingleton<GlobalConfig>.get.cameraFovMain / 2f;
+            float yawFactor = this.weapon.GetCurrentYRotationFactor();
+            float pitchFactor = this.weapon.GetCurrentXRotationFactor();
 
             Quaternion current = this.mainCamera.transform.localRotation;
-            Quaternion intended = Quaternion.Euler(new Vector3(maxHorizontal * yRotation, realFov * xRotation, 0));
+            Quaternion intended = Quaternion.Euler(new Vector3(maxPitch * pitchFactor, maxYaw * yawFactor, 0));
             // Uses a fixed lerp factor each FixedUpdate, so the smoothing follows the physics tick
             // rate rather than the frame rate.
             this.mainCamera.transform.localRotation = Quaternion.Lerp(current, intended, this.rotationSmoothSpeed);
