@@ -186,10 +186,10 @@ public class GameHudWindow : AWindow<GameHudConnector> {
 	}
 
 	public override void Update() {
-		var p = Singleton<Minigame>.Get;
-		p.Update();
+		var minigame = Singleton<Minigame>.Get;
+		minigame.Update();
 
-		var phase = p.currentPhase;
+		var phase = minigame.currentPhase;
 		switch (phase) {
 			case Minigame.EPhase.PREPULL:
 				if (Singleton<ElectricEelPowerplay>.Get.isElectricEel) {
@@ -207,11 +207,11 @@ public class GameHudWindow : AWindow<GameHudConnector> {
 				break;
 
 			case Minigame.EPhase.REELING:
-				connector.reelingBarMe.Aggression = p.aggression;
-				connector.reelingBarMe.Progress = p.progress;
+				connector.reelingBarMe.Aggression = minigame.aggression;
+				connector.reelingBarMe.Progress = minigame.progress;
 
 				var from = connector.reelingBarMe.transform.localPosition;
-				var to = GuiUtils.WorldToCanvasPosition(p.GetFishWorldPosition(), Camera.main, new Vector2(0, 50));
+				var to = GuiUtils.WorldToCanvasPosition(minigame.GetFishWorldPosition(), Camera.main, new Vector2(0, 50));
 				// Moves the bar 11% of the way toward the fish each frame instead of snapping, so
 				// it trails the fish smoothly. The 50 offset places it above the fish on the
 				// canvas.
@@ -272,8 +272,8 @@ public class GameHudWindow : AWindow<GameHudConnector> {
 				SetPowerplayVisibility(false, Singleton<Minigame>.Get.IsOpponentReeling);
 				break;
 			case Minigame.EPhase.THROWING:
-				var v3 = Camera.main.WorldToScreenPoint(Singleton<Minigame>.Get.rodLineAC.throwTargetPosition);
-				var mangoPos = UnityExtensionMethods.GetVirtualPosition(GlobalManager.instance.CanvasScaler, v3);
+				var throwTargetScreenPosition = Camera.main.WorldToScreenPoint(Singleton<Minigame>.Get.rodLineAC.throwTargetPosition);
+				var mangoPos = UnityExtensionMethods.GetVirtualPosition(GlobalManager.instance.CanvasScaler, throwTargetScreenPosition);
 				aimHelpers.Values.ToList().ForEach(x => { x.CalculateDistance(mangoPos);});
 				break;
 			case Minigame.EPhase.WAIT_FOR_CATCH:
@@ -282,8 +282,8 @@ public class GameHudWindow : AWindow<GameHudConnector> {
 				connector.playerAccuracyBonusNotification.ShowBonus(Singleton<Minigame>.Get.accuracyBonus, true);
 				// The hooked silhouette must have an aim helper keyed by its GameObject, or the
 				// dictionary indexer throws KeyNotFoundException.
-				var uiFSS = aimHelpers[Singleton<Minigame>.Get.silhouetteHooked.gameObject].GetComponent<UIFollowFishSilhouette>();
-				uiFSS.Reset();
+				var silhouetteFollower = aimHelpers[Singleton<Minigame>.Get.silhouetteHooked.gameObject].GetComponent<UIFollowFishSilhouette>();
+				silhouetteFollower.Reset();
 				aimHelpers[Singleton<Minigame>.Get.silhouetteHooked.gameObject].ForceVisibility(Singleton<Model>.Get.fishBezierMoveTime, Singleton<Minigame>.Get.silhouetteHooked,false);
 				break;
 			case Minigame.EPhase.REELING:

@@ -117,15 +117,15 @@ public class RoomState : Singleton<RoomState>
     /// </summary>
     private IEnumerator LoadSceneCo(RoomModel roomModel, Action OnSceneLoaded)
     {
-        AsyncOperation op = Singleton<Minigame>.Get.LoadScene();
-        while (!op.isDone)
+        AsyncOperation sceneLoad = Singleton<Minigame>.Get.LoadScene();
+        while (!sceneLoad.isDone)
             yield return null;
         
-        AssetBundles.AssetBundleLoadAssetOperation op2 = Singleton<Minigame>.Get.LoadFishery(roomModel);
-        while (!op2.IsDone())
+        AssetBundles.AssetBundleLoadAssetOperation fisheryLoad = Singleton<Minigame>.Get.LoadFishery(roomModel);
+        while (!fisheryLoad.IsDone())
             yield return null;
         
-        Singleton<Minigame>.Get.OnFisheryLoaded(op2.GetAsset<GameObject>(), OnSceneLoaded);
+        Singleton<Minigame>.Get.OnFisheryLoaded(fisheryLoad.GetAsset<GameObject>(), OnSceneLoaded);
 
         GlobalManager.instance.soundManager.PlayFisheryMusic(roomModel);
     }

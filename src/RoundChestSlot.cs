@@ -140,8 +140,8 @@ public class RoundChestSlot : ChestSlot
 			textOpen.SetActive(true);
 			button.interactable = true;
 			chestAnimator.SetTrigger(jumpTrigger);
-			ChestModel chestModel2 = Singleton<Model>.Get.chests[NextChest.Id];
-			chestIcon.sprite = Resources.Load<Sprite>(Singleton<Model>.Get.chestTypes[chestModel2.type].icon);
+			ChestModel chestModel = Singleton<Model>.Get.chests[NextChest.Id];
+			chestIcon.sprite = Resources.Load<Sprite>(Singleton<Model>.Get.chestTypes[chestModel.type].icon);
 		}
 	}
 

@@ -19,9 +19,9 @@ namespace BottleClient
 				throw new ArgumentException("frame payload too long");
 			int length= frame.payload.Length+FIXED_LENGTH;
 			byte[] buf= new byte[length];
-			PutBytes(buf, 0, (length<<FIXED_LENGTH)|frame.code);
-			PutBytes(buf, 4, frame.sequenceNo);
-			PutBytes(buf, 8, frame.requestNo);
+			PutInt(buf, 0, (length<<FIXED_LENGTH)|frame.code);
+			PutInt(buf, 4, frame.sequenceNo);
+			PutInt(buf, 8, frame.requestNo);
 			Array.Copy(frame.payload, 0, buf, FIXED_LENGTH, frame.payload.Length);
 			return buf;
 		}
@@ -30,8 +30,8 @@ namespace BottleClient
 		{
 			if (length < FIXED_LENGTH)
 				return false;
-			int i0= GetBytes(buf, 0);
-			int frameLength= (i0>>FIXED_LENGTH)&MAX_LENGTH;
+			int header= GetInt(buf, 0);
+			int frameLength= (header>>FIXED_LENGTH)&MAX_LENGTH;
 			return frameLength <= length;
 		}
 
@@ -42,18 +42,18 @@ namespace BottleClient
 				read= 0;
 				return null;
 			}
-			int i0= GetBytes(buf, 0);
-			int frameLength= (i0>>FIXED_LENGTH)&MAX_LENGTH;
-			int code= i0&0xFFF;
-			int sequenceNo= GetBytes(buf, 4);
-			int requestNo= GetBytes(buf, 8);
+			int header= GetInt(buf, 0);
+			int frameLength= (header>>FIXED_LENGTH)&MAX_LENGTH;
+			int code= header&0xFFF;
+			int sequenceNo= GetInt(buf, 4);
+			int requestNo= GetInt(buf, 8);
 			byte[] payload= new byte[frameLength-FIXED_LENGTH];
 			Array.Copy(buf, FIXED_LENGTH, payload, 0, frameLength-FIXED_LENGTH);
 			read= frameLength;
 			return new Frame(code, sequenceNo, requestNo, payload);
 		}
 
-		private void PutBytes(byte[] buf, int offset, int i)
+		private void PutInt(byte[] buf, int offset, int i)
 		{
 			buf[offset]= (byte)(i>>24 & 0xFF);
 			buf[offset+1]= (byte)(i>>16 & 0xFF);
@@ -61,7 +61,7 @@ namespace BottleClient
 			buf[offset+3]= (byte)(i & 0xFF);
 		}
 
-		private int GetBytes(byte[] buf, int offset)
+		private int GetInt(byte[] buf, int offset)
 		{
 			return (buf[offset]<<24)|(buf[offset+1]<<16)|(buf[offset+2]<<8)|buf[offset+3];
 		}
