@@ -212,10 +212,10 @@ public class Minigame : Singleton<Minigame>
 		GlobalManager.instance.LensCamera.GetComponent<GlobalTextureCreator>().Init(Camera.main);
 		if (Singleton<TutorialManager>.Get.IsTutorial)
 		{
-			Vector3 worldPosition = fisheryAC.GetWorldPosition(0.5f, 1f);
-			Vector3 nearScreenPosition = Camera.main.WorldToScreenPoint(worldPosition);
-			Vector3 worldPosition2 = fisheryAC.GetWorldPosition(0.5f, 0f);
-			Vector3 farScreenPosition = Camera.main.WorldToScreenPoint(worldPosition2);
+			Vector3 nearWorldPosition = fisheryAC.GetWorldPosition(0.5f, 1f);
+			Vector3 nearScreenPosition = Camera.main.WorldToScreenPoint(nearWorldPosition);
+			Vector3 farWorldPosition = fisheryAC.GetWorldPosition(0.5f, 0f);
+			Vector3 farScreenPosition = Camera.main.WorldToScreenPoint(farWorldPosition);
 			Vector3 nearLeftPosition = ScreenToWorldPositionOnWater(new Vector3(0f, nearScreenPosition.y, nearScreenPosition.z));
 			Vector3 farLeftPosition = ScreenToWorldPositionOnWater(new Vector3(0f, farScreenPosition.y, farScreenPosition.z));
 			Vector3 nearRightPosition = ScreenToWorldPositionOnWater(new Vector3(Screen.width, nearScreenPosition.y, nearScreenPosition.z));
@@ -632,13 +632,13 @@ public class Minigame : Singleton<Minigame>
 		}
 		// A saved custom curve overrides the fish's curve. If the modifier fails to parse,
 		// TryParse leaves the result at 0 rather than keeping 1.
-		string @string = PlayerPrefs.GetString("CustomAggression", string.Empty);
-		if (@string != string.Empty)
+		string aggressionText = PlayerPrefs.GetString("CustomAggression", string.Empty);
+		if (aggressionText != string.Empty)
 		{
-			string string2 = PlayerPrefs.GetString("CustomAggressionModifier", "1");
+			string modifierText = PlayerPrefs.GetString("CustomAggressionModifier", "1");
 			float result = 1f;
-			float.TryParse(string2, out result);
-			aggressionCurve = FishAggression.ParseFishAggression(@string, result);
+			float.TryParse(modifierText, out result);
+			aggressionCurve = FishAggression.ParseFishAggression(aggressionText, result);
 		}
 		aggressionOffset = UnityEngine.Random.Range(0f, aggressionCurve.CurveLength);
 		ChangePhase(EPhase.WAIT_FOR_CATCH);
@@ -1036,9 +1036,9 @@ public class Minigame : Singleton<Minigame>
 			silhouette = fishSilhouette;
 			return isTargetFish ? accuracyBonus : Singleton<Model>.Get.wrongFishAccuracyBonus;
 		}
-		foreach (FishSilhouette fishSilhouette2 in fishToCheck)
+		foreach (FishSilhouette candidate in fishToCheck)
 		{
-			fishSilhouette2.GetComponentInChildren<FishAnimationController>().UpdateCollider();
+			candidate.GetComponentInChildren<FishAnimationController>().UpdateCollider();
 		}
 		LayerMask mask = LayerMask.NameToLayer("Fishes");
 		if (Physics.Raycast(Camera.main.transform.position, throwTargetPosition - Camera.main.transform.position, out var hitInfo))
@@ -1062,13 +1062,13 @@ public class Minigame : Singleton<Minigame>
 		List<FishSilhouette> fishToCheck = (from fish in fishSilhouettes
 			where targetFishId == 0 || fish.fishModel.id == targetFishId
 			select fish).ToList();
-		List<FishSilhouette> fishToCheck2 = (from fish in fishSilhouettes
+		List<FishSilhouette> wrongFish = (from fish in fishSilhouettes
 			where targetFishId != 0 && !(fish.fishModel.id == targetFishId)
 			select fish).ToList();
 		AccuracyBonus accuracyBonus = CheckFishAccuracy(fishToCheck, throwTargetPosition, isTargetFish: true, out silhouette);
 		if (accuracyBonus == null)
 		{
-			accuracyBonus = CheckFishAccuracy(fishToCheck2, throwTargetPosition, isTargetFish: false, out silhouette);
+			accuracyBonus = CheckFishAccuracy(wrongFish, throwTargetPosition, isTargetFish: false, out silhouette);
 		}
 		// A cast that hits neither a target nor another fish is a miss, never a null bonus.
 		return accuracyBonus ?? Singleton<Model>.Get.missedAccuracyBonus;
@@ -1088,13 +1088,13 @@ public class Minigame : Singleton<Minigame>
 	{
 		float closestSqrDistance = float.MaxValue;
 		FishSilhouette fishSilhouette = null;
-		foreach (FishSilhouette fishSilhouette2 in fishSilhouettes)
+		foreach (FishSilhouette candidate in fishSilhouettes)
 		{
-			float sqrMagnitude = (fishSilhouette2.GetTargetHelperCenter() - throwTargetPosition).sqrMagnitude;
+			float sqrMagnitude = (candidate.GetTargetHelperCenter() - throwTargetPosition).sqrMagnitude;
 			if (closestSqrDistance > sqrMagnitude)
 			{
 				closestSqrDistance = sqrMagnitude;
-				fishSilhouette = fishSilhouette2;
+				fishSilhouette = candidate;
 			}
 		}
 		if (fishSilhouette != null)
@@ -1136,15 +1136,15 @@ public class Minigame : Singleton<Minigame>
 			});
 			// Prebuilt fish are reset to fish model 1 with one star and made invisible again for
 			// the new round.
-			foreach (FishSilhouette fishSilhouette2 in fishSilhouettes)
+			foreach (FishSilhouette prebuiltFish in fishSilhouettes)
 			{
 				FishModel fishModel = Singleton<Model>.Get.GetFishModel(1);
-				FishAnimationController componentInChildren = fishSilhouette2.gameObject.GetComponentInChildren<FishAnimationController>();
+				FishAnimationController componentInChildren = prebuiltFish.gameObject.GetComponentInChildren<FishAnimationController>();
 				Material material = componentInChildren.GetComponentInChildren<SkinnedMeshRenderer>().material;
 				material.SetFloat("_VisibilityFactor", 0f);
-				fishSilhouette2.stencilMaterial = material;
-				fishSilhouette2.fishModel = fishModel;
-				fishSilhouette2.stars = 1;
+				prebuiltFish.stencilMaterial = material;
+				prebuiltFish.fishModel = fishModel;
+				prebuiltFish.stars = 1;
 			}
 		}
 		targetFishId = msg.TargetFishId;
@@ -1394,10 +1394,10 @@ public class Minigame : Singleton<Minigame>
 		{
 			return;
 		}
-		Vector3 worldPosition = fisheryAC.GetWorldPosition(0.5f, 1f);
-		Vector3 nearScreenPosition = Camera.main.WorldToScreenPoint(worldPosition);
-		Vector3 worldPosition2 = fisheryAC.GetWorldPosition(0.5f, 0f);
-		Vector3 farScreenPosition = Camera.main.WorldToScreenPoint(worldPosition2);
+		Vector3 nearWorldPosition = fisheryAC.GetWorldPosition(0.5f, 1f);
+		Vector3 nearScreenPosition = Camera.main.WorldToScreenPoint(nearWorldPosition);
+		Vector3 farWorldPosition = fisheryAC.GetWorldPosition(0.5f, 0f);
+		Vector3 farScreenPosition = Camera.main.WorldToScreenPoint(farWorldPosition);
 		Vector3 nearLeftPosition = ScreenToWorldPositionOnWater(new Vector3(0f, nearScreenPosition.y, nearScreenPosition.z));
 		Vector3 farLeftPosition = ScreenToWorldPositionOnWater(new Vector3(0f, farScreenPosition.y, farScreenPosition.z));
 		Vector3 nearRightPosition = ScreenToWorldPositionOnWater(new Vector3(Screen.width, nearScreenPosition.y, nearScreenPosition.z));
@@ -1430,11 +1430,11 @@ public class Minigame : Singleton<Minigame>
 		{
 			SpawnedFish fish = fishToBeSpawned[k];
 			float edgePosition = (float)list[k] * Singleton<Model>.Get.fishSpawnDistance;
-			FishListEntryModel fishListEntryModel2 = Singleton<Model>.Get.fishListEntries[fish.FishEntryId];
+			FishListEntryModel fishListEntryModel = Singleton<Model>.Get.fishListEntries[fish.FishEntryId];
 			// Fish of the same species grow one scale step per star rank, capped at
 			// maxNumberOfScaleSteps - 1. For example, with a step of 0.1 the third-lowest rank
 			// gets a scale of 1.2.
-			float scale = 1f + (float)Mathf.Min(Singleton<Model>.Get.maxNumberOfScaleSteps - 1, sortedStarsByFishId[fishListEntryModel2.fishId].IndexOf(fish.Stars)) * Singleton<Model>.Get.fishScaleStep;
+			float scale = 1f + (float)Mathf.Min(Singleton<Model>.Get.maxNumberOfScaleSteps - 1, sortedStarsByFishId[fishListEntryModel.fishId].IndexOf(fish.Stars)) * Singleton<Model>.Get.fishScaleStep;
 			Vector3 position;
 			if (edgePosition > 1f)
 			{
@@ -1444,9 +1444,9 @@ public class Minigame : Singleton<Minigame>
 			{
 				position = Vector3.Lerp(nearRightPosition, farRightPosition, edgePosition);
 			}
-			AssetBundleManager.GetAsset<GameObject>(roomModel.assetsBundle, fishListEntryModel2.Fish.prefab, delegate(GameObject prefab)
+			AssetBundleManager.GetAsset<GameObject>(roomModel.assetsBundle, fishListEntryModel.Fish.prefab, delegate(GameObject prefab)
 			{
-				grid.StartCoroutine(SpawnFishSilhouette(fishListEntryModel2.Fish, fishListEntryModel2, prefab, position, scale, fish.Stars));
+				grid.StartCoroutine(SpawnFishSilhouette(fishListEntryModel.Fish, fishListEntryModel, prefab, position, scale, fish.Stars));
 			});
 		}
 		// The list is cleared after use, so these spawn positions are used once only.
