@@ -88,8 +88,9 @@ public class MatchTests
     [Fact]
     public void PlayerWhoLeftARunningDuelRejoinsItInTheFishingMatch()
     {
-        // The tutorial and a duel in room 1, left while it runs; the next start logs in to it.
-        string output = GameSession.Run(Tutorial + "click Arena 1; wait 1; click playButton; wait 8", model: ShortModel(3), then: "wait 3; click; wait 2; show; wait 12; show");
+        // The tutorial and a duel in room 1 (it starts some 7 s after the play button), left while it
+        // runs; the next start logs in to it.
+        string output = GameSession.Run(Tutorial + "click Arena 1; wait 1; click playButton; wait 11", model: ShortModel(3), then: "wait 3; click; wait 2; show; wait 12; show");
 
         string second = output.Substring(output.LastIndexOf("<color=orange>LoginWindow<"));
         Assert.Contains("windows: LoginWindow > MainScreenWindow > GameHudWindow" + System.Environment.NewLine, second);
