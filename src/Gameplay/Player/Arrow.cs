@@ -76,10 +76,11 @@ namespace Gameplay.Player
 				{
 					LookAtVelocityDirPlusRandom();
 				}
-				else if (mode == Mode.HIT && hitHardSurface)
-				{
-					Shake();
-				}
+			}
+			// The hit destroys body, so the quiver runs outside the body check.
+			else if (mode == Mode.HIT && hitHardSurface)
+			{
+				Shake();
 			}
 		}
 
