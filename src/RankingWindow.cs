@@ -116,14 +116,13 @@ public class RankingWindow : ViewBase<RankingWindowConnector>, IMainScreenElemen
 
     void OnLeagueUpdate(LeagueUpdate msg)
     {
-        // Panels are reset before the view check so a stale scroll is uninitialised even if the
-        // update is ignored.
-        SetPanels();
-
+        // An update for another view is ignored and leaves that view's scroll as it is.
         if (currentRanking != RankingType.LeagueRanking || msg.LeagueId == 0)
         {
             return;
         }
+
+        SetPanels();
 
         OnNewRanking();
 
