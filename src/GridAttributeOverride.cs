@@ -16,28 +16,27 @@ public class GridAttributeOverride : MonoBehaviour {
 	[Range(0.1f,10)]public float foodRadius = 4;
 
 	/// <summary>
-	/// Copies the Grid's values into this component and overwrites what is set here. The Grid
-	/// itself is left unchanged.
+	/// Copies the values set here into the scene's Grid, overriding its own.
 	/// </summary>
 	public void Start(){
 		Grid grid = FindObjectOfType<Grid>();
 
-		// Without a Grid, this component keeps its own inspector values.
+		// Without a Grid there is nothing to override.
 		if (grid == null){
 			Debug.LogError("Grid not found");
 			return;
 		}
 
-		areParticlesEnabled = grid.areParticlesEnabled;
-		particleFrequency = grid.particleFrequency;
-		particleRadius = grid.particleRadius;
-		particleLife = grid.particleLife;
-		particleStrength = grid.particleStrength;
+		grid.areParticlesEnabled = areParticlesEnabled;
+		grid.particleFrequency = particleFrequency;
+		grid.particleRadius = particleRadius;
+		grid.particleLife = particleLife;
+		grid.particleStrength = particleStrength;
 
-		isFoodEnabled = grid.isFoodEnabled;
-		foodFrequency = grid.foodFrequency;
-		foodTime = grid.foodTime;
-		foodRadius = grid.foodRadius;
+		grid.isFoodEnabled = isFoodEnabled;
+		grid.foodFrequency = foodFrequency;
+		grid.foodTime = foodTime;
+		grid.foodRadius = foodRadius;
 	}
 
 }
